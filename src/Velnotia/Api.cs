@@ -1,0 +1,33 @@
+using Velnotia.Core.Utils;
+using UnityEngine;
+
+namespace Velnotia
+{
+    public static class Api
+    {
+        private static string ServerUrl1
+        {
+            get
+            {
+                return "http://www.crosspromo.example";
+            }
+        }
+
+        private static string RuntimePlatform
+        {
+            get
+            {
+                return "android";
+            }
+        }
+
+        public static string CrossPromoUrl {
+            get
+            {
+                // Yields server/crossPromo/android/bundle id; the platform is always android,
+                // whatever the device.
+                return string.Format("{0}/crossPromo/{1}/{2}", ServerUrl1, RuntimePlatform, NetworkUtils.BundleId);
+            }
+        }
+    }
+}
