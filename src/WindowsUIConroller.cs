@@ -1,4 +1,5 @@
 using Menu;
+using Velnotia.UI;
 using UltimateSurvival;
 using UltimateSurvival.GUISystem;
 using UnityLogger;

@@ -1,6 +1,4 @@
 using Velnotia.Dto;
-using Velnotia.Notifications;
-using Velnotia.Quest;
 using Velnotia.SaveStateSystem.Dto;
 using Velnotia.UI;
 using System;

@@ -3,7 +3,6 @@ namespace Velnotia
 	using System.Collections.Generic;
 	using System.IO;
 	using UnityEngine;
-	using Velnotia.Debugging;
 	using UnityLogger;
 	
 	/// <summary>

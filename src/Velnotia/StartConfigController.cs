@@ -1,5 +1,5 @@
 using System.Collections;
-using Velnotia.Core.AppModel;
+using static Velnotia.Core.AppModel;
 using Velnotia.Dto;
 using Velnotia.Storage;
 using Velnotia.UI;

@@ -1,7 +1,7 @@
 using Velnotia.Core;
 using Velnotia.Core.Ads;
-using Velnotia.Core.AppModel;
-using Velnotia.Storage.RpgData;
+using static Velnotia.Core.AppModel;
+using static Velnotia.Storage.RpgData;
 using GoogleMobileAds.Api;
 using GoogleMobileAds.Api.Mediation.UnityAds;
 using System;

@@ -1,5 +1,5 @@
 using Velnotia.Core.Analytics;
-using Velnotia.Storage.RpgData;
+using static Velnotia.Storage.RpgData;
 using Firebase.Analytics;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using Velnotia.Core.AppModel;
+using static Velnotia.Core.AppModel;
 using Velnotia.Localization;
 using Newtonsoft.Json;
 using TMPro;

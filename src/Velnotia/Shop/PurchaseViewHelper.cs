@@ -1,7 +1,7 @@
 using Velnotia.Localization;
 using Velnotia.UI.Notification;
 using System;
-using Velnotia.Core.AppModel;
+using static Velnotia.Core.AppModel;
 using Velnotia.Core.Dto.Store;
 
 namespace Velnotia.Shop {

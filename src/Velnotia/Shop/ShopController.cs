@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Velnotia.Analytics;
-using Velnotia.Core.AppModel;
+using static Velnotia.Core.AppModel;
 using Velnotia.Core.Utils;
 using Velnotia.Dto;
 using Velnotia.Dto.Pack;

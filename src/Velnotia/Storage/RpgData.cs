@@ -1,6 +1,6 @@
 using System;
 using Velnotia.Analytics;
-using Velnotia.Core.AppModel;
+using static Velnotia.Core.AppModel;
 using Velnotia.Core.Utils;
 using UltimateSurvival;
 using UnityEngine;

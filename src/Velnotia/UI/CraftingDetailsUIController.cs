@@ -10,7 +10,6 @@ using Velnotia.Localization;
 using Velnotia.UI.Notification;
 using UTween = DG.Tweening;
 using TMPro;
-using Velnotia.Notification;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityLogger;

@@ -4,7 +4,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UltimateSurvival.GUISystem;
 using UltimateSurvival;
-using Velnotia.Data;
 using TMPro;
 using Velnotia;
 using Velnotia.Localization;

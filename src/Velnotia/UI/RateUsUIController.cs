@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Velnotia.Core;
 using Velnotia.Core.Utils;
-using Velnotia.Data;
 
 namespace Velnotia.UI
 {

@@ -1,5 +1,4 @@
 using Velnotia.Core.Dto.Ads;
-using Velnotia.Core.Player;
 using UnityEngine;
 using UnityLogger;
 

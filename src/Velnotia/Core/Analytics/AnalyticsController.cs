@@ -1,7 +1,6 @@
 using Velnotia.Core.Dto.Analytics;
 using UnityLogger;
 using UnityEngine;
-using Velnotia.Core.Player;
 
 namespace Velnotia.Core.Analytics
 {
@@ -52,21 +51,21 @@ namespace Velnotia.Core.Analytics
         /// Non-ad purchases also send the bare prefix event, giving one overall count plus a
         /// per-item event; ad purchases send only the per-item one.
         /// </summary>
-        public void PurchasedShopItem(string itemName, bool isAd = false)
+        public void PurchasedShopItem(string itemName, bool isFreeReward = false)
         {
-            if (!isAd)
+            if (!isFreeReward)
                 _anProvider.TrackEvent(SHOP_PURCHASE);
             _anProvider.TrackEvent(SHOP_PURCHASE + itemName);
         }
-        public void StartBuyShopItem(string itemName, bool isAd = false)
+        public void StartBuyShopItem(string itemName, bool isFreeReward = false)
         {
-            if (!isAd)
+            if (!isFreeReward)
                 _anProvider.TrackEvent(SHOP_START);
             _anProvider.TrackEvent(SHOP_START  + itemName);
         }
-        public void ProceedBuyShopItem(string itemName, bool isAd = false)
+        public void ProceedBuyShopItem(string itemName, bool isFreeReward = false)
         {
-            if (!isAd)
+            if (!isFreeReward)
                 _anProvider.TrackEvent(SHOP_PROCEED);
             _anProvider.TrackEvent(SHOP_PROCEED + itemName);
         }
@@ -74,9 +73,9 @@ namespace Velnotia.Core.Analytics
         /// The reason is appended directly with no separator, e.g. item "Gem" and reason "Cancel"
         /// yield "shopFailGemCancel".
         /// </summary>
-        public void FailedBuyShopItem(string itemName, string reason, bool isAd = false)
+        public void FailedBuyShopItem(string itemName, string reason, bool isFreeReward = false)
         {
-            if (!isAd)
+            if (!isFreeReward)
                 _anProvider.TrackEvent(SHOP_FAIL + reason);
             _anProvider.TrackEvent(SHOP_FAIL + itemName + reason);
         }

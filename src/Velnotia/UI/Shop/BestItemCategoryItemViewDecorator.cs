@@ -1,4 +1,3 @@
-using Velnotia.Tools;
 using Velnotia.UI.Shop.Offers;
 using UnityEngine;
 using UnityLogger;

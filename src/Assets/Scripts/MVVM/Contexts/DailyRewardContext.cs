@@ -1,6 +1,6 @@
 namespace Assets.Scripts.MVVM.Contexts
 {
-    using Velnotia.Core.AppModel;
+    using static Velnotia.Core.AppModel;
     using Velnotia.Core.Ads;
     using Velnotia.Storage;
     using DailyReward;
@@ -165,7 +165,7 @@ namespace Assets.Scripts.MVVM.Contexts
         {
             // The double is granted only from the completion callback; a failed video shows the
             // error instead.
-            AdController.ShowRewardedVideo(AdTags.DailyReward, OnDoubleClaimed, s => NoVideo());
+            Velnotia.Core.AppModel.AdController.ShowRewardedVideo(AdTags.DailyReward, OnDoubleClaimed, s => NoVideo());
         }
 
         private void NoVideo()

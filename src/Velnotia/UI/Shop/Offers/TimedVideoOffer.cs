@@ -1,4 +1,3 @@
-using Velnotia.Ads.Tilts;
 using Velnotia.Analytics;
 using Velnotia.Core;
 using Velnotia.Core.Ads;
@@ -6,7 +5,6 @@ using Velnotia.Core.IAP;
 using Velnotia.Core.Utils;
 using Velnotia.Localization;
 using Velnotia.Shop;
-using Velnotia.Socials;
 using Velnotia.Storage;
 using Velnotia.UI.Notification;
 using System;

@@ -1,4 +1,4 @@
-using Velnotia.Core.AppModel;
+using static Velnotia.Core.AppModel;
 using Velnotia.Localization;
 using System;
 using TMPro;

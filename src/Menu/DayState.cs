@@ -1,0 +1,8 @@
+namespace Menu
+{
+    public enum DayState
+    {
+        SUN,
+        MOON,
+    }
+}

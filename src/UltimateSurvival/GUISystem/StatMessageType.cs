@@ -1,0 +1,8 @@
+namespace UltimateSurvival.GUISystem
+{
+    public enum StatMessageType
+    {
+        Hunger,
+        Thirst,
+    }
+}

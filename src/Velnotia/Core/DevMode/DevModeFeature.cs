@@ -1,0 +1,7 @@
+namespace Velnotia.Core.DevMode
+{
+    public enum DevModeFeature
+    {
+        QuickResourcesRespawn,
+    }
+}

@@ -1,0 +1,8 @@
+namespace Velnotia.SaveStateSystem
+{
+    public interface ISaveSystem<T>
+    {
+        T TryRestoreState();
+        void SaveState();
+    }
+}

@@ -1,0 +1,55 @@
+// Stand-in for the MyAdsManager ad SDK: an ad asked to show completes at once and reports its result.
+using System;
+using UnityEngine;
+
+public enum eMyAdsTypes
+{
+    VIDEO,
+    NATIVE,
+    Interstitial,
+    STATIC,
+    BANNER
+}
+
+public class MyAdsManager
+{
+    public static MyAdsManager Instance { get; } = new MyAdsManager();
+
+    // Test hook: the next ad asked for fails (and none is available) until one has failed.
+    public static bool FailNextAd;
+
+    private Action<eMyAdsTypes, bool> _callback;
+
+    public void SetCallback(Action<eMyAdsTypes, bool> callback)
+    {
+        _callback = callback;
+    }
+
+    public bool IsAdsAvailableWithArg(eMyAdsTypes type, string arg)
+    {
+        return !FailNextAd;
+    }
+
+    public void ShowAds(eMyAdsTypes type)
+    {
+        Show(type, null);
+    }
+
+    public void ShowAdsWithArg(eMyAdsTypes type, string arg)
+    {
+        Show(type, arg);
+    }
+
+    public void ShowBannerAdsWithArg(eMyAdsTypes type, string arg)
+    {
+        Show(type, arg);
+    }
+
+    private void Show(eMyAdsTypes type, string arg)
+    {
+        bool result = !FailNextAd;
+        FailNextAd = false;
+        Debug.Log($"[MyAdsManager] {type} {arg}: {(result ? "shown" : "failed")}");
+        _callback?.Invoke(type, result);
+    }
+}
