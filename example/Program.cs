@@ -1,0 +1,33 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Velnotia.Core;
+using Velnotia.Shop;
+using Velnotia.Storage;
+using Velnotia.UI;
+
+namespace Example
+{
+    // Starts the game's first scene on the engine stand-in and prints what the game then shows.
+    public static class Program
+    {
+        public static void Main()
+        {
+            GameScene.Build();
+            AppModel.Init();
+            EngineHost.LoadScene("Game");
+            EngineHost.Run(1f);
+
+            Console.WriteLine("Data folder: " + Application.persistentDataPath);
+            Console.WriteLine("Coins: " + RpgData.Coins.Get());
+            Console.WriteLine("Inventory:");
+            foreach (var holder in InventoryUIController.I.PocketContainer.ItemHolders.Where(x => x.HasItem))
+                Console.WriteLine("  " + holder.CurrentItem.Name + " x" + holder.CurrentItem.CurrentInStack);
+            var mainTool = CharacterUIController.I.MainTool.ItemHolders[0];
+            Console.WriteLine("Main tool: " + (mainTool.HasItem ? mainTool.CurrentItem.Name : "none"));
+            Console.WriteLine("Inbox:");
+            foreach (var item in ShopController.I.InboxItems)
+                Console.WriteLine("  #" + item.Id + " " + item.ItemName + " x" + item.ItemCount);
+        }
+    }
+}
