@@ -220,8 +220,9 @@ namespace UltimateSurvival
             InputHolder.RemoveFromStack(Recipe.RequiredItems[0].Amount);
 
             // Chains the next item. This stops by itself when the output can no longer accept the
-            // product.
-            TryStart_Processing();
+            // product; an emptied input has already stopped it.
+            if (InputHolder.HasItem)
+                TryStart_Processing();
         }
         private void On_OutputHolderUpdated(ItemHolder holder)
         {

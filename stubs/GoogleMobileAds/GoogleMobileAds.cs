@@ -36,6 +36,9 @@ namespace GoogleMobileAds.Api
     {
         public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
 
+        // Test hooks: no rewarded ad loads while NoFill is set; the next one shown is closed before its reward.
+        public static bool NoFill, SkipNextReward;
+
         private bool _loaded;
 
         public event EventHandler<EventArgs> OnAdClosed;
@@ -43,7 +46,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            _loaded = true;
+            _loaded = !NoFill;
         }
 
         public bool IsLoaded()
@@ -59,7 +62,9 @@ namespace GoogleMobileAds.Api
                 return;
             }
             _loaded = false;
-            OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
+            if (!SkipNextReward)
+                OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
+            SkipNextReward = false;
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }

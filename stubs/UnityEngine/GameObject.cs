@@ -201,5 +201,17 @@ namespace UnityEngine
             }
             return default;
         }
+
+        // Calls the named method on every script of this object, as the engine's input sends OnMouseDrag.
+        public void SendMessage(string methodName)
+        {
+            foreach (var component in _components.ToArray())
+            {
+                if (component is MonoBehaviour)
+                {
+                    EngineHost.Send(component, methodName);
+                }
+            }
+        }
     }
 }

@@ -57,6 +57,7 @@ namespace Velnotia.Shop {
             }
 
             I = this;
+            Assets.Scripts.MVVM.Contexts.DailyRewardContext.OnDailyRewardClaimed += (id, count) => AddToInbox(id, count, string.Empty);
         }
 
         /// <summary>
@@ -113,9 +114,7 @@ namespace Velnotia.Shop {
             if (GameState.PackConfig.IsPack(candidate.ItemName)) {
                 //Open pack
                 PackDto pack = GameState.PackConfig.GetPack(candidate.ItemName);
-                // The lambda captures the current index, so the entry is removed at that index
-                // when the pack opens.
-                PackOpenerUIController.I.Open(pack, gameSku, candidate.ItemCount, ()=>HandleOpenPackSuccess(ref candidate, foundIndex), HandleOpenPackFailed);
+                PackOpenerUIController.I.Open(pack, gameSku, candidate.ItemCount, ()=>HandleOpenPackSuccess(ref candidate), HandleOpenPackFailed);
                 return true;
             }
 
@@ -162,12 +161,12 @@ namespace Velnotia.Shop {
         /// <summary>
         /// Each successful open uses one pack; the last one removes the entry.
         /// </summary>
-        private void HandleOpenPackSuccess(ref InboxItemDto candidate, int index) {
+        private void HandleOpenPackSuccess(ref InboxItemDto candidate) {
             if (candidate.ItemCount > 1) {
                 candidate.ItemCount = candidate.ItemCount - 1;
             } else {
                 candidate.ItemCount = 0;
-                _inboxItems.RemoveAt(index);
+                _inboxItems.Remove(candidate);
             }
 
             OnTakeFromInbox.TryInvoke(candidate);

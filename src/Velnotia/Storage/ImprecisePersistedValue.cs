@@ -11,8 +11,8 @@ namespace Velnotia.Storage {
         
         private float m_PersistedValue;
         private static float MIN_SAVE_DELTA = 0.5f;
-        public ImprecisePersistedValue(string key) : base(key) {}
-        public ImprecisePersistedValue(string key, float defaultValue) : base(key, defaultValue) {}
+        public ImprecisePersistedValue(string key) : base(key) { m_PersistedValue = Get(); }
+        public ImprecisePersistedValue(string key, float defaultValue) : base(key, defaultValue) { m_PersistedValue = Get(); }
 
     
         protected override void OnChangeValue() {

@@ -113,7 +113,7 @@ namespace Velnotia.Storage {
                 return (T) (object) GetFloat(key, 0);
             } else if (typeof(T) == typeof(char)) {    
                 // Char is stored as an int.
-                return (T) (object) GetInt(key, 0);
+                return (T) (object) (char) GetInt(key, 0);
             } else if (typeof(T) == typeof(long)) {    
                 return (T) (object) GetLong(key);
             } else if (typeof(T) == typeof(string)) {  

@@ -94,7 +94,7 @@ namespace Velnotia.UI {
                     (newName) => {
                         if (!string.IsNullOrEmpty(newName) && !newName.Equals(RpgData.Name.Get())) {
                             RpgData.Name.Set(newName);
-                            RpgData.NextTimeChangeName += TimeSpan.FromDays(30);
+                            RpgData.NextTimeChangeName = DateTime.UtcNow + TimeSpan.FromDays(30);
                         }
                         NotificationWindowUIController.I.CloseCurrentWindow();
                     },

@@ -106,22 +106,26 @@ namespace Velnotia.Core.Ads
         }
 
         /// <summary>
-        /// Only VIDEO results reach the callbacks; NATIVE results from the FreeCoins and
-        /// DailyReward paths are ignored here, so those callers receive no success or failure
-        /// through this method.
+        /// VIDEO results and the NATIVE ones of the FreeCoins and DailyReward paths reach the
+        /// callbacks.
         /// </summary>
         public void OnAdsResult(eMyAdsTypes adsType, bool result)
         {
-            if (adsType == eMyAdsTypes.VIDEO)
+            if (adsType == eMyAdsTypes.VIDEO || adsType == eMyAdsTypes.NATIVE)
             {
-                if (result && successCallback != null)
+                // A request is answered once: a later ad (e.g. the shop's) must not grant it again.
+                var success = successCallback;
+                var failed = failedCallback;
+                successCallback = null;
+                failedCallback = null;
+                if (result && success != null)
                 {
-                    successCallback.Invoke();
+                    success.Invoke();
                 }
-                else if (!result && failedCallback != null)
+                else if (!result && failed != null)
                 {
                     // Failure is reported with an empty reason string, never null.
-                    failedCallback.Invoke(string.Empty);
+                    failed.Invoke(string.Empty);
                 }
             }
         }

@@ -48,8 +48,8 @@ namespace Velnotia.Core.Analytics
             _anProvider.TrackEvent(SHOP + (open ? "Open" : "Close"));
         }
         /// <summary>
-        /// Non-ad purchases also send the bare prefix event, giving one overall count plus a
-        /// per-item event; ad purchases send only the per-item one.
+        /// Paid purchases also send the bare prefix event, giving one overall count plus a
+        /// per-item event; free rewards (isFreeReward) send only the per-item one.
         /// </summary>
         public void PurchasedShopItem(string itemName, bool isFreeReward = false)
         {

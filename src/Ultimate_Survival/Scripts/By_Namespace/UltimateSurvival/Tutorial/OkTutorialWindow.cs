@@ -16,7 +16,7 @@ namespace Ultimate_Survival.Scripts.By_Namespace.UltimateSurvival.Tutorial
         protected override void Awake()
         {
             base.Awake();
-            m_okButton = GetComponentInChildren<Button>();
+            m_okButton = GetComponentInChildren<Button>(true);
             m_okButton.onClick.AddListener(On_Click);
         }
 

@@ -1,0 +1,159 @@
+using System;
+using Example;
+using TMPro;
+using UltimateSurvival;
+using UltimateSurvival.GUISystem;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Velnotia.Core;
+using Velnotia.Storage;
+using Velnotia.UI;
+using Velnotia.UI.Notification;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class CharacterTests
+    {
+        internal static readonly PointerEventData Data = new PointerEventData(null);
+
+        internal static void Start(Action<GameScene> addMore = null)
+        {
+            GameScene.Build(s =>
+            {
+                GameScene.Add<WindowsUIConroller>(s.Gui, "Windows");
+                addMore?.Invoke(s);
+            });
+            AppModel.Init();
+            EngineHost.LoadScene("Game");
+            EngineHost.Run(1f);
+        }
+
+        internal static T Add<T>(Component owner, string field, Transform parent = null) where T : Component
+        {
+            var c = GameScene.Add<T>(parent ?? owner.transform, field);
+            GameScene.Set(owner, field, c);
+            return c;
+        }
+
+        internal static Slot PocketSlot(string item)
+        {
+            return InventoryUIController.I.PocketContainer.Slots.Find(x => item == null ? !x.HasItem : x.HasItem && x.CurrentItem.Name == item);
+        }
+
+        static GameObject Preview(EquipmentUIHolder holder, string item)
+        {
+            var go = GameScene.Child(holder.transform, item);
+            GameScene.Set(go.AddComponent<EquipmentUIPreviewElement>(), "m_itemName", item);
+            go.SetActive(false);
+            return go;
+        }
+
+        static T Holder<T>(Transform parent, string category) where T : EquipmentUIHolder
+        {
+            var holder = GameScene.Add<T>(parent, category);
+            GameScene.Set(holder, "m_requiredCategories", new[] { category });
+            return holder;
+        }
+
+        static bool Hinted(Slot slot)
+        {
+            return Array.Find(slot.GetComponentsInChildren<Transform>(true), x => x.name == "Hint").gameObject.activeSelf;
+        }
+
+        static void Drag(Slot from, Slot to)
+        {
+            from.OnPointerDown(Data);
+            from.OnBeginDrag(Data);
+            to.OnDrop(Data);
+            from.OnEndDrag(Data);
+        }
+
+        [Fact]
+        public void ModelLoadsAndWornItemsShowTheirPreviewAndAddDefense()
+        {
+            if (Sandbox.Rerun()) return;
+            GameObject underwear = null, chest = null, wood = null, backpack = null;
+            Start(s =>
+            {
+                var equipment = GameScene.Add<CharacterEquipment>(s.Gui.GetComponentInChildren<CharacterModelUIHolder>(true).transform, "Equipment").transform;
+                var torso = Holder<UnderwearUIHolder>(equipment, "Torso");
+                underwear = GameScene.Child(torso.transform, "Underwear");
+                GameScene.Set(torso, "m_Underwear", underwear);
+                chest = Preview(torso, "LeatherChestplate");
+                wood = Preview(torso, "WoodChestplate");
+                backpack = Preview(Holder<BackpackUIHolder>(equipment, "Bag"), "Backpack");
+            });
+            var ui = CharacterUIController.I;
+            var player = GameController.LocalPlayer;
+            Assert.Equal("PlayerModelFemale(Clone)", ui.Root.GetComponentInChildren<CharacterModelUIHolder>(true).transform.GetChild(1).name);
+            Assert.Equal("Cleaver", ui.MainTool.Slots[0].CurrentItem.Name);
+            InventoryUIController.I.AddItem("LeatherChestplate", 1, out _);
+            InventoryUIController.I.AddItem("Backpack", 1, out _);
+            InventoryUIController.I.AddItem("LeatherHelmet", 1, out _);
+            WindowsUIConroller.I.OpenInventory();
+            EngineHost.Step(0.1f);
+
+            var item = PocketSlot("LeatherChestplate");
+            item.OnPointerDown(Data);
+            item.OnBeginDrag(Data);
+            Assert.True(Hinted(ui.Torso.Slots[0]));
+            Assert.False(Hinted(ui.Head.Slots[0]));
+            ui.Torso.Slots[0].OnDrop(Data);
+            item.OnEndDrag(Data);
+            Assert.False(Hinted(ui.Torso.Slots[0]));
+            Assert.True(chest.activeSelf);
+            Assert.False(wood.activeSelf || underwear.activeSelf);
+            Assert.Equal(3, player.Defense.Get());
+            Drag(PocketSlot("LeatherHelmet"), ui.Head.Slots[0]);
+            Assert.Equal(5, player.Defense.Get());
+
+            Assert.False(RpgData.IsWearingBackPack.Get());
+            Drag(PocketSlot("Backpack"), ui.Bag.Slots[0]);
+            Assert.True(backpack.activeSelf && RpgData.IsWearingBackPack.Get());
+
+            Drag(ui.Torso.Slots[0], PocketSlot(null));
+            Assert.False(chest.activeSelf);
+            Assert.True(underwear.activeSelf);
+            Assert.Equal(2, player.Defense.Get());
+            Drag(ui.Bag.Slots[0], PocketSlot(null));
+            Assert.False(backpack.activeSelf || RpgData.IsWearingBackPack.Get());
+
+            MonoSingleton<InventoryController>.Instance.Database.FindItemByName("BareHands", out ItemData hands);
+            var bare = new SavableItem(hands);
+            Assert.True(ui.UpdateMainTool(bare));
+            Assert.Same(bare, player.EquippedItem.Get());
+            Assert.False(ui.MainTool.Slots[0].HasItem);
+        }
+
+        static void Rename(string name)
+        {
+            CharacterUIController.I.OnChangePlayerName();
+            NotificationWindowUIController.I.Root.GetComponentInChildren<TMP_InputField>(true).text = name;
+            NotificationWindowUIController.I.Root.GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
+        }
+
+        [Fact]
+        public void ANewNameIsSavedAndLocksRenamingFor30Days()
+        {
+            if (Sandbox.Rerun()) return;
+            Start();
+            var old = RpgData.Name.Get();
+            Rename("");
+            Rename(old);
+            Assert.Equal(old, RpgData.Name.Get());
+            Assert.True(RpgData.NextTimeChangeName <= DateTime.UtcNow);
+
+            RpgData.NextTimeChangeName = DateTime.UtcNow.AddDays(-61);
+            Rename("Robinson Crusoe Island");
+            Assert.Equal("Robinson Crusoe", RpgData.Name.Get());
+            Assert.InRange((RpgData.NextTimeChangeName - DateTime.UtcNow).TotalDays, 29.9, 30);
+            Assert.False(NotificationWindowUIController.I.Root.activeSelf);
+
+            RpgData.NextTimeChangeName = DateTime.UtcNow.AddDays(12.5);
+            CharacterUIController.I.OnChangePlayerName();
+            Assert.Equal("You can change your name in 12 days.", NotificationWindowUIController.I.Root.GetComponentsInChildren<TextMeshProUGUI>()[1].text);
+            Assert.Equal("Robinson Crusoe", RpgData.Name.Get());
+        }
+    }
+}

@@ -1,0 +1,93 @@
+using System;
+using System.Linq;
+using Assets.Scripts.MVVM.Contexts;
+using Example;
+using Slash.Unity.DataBind.Core.Presentation;
+using UnityEngine;
+using Velnotia.Core;
+using Velnotia.Shop;
+using Velnotia.Storage;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class DailyRewardTests
+    {
+        // The daily reward window's context holder, as the scene holds it; lastIndex claimed daysAgo.
+        static DailyRewardContext Start(double daysAgo = -1, int lastIndex = -1, bool tutorialDone = true)
+        {
+            RpgData.ShowTutorial = !tutorialDone;
+            if (daysAgo >= 0)
+            {
+                LocalStorage.SetLong("lastDailyRewardClaimTime", DateTime.Now.AddDays(-daysAgo).Ticks);
+                LocalStorage.SetInt("lastDailyIndex", lastIndex);
+            }
+            ContextHolder holder = null;
+            GameScene.Build(s =>
+            {
+                holder = GameScene.Add<ContextHolder>(s.Gui, "DailyReward");
+                holder.ContextType = typeof(DailyRewardContext).FullName;
+                holder.CreateContext = true;
+            });
+            AppModel.Init();
+            EngineHost.LoadScene("Game");
+            EngineHost.Run(1.9f);
+            Assert.False(((DailyRewardContext)holder.Context).IsOpened);
+            EngineHost.Run(0.2f);
+            return (DailyRewardContext)holder.Context;
+        }
+
+        static string Last => ShopController.I.InboxItems.Last().ItemName + " x" + ShopController.I.InboxItems.Last().ItemCount;
+
+        [Fact]
+        public void ClaimGrantsTheDayRewardToTheInboxOnce()
+        {
+            if (Sandbox.Rerun()) return;
+            var daily = Start();
+            Assert.True(daily.IsOpened);
+            Assert.True(daily.RewardItems[0].IsCurrent);
+            var count = ShopController.I.InboxItems.Count;
+            daily.ClaimCmd();
+            Assert.Equal("Log x10", Last);
+            Assert.Equal(0, LocalStorage.GetInt("lastDailyIndex"));
+            Assert.InRange(DateTime.Now.Ticks - LocalStorage.GetLong("lastDailyRewardClaimTime"), 0, TimeSpan.TicksPerSecond);
+            daily.ClaimCmd();
+            daily.DoubleCmd();
+            Assert.Equal(count + 1, ShopController.I.InboxItems.Count);
+            EngineHost.Run(2.1f);
+            Assert.False(daily.IsOpened);
+        }
+
+        [Fact]
+        public void NextDayContinuesAndDoublesAfterAFailedVideo()
+        {
+            if (Sandbox.Rerun()) return;
+            var daily = Start(1, 0);
+            Assert.Equal(new[] { true, false }, daily.RewardItems.Take(2).Select(r => r.IsClaimed));
+            Assert.True(daily.RewardItems[1].IsCurrent);
+            MyAdsManager.FailNextAd = true;
+            daily.DoubleCmd();
+            Assert.True(daily.ShowError);
+            EngineHost.Run(2.4f);
+            Assert.True(daily.ShowError);
+            EngineHost.Run(0.2f);
+            Assert.False(daily.ShowError);
+            daily.DoubleCmd();
+            Assert.Equal("Stone x20", Last);
+            Assert.Equal("x20", daily.RewardItems[1].Count);
+            Assert.Equal(1, LocalStorage.GetInt("lastDailyIndex"));
+        }
+
+        [Fact]
+        public void StreakRestartsAfterAGapOrTheLastDayAndNoWindowTheSameDayOrInTheTutorial()
+        {
+            foreach (var run in new[] { nameof(Gap), nameof(LastDay), nameof(SameDay), nameof(Tutorial) })
+                Sandbox.Run(GetType(), run, Sandbox.NewDataDir());
+        }
+
+        static void Gap() => Assert.True(Start(2, 3).RewardItems[0].IsCurrent);
+        static void LastDay() => Assert.True(Start(1, 6).RewardItems[0].IsCurrent);
+        static void SameDay() => Assert.False(Start(0.1, 0).IsOpened);
+        static void Tutorial() => Assert.False(Start(tutorialDone: false).IsOpened);
+    }
+}

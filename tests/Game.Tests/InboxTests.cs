@@ -1,0 +1,132 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Velnotia.Core;
+using Velnotia.Shop;
+using Velnotia.UI;
+using Velnotia.UI.Shop.Pack;
+using Xunit;
+using static Game.Tests.ShopScene;
+
+namespace Game.Tests
+{
+    public class InboxTests
+    {
+        [Fact]
+        public void FirstStartSeedsTheInboxTakeMovesEntriesLaterStartsLoadIt()
+        {
+            var dir = Sandbox.NewDataDir();
+            Sandbox.Run(GetType(), nameof(FirstRun), dir);
+            Sandbox.Run(GetType(), nameof(SecondRun), dir);
+        }
+
+        public void FirstRun()
+        {
+            var x = ShopScene.Start();
+            var inbox = ShopController.I.InboxItems;
+            Assert.Equal(new[] { 0, 1, 2 }, inbox.Select(i => i.Id));
+            Assert.Equal("3", Label(x.Button(ShopCategory.Inbox)));
+            var rows = x.Rows;
+            Assert.Equal(new[] { "10", "3", "1" }, rows.Select(r => Label(r, "_count")));
+            Assert.Equal("Wood for crafting and fuel.", Label(rows[0], "_description"));
+            Assert.Equal("Simple pack", Label(rows[2], "_description"));
+            Assert.Equal(new[] { "Take", "Take", "Open" }, rows.Select(r => Label(r, "Label")));
+            Assert.False(x.InboxEmpty.gameObject.activeSelf);
+
+            Tap(rows[0]);
+            EngineHost.Step(0.1f);
+            Assert.Equal(2, x.Rows.Count);
+            Assert.Equal("2", Label(x.Button(ShopCategory.Inbox)));
+            Assert.Contains(InventoryUIController.I.PocketContainer.ItemHolders, h => h.HasItem && h.CurrentItem.Name == "Log" && h.CurrentItem.CurrentInStack == 10);
+
+            ShopController.I.AddToInbox("Axe", 20, "");
+            var axe = inbox.Last();
+            Assert.Equal(3, axe.Id);
+            Assert.Equal("3", Label(x.Button(ShopCategory.Inbox)));
+            EngineHost.Step(0.1f);
+            var row = x.Rows.Last();
+            Tap(row);
+            Assert.InRange(axe.ItemCount, 10, 19);
+            Assert.Equal(axe.ItemCount + "", Label(row, "_count"));
+            var left = axe.ItemCount;
+            Tap(row);
+            Assert.Equal(left, axe.ItemCount);
+            Assert.Equal(new[] { "Show" }, Triggers(Get<GameObject>(row, "_inventoryFull").transform));
+        }
+
+        public void SecondRun()
+        {
+            var x = ShopScene.Start();
+            Assert.Equal(new[] { 1, 2, 3 }, ShopController.I.InboxItems.Select(i => i.Id));
+            Assert.Equal(3, x.Rows.Count);
+            ShopController.I.AddToInbox("Stone", 1, "");
+            Assert.Equal(4, ShopController.I.InboxItems.Last().Id);
+        }
+
+        [Fact]
+        public void TakingAPackOpensItAndBuyMoreGoesToTheStore()
+        {
+            if (Sandbox.Rerun()) return;
+            var x = ShopScene.Start();
+            var pack = AppModel.GameState.PackConfig.GetPack("SimplePack");
+            pack.RareChance = 1;
+            pack.ExtremelyRareChance = -1;
+            Tap(x.Rows[2]);
+            EngineHost.Step(0.1f);
+            var o = x.Opener;
+            Assert.True(o.Root.activeSelf);
+            Assert.Equal("Simple pack", Label(o, "_title"));
+            Assert.Equal("1", Label(o));
+            var common = Get<GameObject>(o, "_commonParent").GetComponentsInChildren<PackSlot>();
+            var rare = Get<PackSlot>(o, "_rareSlot");
+
+            Tap(o, "_openButton");
+            var added = ShopController.I.InboxItems.Skip(3).ToList();
+            Assert.InRange(added.Count, 2, 3);
+            Assert.Contains(common, s => s.SimpleItemDto.ItemName == added[0].ItemName);
+            Assert.Equal(rare.SimpleItemDto.ItemName, added[1].ItemName);
+            EngineHost.Run(5f);
+            Assert.Single(common, s => Triggers(s).Contains("Win"));
+            Assert.Contains("Win", Triggers(rare));
+            Assert.Contains("Lose", Triggers(Get<PackSlot>(o, "_extremelyRareSlot")));
+            Assert.Equal(added.Count, Get<RewardItemsController>(o, "_rewardController").GetComponentsInChildren<PackSlot>().Length);
+            Assert.Equal("0", Label(o));
+            Assert.False(Get<Component>(o, "_openButton").gameObject.activeSelf);
+            Assert.True(Get<Component>(o, "_buyButton").gameObject.activeSelf);
+            Assert.DoesNotContain(ShopController.I.InboxItems, i => i.ItemName == "SimplePack");
+
+            foreach (var r in x.Rows)
+                Tap(r);
+            EngineHost.Step(0.1f);
+            Assert.Empty(ShopController.I.InboxItems);
+            Assert.Empty(x.Rows);
+            Assert.True(x.InboxEmpty.gameObject.activeSelf);
+
+            Tap(o, "_buyButton");
+            Assert.StartsWith("Purchase failed: ", Dialog);
+            Billing.Pays = true;
+            Ok.onClick.Invoke();
+            EngineHost.Step(0.1f);
+            Assert.Equal("Best1", ShopController.I.InboxItems.Last().GameSku);
+            Assert.Equal("1", Label(o));
+            Assert.True(Get<Component>(o, "_openButton").gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void ClosingMidOpenStillUsesUpThatPack()
+        {
+            if (Sandbox.Rerun()) return;
+            var x = ShopScene.Start();
+            Tap(x.Rows[2]);
+            EngineHost.Step(0.1f);
+            Tap(x.Opener, "_openButton");
+            var added = ShopController.I.InboxItems.Skip(3).ToList();
+            x.Opener.Close();
+            Tap(x.Rows[0]);
+            EngineHost.Run(5f);
+            Assert.Equal(new[] { "WaterBottle" }.Concat(added.Select(i => i.ItemName)), ShopController.I.InboxItems.Select(i => i.ItemName));
+        }
+
+        static System.Collections.Generic.List<string> Triggers(Component c) => c.GetComponent<Animator>().Triggers;
+    }
+}
