@@ -24,7 +24,7 @@ namespace Game.Tests
     {
         // The program keeps the dummy analytics provider; the Firebase one is put in its place so
         // the event names can be read.
-        static void RecordAnalytics()
+        internal static void RecordAnalytics()
         {
             var provider = new FirebaseProvider();
             provider.Init();

@@ -1,4 +1,3 @@
-using System.Reflection;
 using Example;
 using I2.Loc;
 using TMPro;
@@ -45,11 +44,6 @@ namespace Game.Tests
             AppModel.Init();
             EngineHost.LoadScene("Game");
             EngineHost.Run(0.5f);
-        }
-
-        static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
         }
 
         [Fact]
@@ -124,19 +118,19 @@ namespace Game.Tests
             Start();
             var note = NotificationWindowUIController.I;
             _settings.OnConcentAction();
-            Assert.Equal("Privacy", Field<TextMeshProUGUI>(note, "_title").text);
-            Field<Button>(note, "_cancelButton").onClick.Invoke();
+            Assert.Equal("Privacy", ShopScene.Get<TextMeshProUGUI>(note, "_title").text);
+            ShopScene.Get<Button>(note, "_cancelButton").onClick.Invoke();
             Assert.False(RpgData.Consent.Get());
-            Assert.Equal("Data collection off", Field<TextMeshProUGUI>(note, "_title").text);
-            Field<Button>(note, "_okButton").onClick.Invoke();
+            Assert.Equal("Data collection off", ShopScene.Get<TextMeshProUGUI>(note, "_title").text);
+            ShopScene.Get<Button>(note, "_okButton").onClick.Invoke();
             Assert.False(note.Root.activeSelf);
             Assert.Null(Application.LastOpenedUrl);
 
             _settings.OnConcentAction();
-            Field<Button>(note, "_okButton").onClick.Invoke();
+            ShopScene.Get<Button>(note, "_okButton").onClick.Invoke();
             Assert.True(RpgData.Consent.Get());
-            Assert.Equal("Thank you", Field<TextMeshProUGUI>(note, "_title").text);
-            Field<Button>(note, "_okButton").onClick.Invoke();
+            Assert.Equal("Thank you", ShopScene.Get<TextMeshProUGUI>(note, "_title").text);
+            ShopScene.Get<Button>(note, "_okButton").onClick.Invoke();
             Assert.False(note.Root.activeSelf);
         }
 
@@ -150,10 +144,10 @@ namespace Game.Tests
             GameController.LocalPlayer.Level.Set(5);
             Assert.False(_rateUs.Root.activeSelf);
             _rateUs.Open();
-            Field<Button>(_rateUs, "m_RateBtn").onClick.Invoke();
+            ShopScene.Get<Button>(_rateUs, "m_RateBtn").onClick.Invoke();
             Assert.True(_rateUs.Root.activeSelf);
             Assert.Null(Application.LastOpenedUrl);
-            Field<Button>(_rateUs, "m_CancelBtn").onClick.Invoke();
+            ShopScene.Get<Button>(_rateUs, "m_CancelBtn").onClick.Invoke();
             Assert.False(_rateUs.Root.activeSelf);
         }
     }

@@ -54,9 +54,9 @@ namespace Game.Tests
         public static T Get<T>(object o, string field)
         {
             var t = o.GetType();
-            while (t.GetField(field, (System.Reflection.BindingFlags)36) == null)
+            while (t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic) == null)
                 t = t.BaseType;
-            return (T)t.GetField(field, (System.Reflection.BindingFlags)36).GetValue(o);
+            return (T)t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(o);
         }
 
         static T Texts<T>(T c, params string[] fields) where T : Component

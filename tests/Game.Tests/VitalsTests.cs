@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using Firebase.Analytics;
 using Example;
 using TMPro;
@@ -8,9 +7,7 @@ using UltimateSurvival;
 using UltimateSurvival.GUISystem;
 using UnityEngine;
 using UnityEngine.UI;
-using Velnotia.Analytics;
 using Velnotia.Core;
-using Velnotia.Core.Analytics;
 using Velnotia.Storage;
 using Velnotia.UI;
 using Xunit;
@@ -130,9 +127,7 @@ namespace Game.Tests
         {
             if (Sandbox.Rerun()) return;
             var p = StartGame();
-            // The program keeps the dummy analytics provider; Firebase's records what it is told.
-            typeof(AnalyticsController).GetField("_anProvider", BindingFlags.NonPublic | BindingFlags.Instance)
-                .SetValue(AppModel.AnController, new FirebaseProvider());
+            AdsTests.RecordAnalytics();
             p.Hunger.Set(20f);
             p.ChangeHealth.Try(new HealthEventData(-40f));
             p.IncreaseXp.Try(19);
