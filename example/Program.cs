@@ -8,15 +8,18 @@ using Velnotia.UI;
 
 namespace Example
 {
-    // Starts the game's first scene on the engine stand-in and prints what the game then shows.
+    // Starts the game's first scene on the engine stand-in, prints what the game then shows and quits;
+    // with the argument "menu", the menu scene instead.
     public static class Program
     {
-        public static void Main()
+        public static void Main(string[] args)
         {
-            GameScene.Build();
-            AppModel.Init();
-            EngineHost.LoadScene("Game");
-            EngineHost.Run(1f);
+            if (args.Length > 0 && args[0] == "menu")
+            {
+                MenuScene.Run();
+                return;
+            }
+            Start();
 
             Console.WriteLine("Data folder: " + Application.persistentDataPath);
             Console.WriteLine("Coins: " + RpgData.Coins.Get());
@@ -28,6 +31,17 @@ namespace Example
             Console.WriteLine("Inbox:");
             foreach (var item in ShopController.I.InboxItems)
                 Console.WriteLine("  #" + item.Id + " " + item.ItemName + " x" + item.ItemCount);
+            EngineHost.Quit();
+        }
+
+        // Builds the first scene, starts the game's model, loads the scene and runs a second of frames.
+        public static GameScene Start()
+        {
+            var scene = GameScene.Build();
+            AppModel.Init();
+            EngineHost.LoadScene("Game");
+            EngineHost.Run(1f);
+            return scene;
         }
     }
 }

@@ -53,6 +53,25 @@ namespace UnityEngine
 
         public static void LoadScene(string name) => SceneManager.Raise(new Scene(name), LoadSceneMode.Single);
 
+        // The host quits: Unity sends OnApplicationPause(true), then OnApplicationQuit, to the live behaviours.
+        public static void Quit()
+        {
+            foreach (var mb in _behaviours.ToArray())
+            {
+                if (IsLive(mb))
+                {
+                    Send(mb, "OnApplicationPause", true);
+                }
+            }
+            foreach (var mb in _behaviours.ToArray())
+            {
+                if (IsLive(mb))
+                {
+                    Send(mb, "OnApplicationQuit");
+                }
+            }
+        }
+
         // Forgets the whole world without running any callback, for a fresh start in the same process.
         public static void Reset()
         {
@@ -88,20 +107,21 @@ namespace UnityEngine
         }
 
         // Finds a message method by name on the class or its bases, private ones included.
-        internal static object Send(Object target, string message)
+        internal static object Send(Object target, string message, params object[] args)
         {
             var type = target.GetType();
             if (!_messages.TryGetValue((type, message), out var method))
             {
+                var types = Array.ConvertAll(args, a => a.GetType());
                 for (var t = type; method == null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject); t = t.BaseType)
                 {
-                    method = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                    method = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, types, null);
                 }
                 _messages[(type, message)] = method;
             }
             try
             {
-                return method?.Invoke(target, null);
+                return method?.Invoke(target, args.Length == 0 ? null : args);
             }
             catch (TargetInvocationException e)
             {

@@ -17,6 +17,7 @@ using Velnotia.UI.Notification;
 using Velnotia.UI.Shop.Offers;
 using Xunit;
 using static Game.Tests.ShopScene;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {

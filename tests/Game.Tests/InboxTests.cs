@@ -7,6 +7,7 @@ using Velnotia.UI;
 using Velnotia.UI.Shop.Pack;
 using Xunit;
 using static Game.Tests.ShopScene;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {

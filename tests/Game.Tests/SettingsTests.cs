@@ -118,19 +118,19 @@ namespace Game.Tests
             Start();
             var note = NotificationWindowUIController.I;
             _settings.OnConcentAction();
-            Assert.Equal("Privacy", ShopScene.Get<TextMeshProUGUI>(note, "_title").text);
-            ShopScene.Get<Button>(note, "_cancelButton").onClick.Invoke();
+            Assert.Equal("Privacy", Play.Get<TextMeshProUGUI>(note, "_title").text);
+            Play.Get<Button>(note, "_cancelButton").onClick.Invoke();
             Assert.False(RpgData.Consent.Get());
-            Assert.Equal("Data collection off", ShopScene.Get<TextMeshProUGUI>(note, "_title").text);
-            ShopScene.Get<Button>(note, "_okButton").onClick.Invoke();
+            Assert.Equal("Data collection off", Play.Get<TextMeshProUGUI>(note, "_title").text);
+            Play.Get<Button>(note, "_okButton").onClick.Invoke();
             Assert.False(note.Root.activeSelf);
             Assert.Null(Application.LastOpenedUrl);
 
             _settings.OnConcentAction();
-            ShopScene.Get<Button>(note, "_okButton").onClick.Invoke();
+            Play.Get<Button>(note, "_okButton").onClick.Invoke();
             Assert.True(RpgData.Consent.Get());
-            Assert.Equal("Thank you", ShopScene.Get<TextMeshProUGUI>(note, "_title").text);
-            ShopScene.Get<Button>(note, "_okButton").onClick.Invoke();
+            Assert.Equal("Thank you", Play.Get<TextMeshProUGUI>(note, "_title").text);
+            Play.Get<Button>(note, "_okButton").onClick.Invoke();
             Assert.False(note.Root.activeSelf);
         }
 
@@ -144,10 +144,10 @@ namespace Game.Tests
             GameController.LocalPlayer.Level.Set(5);
             Assert.False(_rateUs.Root.activeSelf);
             _rateUs.Open();
-            ShopScene.Get<Button>(_rateUs, "m_RateBtn").onClick.Invoke();
+            Play.Get<Button>(_rateUs, "m_RateBtn").onClick.Invoke();
             Assert.True(_rateUs.Root.activeSelf);
             Assert.Null(Application.LastOpenedUrl);
-            ShopScene.Get<Button>(_rateUs, "m_CancelBtn").onClick.Invoke();
+            Play.Get<Button>(_rateUs, "m_CancelBtn").onClick.Invoke();
             Assert.False(_rateUs.Root.activeSelf);
         }
     }

@@ -17,6 +17,7 @@ using Velnotia.UI.Shop.Pack;
 using Xunit;
 using static Example.GameScene;
 using static Game.Tests.ShopScene;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
@@ -50,14 +51,6 @@ namespace Game.Tests
         public static void Tap(object c, string field = "_button") => Get<Button>(c, field).onClick.Invoke();
         public List<InboxItemView> Rows => Inbox.GetComponentsInChildren<InboxItemView>(true).ToList();
         public static string Dialog => Label(NotificationWindowUIController.I, "Title") + ": " + Label(NotificationWindowUIController.I, "Description");
-
-        public static T Get<T>(object o, string field)
-        {
-            var t = o.GetType();
-            while (t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic) == null)
-                t = t.BaseType;
-            return (T)t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(o);
-        }
 
         static T Texts<T>(T c, params string[] fields) where T : Component
         {

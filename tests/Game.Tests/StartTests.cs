@@ -16,7 +16,7 @@ namespace Game.Tests
             Console.SetOut(output);
             try
             {
-                Example.Program.Main();
+                Example.Program.Main(new string[0]);
             }
             finally
             {

@@ -1,0 +1,17 @@
+using System.Reflection;
+
+namespace Game.Tests
+{
+    // What the tests share: reading a serialized field as the inspector shows it.
+    public static class Play
+    {
+        public static T Get<T>(object o, string field)
+        {
+            var flags = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+            var t = o.GetType();
+            while (t.GetField(field, flags) == null)
+                t = t.BaseType;
+            return (T)t.GetField(field, flags).GetValue(o);
+        }
+    }
+}
