@@ -21,7 +21,6 @@ namespace Game.Tests
         {
             GameScene.Build(s =>
             {
-                GameScene.Add<WindowsUIConroller>(s.Gui, "Windows");
                 addMore?.Invoke(s);
             });
             AppModel.Init();

@@ -147,7 +147,6 @@ namespace Game.Tests
                 var db = ScriptableObject.CreateInstance<BuildableDatabase>();
                 db.Pieces.Add(campfire);
                 scene.Root.GetComponentInChildren<GameController>(true).BuildableDatabase = db;
-                GameScene.Add<WindowsUIConroller>(scene.Gui, "Windows");
                 var plan = GameScene.Window<BuildingPlanUIController>(scene.Gui, "BuildingPlan");
                 GameScene.Set(plan, "_closeBtn", GameScene.Add<Button>(plan.Root.transform, "Close"));
                 building = GameScene.Child(plan.Root.transform, "Building");

@@ -30,7 +30,6 @@ namespace Game.Tests
         {
             Scene = GameScene.Build(s =>
             {
-                GameScene.Add<WindowsUIConroller>(s.Gui, "Windows");
                 Panel(GameScene.Window<OneItemInteractableUIController>(s.Gui, "OneItem"), "Input", "Result");
                 Panel(GameScene.Window<BurnableItemInteractableUIController>(s.Gui, "Smelting"), "Fuel", "Input", "Result");
                 addMore?.Invoke(s);
