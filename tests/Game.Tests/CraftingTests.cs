@@ -1,115 +1,139 @@
+using System.Linq;
 using Example;
+using Firebase.Analytics;
 using TMPro;
 using UltimateSurvival;
+using UltimateSurvival.GUISystem;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Velnotia.Storage;
 using Velnotia.UI;
 using Xunit;
-using static Game.Tests.CharacterTests;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
     public class CraftingTests
     {
-        static RequiredItemSlot Required(Transform parent)
-        {
-            var slot = GameScene.Add<RequiredItemSlot>(parent, "Slot");
-            slot.gameObject.AddComponent<RectTransform>();
-            Add<Image>(slot, "_image");
-            Add<TextMeshProUGUI>(slot, "_text");
-            return slot;
-        }
+        static CraftingDetailsUIController Details => Get<CraftingDetailsUIController>(CraftingUIController.I, "_details");
+
+        static T Part<T>(string field) => Get<T>(Details, field);
 
         static string Text(Component c) => c.GetComponentInChildren<TextMeshProUGUI>(true).text;
 
-        static ItemData Item(string name)
+        static bool On(Component c) => c.gameObject.activeSelf;
+
+        static RequiredItemSlot[] Slots => Details.GetComponentsInChildren<RequiredItemSlot>(true);
+
+        // The way in from the main screen: its crafting button calls this (PlayerInputUIController.OnOpenCrafting).
+        static void OpenCrafting()
         {
-            MonoSingleton<InventoryController>.Instance.Database.FindItemByName(name, out ItemData item);
-            return item;
+            Program.Start();
+            WindowsUIConroller.I.OpenCrafting();
+            EngineHost.Step(0.1f);
         }
 
-        static bool On(Component c) => c.gameObject.activeSelf;
+        static void Tap(string item)
+        {
+            var slot = Get<ItemContainer>(CraftingUIController.I, "_recipes").Slots.Find(x => x.CurrentItem.Name == item);
+            slot.OnPointerDown(new PointerEventData(null));
+            slot.OnPointerUp(new PointerEventData(null));
+        }
+
+        static void Press(string button) => Part<Button>(button).onClick.Invoke();
+
+        static string Badge => Get<TextMeshProUGUI>(Get<BadgeController>(Object.FindObjectOfType<CraftingButtonController>(), "_badge"), "_counter").text;
+
+        [Fact]
+        public void LearnThenCraftAnItemAndTryWithoutItsItems()
+        {
+            if (Sandbox.Rerun()) return;
+            OpenCrafting();
+            AdsTests.RecordAnalytics();
+            var note = Part<TextMeshProUGUI>("_notificator");
+            Tap("Plank");
+            Press("_learnBtn");
+            Assert.Equal("Not enough learn points", note.text);
+            Assert.False(RpgData.IsLearned("Plank"));
+
+            RpgData.LearnPoints.Set(1);
+            Press("_learnBtn");
+            Assert.True(RpgData.IsLearned("Plank") && On(Part<Button>("_craftBtn")));
+            Assert.Equal(0, RpgData.LearnPoints.Get());
+            Assert.Equal(CraftingUIController.I.UnlearnedRecipesCount.ToString(), Badge);
+
+            Press("_craftBtn");
+            Assert.Equal("Not enough items to craft", note.text);
+            Assert.Equal(new[] { "Show", "Show" }, note.GetComponent<Animator>().Triggers);
+
+            InventoryUIController.I.AddItem("Log", 1, out _);
+            Press("_craftBtn");
+            Assert.Equal(0, InventoryUIController.I.GetItemCount("Log"));
+            Assert.True(Part<GameObject>("_craftingBtnHighlight").activeSelf);
+            EngineHost.Run(2.9f);
+            Assert.Equal(0, InventoryUIController.I.GetItemCount("Plank"));
+            Assert.InRange(Get<Image>(Part<ProgressBar>("_progressBar"), "_progress").fillAmount, 0.9f, 1f);
+            EngineHost.Run(0.2f);
+            Assert.Equal(1, InventoryUIController.I.GetItemCount("Plank"));
+            Assert.False(Part<GameObject>("_craftingBtnHighlight").activeSelf);
+            Assert.Equal(new[] { "craftL_Plank", "craft_Plank" }, FirebaseAnalytics.Events.Select(e => e.Name));
+        }
 
         [Fact]
         public void DetailsShowHeldCountsThenLockLearnOrCraft()
         {
             if (Sandbox.Rerun()) return;
-            CraftingDetailsUIController d = null;
-            TextMeshProUGUI name = null, price = null, level = null, badge = null;
-            Button craft = null, learn = null;
-            Image locked = null;
-            var slots = new RequiredItemSlot[6];
-            Start(s =>
-            {
-                d = GameScene.Add<CraftingDetailsUIController>(GameScene.Window<CraftingUIController>(s.Gui, "Crafting").Root.transform, "Details");
-                Add<Image>(d, "_image");
-                name = Add<TextMeshProUGUI>(d, "_name");
-                Add<TextMeshProUGUI>(d, "_description");
-                Add<TextMeshProUGUI>(d, "_notificator").gameObject.AddComponent<Animator>();
-                price = Add<TextMeshProUGUI>(d, "_pointsPrice");
-                level = Add<TextMeshProUGUI>(d, "_levelReq");
-                locked = Add<Image>(d, "_locked");
-                craft = Add<Button>(d, "_craftBtn");
-                learn = Add<Button>(d, "_learnBtn");
-                for (int i = 0; i < slots.Length; i++)
-                    slots[i] = Required(d.transform);
-                badge = Add<TextMeshProUGUI>(Add<BadgeController>(GameScene.Add<CraftingButtonController>(s.Gui, "CraftingButton"), "_badge"), "_counter");
-            });
+            OpenCrafting();
             var unlearned = CraftingUIController.I.UnlearnedRecipesCount;
-            Assert.Equal(unlearned.ToString(), badge.text);
-            WindowsUIConroller.I.OpenCrafting();
-            EngineHost.Step(0.1f);
+            Assert.Equal(unlearned.ToString(), Badge);
             InventoryUIController.I.AddItem("Log", 2, out _);
             InventoryUIController.I.AddItem("Stone", 1, out _);
 
-            d.ShowDetails(Item("Pickaxe"));
-            Assert.Equal("Pickaxe", name.text);
-            Assert.Equal("2/2", Text(slots[0]));
-            Assert.Equal("<color=\"red\">1</color>/5", Text(slots[1]));
-            Assert.False(On(slots[2]) || On(craft) || On(locked));
-            Assert.True(On(learn));
-            Assert.Equal("1", price.text);
+            Tap("Pickaxe");
+            Assert.Equal("Pickaxe", Part<TextMeshProUGUI>("_name").text);
+            Assert.Equal("2/2", Text(Slots[0]));
+            Assert.Equal("<color=\"red\">1</color>/5", Text(Slots[1]));
+            Assert.False(On(Slots[2]) || On(Part<Button>("_craftBtn")) || On(Part<Image>("_locked")));
+            Assert.True(On(Part<Button>("_learnBtn")));
+            Assert.Equal("1", Part<TextMeshProUGUI>("_pointsPrice").text);
 
             RpgData.LearnBlueprint("Pickaxe");
             RpgData.LearnPoints.Set(RpgData.LearnPoints.Get() + 1);
-            Assert.Equal((unlearned - 1).ToString(), badge.text);
-            d.ShowDetails(Item("Pickaxe"));
-            Assert.True(On(craft));
-            Assert.False(On(learn));
+            Assert.Equal((unlearned - 1).ToString(), Badge);
+            Tap("Pickaxe");
+            Assert.True(On(Part<Button>("_craftBtn")));
+            Assert.False(On(Part<Button>("_learnBtn")));
 
-            d.ShowDetails(Item("Rope"));
-            Assert.Equal("<color=\"red\">0</color>/5", Text(slots[0]));
-            Assert.False(On(slots[1]));
+            Tap("Rope");
+            Assert.Equal("<color=\"red\">0</color>/5", Text(Slots[0]));
+            Assert.False(On(Slots[1]));
 
             RpgData.LearnBlueprint("Axe");
-            d.ShowDetails(Item("Axe"));
-            Assert.Equal("Level 2 required", level.text);
-            Assert.True(On(locked));
-            Assert.False(On(craft) || On(learn));
+            Tap("Axe");
+            Assert.Equal("Level 2 required", Part<TextMeshProUGUI>("_levelReq").text);
+            Assert.True(On(Part<Image>("_locked")));
+            Assert.False(On(Part<Button>("_craftBtn")) || On(Part<Button>("_learnBtn")));
         }
 
         [Fact]
         public void HoldingASlotShowsTheInspectorOnScreenUntilRelease()
         {
             if (Sandbox.Rerun()) return;
-            ItemInspectorUIController inspector = null;
-            RequiredItemSlot required = null;
-            TextMeshProUGUI title = null, desc = null;
-            Start(s =>
-            {
-                s.Gui.parent.gameObject.AddComponent<RectTransform>();
-                inspector = GameScene.Window<ItemInspectorUIController>(s.Gui, "Inspector");
-                inspector.Root.AddComponent<RectTransform>();
-                GameScene.Set(inspector, "waitTime", 0.5f);
-                title = Add<TextMeshProUGUI>(inspector, "_title");
-                desc = Add<TextMeshProUGUI>(inspector, "_description");
-                required = Required(s.Gui);
-            });
-            var data = new PointerEventData(null) { pressEventCamera = new GameObject("Camera").AddComponent<Camera>() };
+            var scene = Program.Start();
+            // The item inspector window, until the scene holds it.
+            scene.Gui.parent.gameObject.AddComponent<RectTransform>();
+            var inspector = GameScene.Window<ItemInspectorUIController>(scene.Gui, "Inspector");
+            inspector.Root.AddComponent<RectTransform>();
+            GameScene.Set(inspector, "waitTime", 0.5f);
+            var title = GameScene.Add<TextMeshProUGUI>(inspector.transform, "Title");
+            var desc = GameScene.Add<TextMeshProUGUI>(inspector.transform, "Description");
+            GameScene.Set(inspector, "_title", title);
+            GameScene.Set(inspector, "_description", desc);
             WindowsUIConroller.I.OpenInventory();
-            var slot = PocketSlot("StoneHatchet");
+            EngineHost.Step();
+            var slot = InventoryUIController.I.PocketContainer.Slots.Find(x => x.HasItem && x.CurrentItem.Name == "StoneHatchet");
+            var data = new PointerEventData(null) { pressEventCamera = new GameObject("Camera").AddComponent<Camera>() };
             var root = inspector.Root;
             slot.OnPointerDown(data);
             EngineHost.Step(0.3f);
@@ -127,7 +151,7 @@ namespace Game.Tests
             slot.OnPointerDown(data);
             EngineHost.Step(0.6f);
             Assert.Equal(new Vector3(0, 400, 0), root.transform.localPosition);
-            PocketSlot(null).OnPointerDown(data);
+            InventoryUIController.I.PocketContainer.Slots.Find(x => !x.HasItem).OnPointerDown(data);
             Assert.False(root.activeSelf);
 
             slot.OnPointerDown(data);
@@ -136,7 +160,10 @@ namespace Game.Tests
             EngineHost.Step(0.6f);
             Assert.False(root.activeSelf);
 
-            required.Init(new RequiredItem { Name = "Rope" }, Item("Rope"), 0);
+            WindowsUIConroller.I.OpenCrafting();
+            EngineHost.Step();
+            Tap("WoodenBow");
+            var required = Slots[1];
             required.OnPointerDown(data);
             Assert.Equal("Rope", title.text);
             Assert.True(root.activeSelf);
