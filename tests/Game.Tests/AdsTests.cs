@@ -7,49 +7,42 @@ using GoogleMobileAds.Api.Mediation.UnityAds;
 using UnityEngine;
 using UnityEngine.UI;
 using Velnotia.Ads;
-using Velnotia.Analytics;
 using Velnotia.Core;
-using Velnotia.Core.Analytics;
+using Velnotia.Core.Ads;
 using Velnotia.Core.Utils;
 using Velnotia.Shop;
 using Velnotia.Storage;
 using Velnotia.UI.Notification;
 using Velnotia.UI.Shop.Offers;
 using Xunit;
-using static Game.Tests.ShopScene;
+using static Game.Tests.ShopPlay;
 using static Game.Tests.Play;
 
 namespace Game.Tests
 {
     public class AdsTests
     {
-        // The program keeps the dummy analytics provider; the Firebase one is put in its place so
-        // the event names can be read.
+        // The config's Firebase provider records from the start; a test reads only its own events.
         internal static void RecordAnalytics()
         {
-            var provider = new FirebaseProvider();
-            provider.Init();
-            typeof(AnalyticsController).GetField("_anProvider", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .SetValue(AppModel.AnController, provider);
+            FirebaseAnalytics.Events.Clear();
         }
-
-        static Button Ok => Get<Button>(NotificationWindowUIController.I, "_okButton");
 
         static string[] Events => FirebaseAnalytics.Events.Select(e => e.Name).ToArray();
 
-        static (ShopScene, Button) Start()
+        static Button Start()
         {
-            var x = ShopScene.Start();
+            Program.Start();
             RecordAnalytics();
-            return (x, x.Offers[IAPSKU.Money1].GetComponent<Button>());
+            return Offer(IAPSKU.Money1).GetComponent<Button>();
         }
 
         [Fact]
         public void FreeVideoGrantsTheOfferRewardThenCoolsDown()
         {
             if (Sandbox.Rerun()) return;
-            var (x, offer) = Start();
-            var badge = x.Button(ShopCategory.Best);
+            var offer = Start();
+            var badge = Button(ShopCategory.Best);
             var before = int.Parse(Label(badge));
             offer.onClick.Invoke();
             Assert.Equal("Coins 1: A bag of coins.", Dialog);
@@ -61,10 +54,10 @@ namespace Game.Tests
             EngineHost.Run(1f);
             Assert.StartsWith("00:02:5", Label(offer, "_timerView"));
             Assert.True(Get<GameObject>(offer.GetComponent<TimedVideoOffer>(), "_timerGO").activeSelf);
-            Assert.Equal((before - 1).ToString(), Label(badge));
+            Assert.Equal(Math.Max(before - 1, 0) + "", Label(badge));
             Assert.InRange(LocalStorage.GetDouble("velnotia_timed_action_video") - DateTime.UtcNow.ToEpochSeconds(), 170, 180);
             // Another ad (a shop category tap shows one) grants nothing more.
-            x.Button(ShopCategory.Best).Button.onClick.Invoke();
+            Button(ShopCategory.Best).Button.onClick.Invoke();
             Assert.Equal(coins, RpgData.Coins.Get());
             offer.onClick.Invoke();
             Assert.False(NotificationWindowUIController.I.Root.activeSelf);
@@ -75,7 +68,7 @@ namespace Game.Tests
         public void DailyLimitAndFailedVideo()
         {
             if (Sandbox.Rerun()) return;
-            var (x, offer) = Start();
+            var offer = Start();
             // Two claims on an earlier day do not count today.
             PlayerPrefs.SetInt("Money1_day", DateTime.Now.DayOfYear - 1);
             PlayerPrefs.SetInt("Money1_times", 2);
@@ -94,11 +87,38 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheConfigsProviderRecordsFromTheStartAndStaysOnAModelUpdate()
+        {
+            if (Sandbox.Rerun()) return;
+            Program.Start();
+            Shop.Open();
+            Assert.Equal("shopOpen", Events.Last());
+            var provider = Get<object>(AppModel.AnController, "_anProvider");
+            AppModel.OnModelUpdated();
+            Assert.Same(provider, Get<object>(AppModel.AnController, "_anProvider"));
+        }
+
+        [Fact]
+        public void AListedTagShowsItsInterstitialAtItsTimeAnUnlistedOneNever()
+        {
+            if (Sandbox.Rerun()) return;
+            Program.Start();
+            var call = 0;
+            var shows = new System.Collections.Generic.List<int>();
+            MyAdsManager.Instance.SetCallback((type, shown) => shows.Add(call));
+            for (call = 1; call <= 16; call++)
+            {
+                AppModel.AdController.ShowInterstitial(AdTags.SettingsOpen);
+                AppModel.AdController.ShowInterstitial(AdTags.InventoryOpen);
+            }
+            Assert.Equal(new[] { 8, 16 }, shows);
+        }
+
+        [Fact]
         public void ProvidersReportAndNameAsWritten()
         {
             if (Sandbox.Rerun()) return;
-            GameScene.Build();
-            EngineHost.Run(0.1f);
+            Program.Start();
             var results = new System.Collections.Generic.List<string>();
             new DummyAdsProvider().ShowRewardedVideo("x", () => results.Add("ok"), results.Add);
 

@@ -4,7 +4,6 @@ using Assets.Scripts.MVVM.Contexts;
 using Example;
 using Slash.Unity.DataBind.Core.Presentation;
 using UnityEngine;
-using Velnotia.Core;
 using Velnotia.Shop;
 using Velnotia.Storage;
 using Xunit;
@@ -13,7 +12,7 @@ namespace Game.Tests
 {
     public class DailyRewardTests
     {
-        // The daily reward window's context holder, as the scene holds it; lastIndex claimed daysAgo.
+        // The start, with lastIndex claimed daysAgo.
         static DailyRewardContext Start(double daysAgo = -1, int lastIndex = -1, bool tutorialDone = true)
         {
             RpgData.ShowTutorial = !tutorialDone;
@@ -22,19 +21,11 @@ namespace Game.Tests
                 LocalStorage.SetLong("lastDailyRewardClaimTime", DateTime.Now.AddDays(-daysAgo).Ticks);
                 LocalStorage.SetInt("lastDailyIndex", lastIndex);
             }
-            ContextHolder holder = null;
-            GameScene.Build(s =>
-            {
-                holder = GameScene.Add<ContextHolder>(s.Gui, "DailyReward");
-                holder.ContextType = typeof(DailyRewardContext).FullName;
-                holder.CreateContext = true;
-            });
-            AppModel.Init();
-            EngineHost.LoadScene("Game");
-            EngineHost.Run(1.9f);
-            Assert.False(((DailyRewardContext)holder.Context).IsOpened);
+            var daily = Program.Start().Root.GetComponentsInChildren<ContextHolder>(true).Select(h => h.Context).OfType<DailyRewardContext>().Single();
+            EngineHost.Run(0.9f);
+            Assert.False(daily.IsOpened);
             EngineHost.Run(0.2f);
-            return (DailyRewardContext)holder.Context;
+            return daily;
         }
 
         static string Last => ShopController.I.InboxItems.Last().ItemName + " x" + ShopController.I.InboxItems.Last().ItemCount;

@@ -6,7 +6,7 @@ using Velnotia.Shop;
 using Velnotia.UI;
 using Velnotia.UI.Shop.Pack;
 using Xunit;
-using static Game.Tests.ShopScene;
+using static Game.Tests.ShopPlay;
 using static Game.Tests.Play;
 
 namespace Game.Tests
@@ -23,29 +23,29 @@ namespace Game.Tests
 
         public void FirstRun()
         {
-            var x = ShopScene.Start();
+            Example.Program.Start();
             var inbox = ShopController.I.InboxItems;
             Assert.Equal(new[] { 0, 1, 2 }, inbox.Select(i => i.Id));
-            Assert.Equal("3", Label(x.Button(ShopCategory.Inbox)));
-            var rows = x.Rows;
+            Assert.Equal("3", Label(Button(ShopCategory.Inbox)));
+            var rows = Rows;
             Assert.Equal(new[] { "10", "3", "1" }, rows.Select(r => Label(r, "_count")));
             Assert.Equal("Wood for crafting and fuel.", Label(rows[0], "_description"));
             Assert.Equal("Simple pack", Label(rows[2], "_description"));
             Assert.Equal(new[] { "Take", "Take", "Open" }, rows.Select(r => Label(r, "Label")));
-            Assert.False(x.InboxEmpty.gameObject.activeSelf);
+            Assert.False(InboxEmpty.gameObject.activeSelf);
 
             Tap(rows[0]);
             EngineHost.Step(0.1f);
-            Assert.Equal(2, x.Rows.Count);
-            Assert.Equal("2", Label(x.Button(ShopCategory.Inbox)));
+            Assert.Equal(2, Rows.Count);
+            Assert.Equal("2", Label(Button(ShopCategory.Inbox)));
             Assert.Contains(InventoryUIController.I.PocketContainer.ItemHolders, h => h.HasItem && h.CurrentItem.Name == "Log" && h.CurrentItem.CurrentInStack == 10);
 
             ShopController.I.AddToInbox("Axe", 20, "");
             var axe = inbox.Last();
             Assert.Equal(3, axe.Id);
-            Assert.Equal("3", Label(x.Button(ShopCategory.Inbox)));
+            Assert.Equal("3", Label(Button(ShopCategory.Inbox)));
             EngineHost.Step(0.1f);
-            var row = x.Rows.Last();
+            var row = Rows.Last();
             Tap(row);
             Assert.InRange(axe.ItemCount, 10, 19);
             Assert.Equal(axe.ItemCount + "", Label(row, "_count"));
@@ -57,9 +57,9 @@ namespace Game.Tests
 
         public void SecondRun()
         {
-            var x = ShopScene.Start();
+            Example.Program.Start();
             Assert.Equal(new[] { 1, 2, 3 }, ShopController.I.InboxItems.Select(i => i.Id));
-            Assert.Equal(3, x.Rows.Count);
+            Assert.Equal(3, Rows.Count);
             ShopController.I.AddToInbox("Stone", 1, "");
             Assert.Equal(4, ShopController.I.InboxItems.Last().Id);
         }
@@ -68,13 +68,13 @@ namespace Game.Tests
         public void TakingAPackOpensItAndBuyMoreGoesToTheStore()
         {
             if (Sandbox.Rerun()) return;
-            var x = ShopScene.Start();
+            Example.Program.Start();
             var pack = AppModel.GameState.PackConfig.GetPack("SimplePack");
             pack.RareChance = 1;
             pack.ExtremelyRareChance = -1;
-            Tap(x.Rows[2]);
+            Tap(Rows[2]);
             EngineHost.Step(0.1f);
-            var o = x.Opener;
+            var o = PackOpenerUIController.I;
             Assert.True(o.Root.activeSelf);
             Assert.Equal("Simple pack", Label(o, "_title"));
             Assert.Equal("1", Label(o));
@@ -96,12 +96,12 @@ namespace Game.Tests
             Assert.True(Get<Component>(o, "_buyButton").gameObject.activeSelf);
             Assert.DoesNotContain(ShopController.I.InboxItems, i => i.ItemName == "SimplePack");
 
-            foreach (var r in x.Rows)
+            foreach (var r in Rows)
                 Tap(r);
             EngineHost.Step(0.1f);
             Assert.Empty(ShopController.I.InboxItems);
-            Assert.Empty(x.Rows);
-            Assert.True(x.InboxEmpty.gameObject.activeSelf);
+            Assert.Empty(Rows);
+            Assert.True(InboxEmpty.gameObject.activeSelf);
 
             Tap(o, "_buyButton");
             Assert.StartsWith("Purchase failed: ", Dialog);
@@ -117,15 +117,28 @@ namespace Game.Tests
         public void ClosingMidOpenStillUsesUpThatPack()
         {
             if (Sandbox.Rerun()) return;
-            var x = ShopScene.Start();
-            Tap(x.Rows[2]);
+            Example.Program.Start();
+            Tap(Rows[2]);
             EngineHost.Step(0.1f);
-            Tap(x.Opener, "_openButton");
+            Tap(PackOpenerUIController.I, "_openButton");
             var added = ShopController.I.InboxItems.Skip(3).ToList();
-            x.Opener.Close();
-            Tap(x.Rows[0]);
+            PackOpenerUIController.I.Close();
+            Tap(Rows[0]);
             EngineHost.Run(5f);
             Assert.Equal(new[] { "WaterBottle" }.Concat(added.Select(i => i.ItemName)), ShopController.I.InboxItems.Select(i => i.ItemName));
+        }
+
+        [Fact]
+        public void ATakeOnTheViewedInboxTabKeepsItsBadgeAtZero()
+        {
+            if (Sandbox.Rerun()) return;
+            Example.Program.Start();
+            Shop.Open(ShopCategory.Inbox);
+            Tap(Rows[0]);
+            Assert.Equal("0", Label(Button(ShopCategory.Inbox)));
+            ShopController.I.AddToInbox("Stone", 1, "");
+            Assert.Equal("1", Label(Button(ShopCategory.Inbox)));
+            Assert.True(Button(ShopCategory.Inbox).BadgeController.gameObject.activeSelf);
         }
 
         static System.Collections.Generic.List<string> Triggers(Component c) => c.GetComponent<Animator>().Triggers;

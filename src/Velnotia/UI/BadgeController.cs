@@ -34,7 +34,7 @@ namespace Velnotia.UI
 
         public void DecValue()
         {
-            UpdateValue(_value - 1);
+            UpdateValue(Math.Max(_value - 1, 0));
         }
     }
 }

@@ -102,7 +102,13 @@ namespace Velnotia.Core.Ads
 
         private bool CanBeShown(AdTags tag)
         {
-            return false;
+            var enabledTag = _adConfig.EnabledAdTags.Find(x => x.TagName == tag.ToString());
+            if (enabledTag == null || _count[enabledTag.TagName]++ < enabledTag.Time)
+            {
+                return false;
+            }
+            _count[enabledTag.TagName] = 1;
+            return true;
         }
 
         /// <summary>

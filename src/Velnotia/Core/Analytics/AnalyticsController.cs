@@ -195,7 +195,7 @@ namespace Velnotia.Core.Analytics
             // The provider name is read before the provider is built so the type check on later
             // updates compares against the current configuration.
             _providerName = GetProviderForPlatform();
-            _anProvider = new Velnotia.Analytics.DummyAnalyticsProvider();
+            _anProvider = (IAnalyticsProvider)System.Activator.CreateInstance(System.Type.GetType(AnProviderType));
             _anProvider.Init();
         }
 

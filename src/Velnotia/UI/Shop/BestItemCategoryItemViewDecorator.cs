@@ -47,8 +47,7 @@ namespace Velnotia.UI.Shop
         /// <param name="state">If true, the video offer is available</param>
         private void OnVideoOfferAvalable(bool state)
         {
-            // Each true call increments the badge and each false call decrements it. A false call
-            // before any true would decrement from the start.
+            // Each true call increments the badge and each false call decrements it, down to 0.
             if(state)
             {
                 _item.IncBadge();
