@@ -60,6 +60,22 @@ namespace UnityEngine
             return null;
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            var result = new List<T>();
+            foreach (var go in EngineHost._objects)
+            {
+                foreach (var component in go._components)
+                {
+                    if (go.activeInHierarchy && component is T found)
+                    {
+                        result.Add(found);
+                    }
+                }
+            }
+            return result.ToArray();
+        }
+
         public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null);
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, null);

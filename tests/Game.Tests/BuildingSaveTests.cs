@@ -1,19 +1,17 @@
-using System.Collections.Generic;
+using System;
 using System.Linq;
 using Example;
 using UltimateSurvival;
 using UltimateSurvival.Building;
 using UnityEngine;
-using Velnotia.SaveStateSystem;
-using Velnotia.SaveStateSystem.Dto;
+using Velnotia.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace Game.Tests
 {
     public class BuildingSaveTests
     {
-        const string File = "Buildings.json";
-
         [Fact]
         public void SavedPiecesComeBackOnTheNextStartEachInTheListOfItsFirstRestorableComponent()
         {
@@ -22,55 +20,52 @@ namespace Game.Tests
             Sandbox.Run(GetType(), nameof(SecondRun), dir);
         }
 
-        static T Piece<T>(T component) where T : Component
+        // A piece of the database, placed as the building plan places it.
+        static GameObject Build(Transform building, string piece)
         {
-            component.gameObject.AddComponent<BuildingPiece>();
-            return component;
+            var go = Object.Instantiate(GameController.Instance.BuildableDatabase.GetGameObject(piece), building);
+            go.name = piece;
+            return go;
         }
 
-        // A wall, a storage box, a campfire at work, a furnace, a construction site, and a box that is
-        // also a campfire.
+        // The starter camp: the campfire gets the start meat, the box logs. A new building: a wall, a
+        // construction site, and a box that is also a campfire. Then the game quits.
         public void FirstRun()
         {
-            BuildingHolder building = null;
-            OneItemInteractable campfire = null;
-            StationTests.Start(s =>
-            {
-                var parent = (building = GameScene.Add<BuildingHolder>(s.Root.transform, "Base")).transform;
-                var wall = GameScene.Add<BuildingPiece>(parent, "Wall").transform;
-                wall.position = new Vector3(1, 2, 3);
-                wall.eulerAngles = new Vector3(0, 90, 0);
-                Piece(GameScene.Add<LootObject>(parent, "Box"));
-                campfire = Piece(StationTests.Station<OneItemInteractable>(parent, "Campfire"));
-                Piece(StationTests.Station<BurnableItemInteractable>(parent, "Furnace"));
-                GameScene.Set(Piece(GameScene.Add<ConstructableItem>(parent, "Site")), "m_RequiredItems", new ConstructableSlotInfo[0]);
-                Piece(StationTests.Station<OneItemInteractable>(parent, "Campfire")).gameObject.AddComponent<LootObject>().name = "CampfireBox";
-            });
-            var save = new BuildableSaveSystem(File) { BuildingHolders = new List<BuildingHolder> { building } };
-            Assert.Empty(save.TryRestoreState().dataList);
+            var player = Program.Start().Player;
+            var camp = Object.FindObjectOfType<BuildingHolder>();
+            Assert.Equal(new[] { "StorageBox", "Campfire", "Furnace" }, camp.Pieces.Select(x => x.Name));
+            camp.GetComponentInChildren<OneItemInteractable>().OnInteract(player, null);
+            StationTests.Put("RawMeat", 5, "Input");
+            GameController.Instance.ItemDatabase.FindItemByName("Log", out ItemData log);
+            CollectionUtils.AddItem(log, 3, camp.GetComponentInChildren<LootObject>().ItemHolders);
 
-            ItemData meat;
-            GameController.Instance.ItemDatabase.FindItemByName("RawMeat", out meat);
-            campfire.InputHolder.TryAddItem(meat, 5, out int added);
+            var building = new GameObject("Base").AddComponent<BuildingHolder>().transform;
+            var wall = Build(building, "Wall").transform;
+            wall.position = new Vector3(1, 2, 3);
+            wall.eulerAngles = new Vector3(0, 90, 0);
+            Build(building, "ConstructionSite");
+            Build(building, "StorageBox").AddComponent<OneItemInteractable>();
             EngineHost.Run(3f, 0.1f);
-            save.SaveState();
+            EngineHost.Quit();
         }
 
         public void SecondRun()
         {
-            StationTests.Start();
-            var building = new BuildableSaveSystem(File).TryRestoreState().dataList.Single();
-            var wall = building.BuildingsHolder.dataList.Single();
-            Assert.Equal("Wall", wall.objName);
-            Assert.Equal(new[] { 1f, 2f, 3f, 90f }, new[] { wall.position.X, wall.position.Y, wall.position.Z, (float)System.Math.Round(wall.rotation.Y, 3) });
-            Assert.Equal(new[] { "Box", "CampfireBox" }, building.StorageBoxesHolder.dataList.Select(x => x.objName));
-            Assert.Equal("Campfire", building.OneItemInteractableHolder.dataList.Single().objName);
-            Assert.Equal("Furnace", building.BurnableItemInteractableHolder.dataList.Single().objName);
-            Assert.Equal("Site", building.ConstructableItemInteractableHolder.dataList.Single().objName);
+            Program.Start();
+            var buildings = Object.FindObjectsOfType<BuildingHolder>();
+            Assert.Equal(new[] { "StorageBox Campfire Furnace", "Wall StorageBox ConstructionSite" },
+                buildings.Select(b => string.Join(" ", b.Pieces.Select(x => x.Name))));
+            Assert.Null(buildings[1].GetComponentInChildren<OneItemInteractable>());
+            var wall = buildings[1].Pieces[0].transform;
+            Assert.Equal(new[] { 1f, 2f, 3f, 90f }, new[] { wall.position.x, wall.position.y, wall.position.z, (float)Math.Round(wall.eulerAngles.y, 3) });
+            Assert.Equal("Log 3", StationTests.Held(buildings[0].GetComponentInChildren<LootObject>().ItemHolders[0]));
+            Assert.Equal(new[] { "StoneHatchet", "WaterBottle" },
+                InventoryUIController.I.PocketContainer.ItemHolders.Where(x => x.HasItem).Select(x => x.CurrentItem.Name));
 
             // The campfire's saved 1.5 s of progress goes on, plus the whole seconds between the starts.
-            var campfire = StationTests.Place<OneItemInteractable, OneItemDto>("Campfire", building.OneItemInteractableHolder.dataList[0])[0];
-            Assert.Equal("RawMeat 5", StationTests.Held(campfire.InputHolder));
+            var campfire = buildings[0].GetComponentInChildren<OneItemInteractable>();
+            Assert.Equal("RawMeat 10", StationTests.Held(campfire.InputHolder));
             Assert.InRange(campfire.Progress.Get(), 0.15f, 0.8f);
         }
     }

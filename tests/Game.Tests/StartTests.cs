@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Velnotia.Storage;
-using Velnotia.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -43,10 +42,9 @@ namespace Game.Tests
             Assert.Contains(StartItems, RunExample());
             Assert.False(RpgData.IsFirstTime);
             Assert.Equal("Cleaver", GameControllerPlayer().EquippedItem.Get().Name);
-            InventoryStorage.I.Save();
         }
 
-        // The saved inventory comes back, and the start items are not given again.
+        // The inventory saved on quit comes back, and the start items are not given again.
         public void SecondRun()
         {
             Assert.Contains(StartItems, RunExample());

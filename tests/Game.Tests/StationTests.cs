@@ -4,13 +4,13 @@ using System.Linq;
 using Example;
 using TMPro;
 using UltimateSurvival;
+using UltimateSurvival.Building;
 using UltimateSurvival.GUISystem;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Velnotia.Core;
+using Velnotia.Core.Utils;
 using Velnotia.Dto;
-using Velnotia.SaveStateSystem;
 using Velnotia.SaveStateSystem.Dto;
 using Velnotia.Storage;
 using Velnotia.UI;
@@ -24,55 +24,12 @@ namespace Game.Tests
     // A one-item step adds 0.05 s a wait, a smelting tick 0.1 s: frames of 0.1 s end one wait each.
     public class StationTests
     {
-        static GameScene Scene;
-
-        public static void Start(Action<GameScene> addMore = null)
+        // Starts the game and interacts with the starter camp's station.
+        static T Open<T>() where T : ProgressInteractableObject
         {
-            Scene = GameScene.Build(s =>
-            {
-                Panel(GameScene.Window<OneItemInteractableUIController>(s.Gui, "OneItem"), "Input", "Result");
-                Panel(GameScene.Window<BurnableItemInteractableUIController>(s.Gui, "Smelting"), "Fuel", "Input", "Result");
-                addMore?.Invoke(s);
-            });
-            AppModel.Init();
-            EngineHost.LoadScene("Game");
-            EngineHost.Run(1f);
-        }
-
-        static void Panel(AbstractUIController ui, params string[] containers)
-        {
-            var root = ui.Root.transform;
-            GameScene.Set(ui, "_title", GameScene.Add<TextMeshProUGUI>(root, "Title"));
-            GameScene.Set(ui, "m_ProgressBar", GameScene.Add<Image>(root, "Bar"));
-            GameScene.Set(ui, "m_timer", GameScene.Add<TextMeshProUGUI>(root, "Timer"));
-            var skip = GameScene.Add<Button>(root, "Skip").gameObject.AddComponent<SkipButtonController>();
-            GameScene.Set(skip, "_amount", GameScene.Add<TextMeshProUGUI>(skip.transform, "Amount"));
-            GameScene.Set(ui, "m_SkipButton", skip);
-            foreach (var name in containers)
-                GameScene.Add<ItemContainer>(root, name);
-        }
-
-        // A station named after its workstation; a smelting one with its fire, sound, light and damage area.
-        public static T Station<T>(Transform parent, string name) where T : ProgressInteractableObject
-        {
-            var station = GameScene.Add<T>(parent, name);
-            GameScene.Set(station, "m_WorkstationName", name);
-            if (station is BurnableItemInteractable)
-            {
-                GameScene.Set(station, "m_Fire", GameScene.Add<ParticleSystem>(station.transform, "Fire"));
-                GameScene.Set(station, "m_FireSource", station.gameObject.AddComponent<AudioSource>());
-                GameScene.Set(station, "m_FireLight", GameScene.Add<Firelight>(station.transform, "Light"));
-                GameScene.Set(station, "m_DamageArea", GameScene.Add<DamageArea>(station.transform, "Damage"));
-            }
-            return station;
-        }
-
-        // Starts the game with the station and interacts with it.
-        static T Open<T>(string name) where T : ProgressInteractableObject
-        {
-            T station = null;
-            Start(s => station = Station<T>(s.Root.transform, name));
-            station.OnInteract(Scene.Player, Scene.Player.GetComponent<FPManager>());
+            var player = Program.Start().Player;
+            var station = UnityEngine.Object.FindObjectOfType<T>();
+            station.OnInteract(player, player.GetComponent<FPManager>());
             return station;
         }
 
@@ -82,7 +39,7 @@ namespace Game.Tests
         }
 
         // Gets the items into the pocket and drags their stack onto the open window's slot.
-        static void Put(string item, int count, string slot)
+        public static void Put(string item, int count, string slot)
         {
             InventoryUIController.I.AddItem(item, count, out count);
             var from = InventoryUIController.I.PocketContainer.Slots.Last(x => x.HasItem && x.CurrentItem.Name == item);
@@ -114,24 +71,11 @@ namespace Game.Tests
             return DateTime.UtcNow.Ticks - (long)(seconds * TimeSpan.TicksPerSecond);
         }
 
-        // Stations placed after the start with their saved data, as a building restore places them.
-        public static T[] Place<T, D>(string name, params D[] data) where T : ProgressInteractableObject, IRestorableItem<D>
-        {
-            var site = new GameObject("Site");
-            site.SetActive(false);
-            var stations = data.Select(x => Station<T>(site.transform, name)).ToArray();
-            for (int i = 0; i < data.Length; i++)
-                stations[i].RestoreData(data[i]);
-            site.SetActive(true);
-            EngineHost.Run(0.2f, 0.1f);
-            return stations;
-        }
-
         [Fact]
         public void OneItemStationTurnsEachThreeBerriesIntoATeaUntilTheInputRunsOut()
         {
             if (Sandbox.Rerun()) return;
-            var campfire = Open<OneItemInteractable>("Campfire");
+            var campfire = Open<OneItemInteractable>();
             var ui = OneItemInteractableUIController.I;
             Assert.True(ui.Root.activeSelf && InventoryUIController.I.Root.activeSelf);
             Assert.Equal("Campfire", Find<TextMeshProUGUI>(ui, "Title").text);
@@ -155,7 +99,7 @@ namespace Game.Tests
             Assert.Equal("BerryTea 2", Held(campfire.OutputHolder));
             Assert.False(campfire.Processing.Active || Find<TextMeshProUGUI>(ui, "Timer").gameObject.activeSelf);
 
-            ui.OpenRecipesBtnAction();
+            Find<Button>(ui, "Recipes").onClick.Invoke();
             var recipes = Find<TextMeshProUGUI>(NotificationWindowUIController.I, "Recipes").text;
             Assert.Contains("1x Raw meat -> Cooked meat", recipes);
             Assert.Contains("3x Berry -> Berry tea", recipes);
@@ -165,7 +109,7 @@ namespace Game.Tests
         public void SkipShowsItsPriceAndFinishesTheItemOnlyWhenTheCoinsHoldIt()
         {
             if (Sandbox.Rerun()) return;
-            var campfire = Open<OneItemInteractable>("Campfire");
+            var campfire = Open<OneItemInteractable>();
             Put("RawMeat", 1, "Input");
             EngineHost.Run(1f, 0.1f);
             var skip = Find<Button>(Window, "Skip");
@@ -190,7 +134,7 @@ namespace Game.Tests
         public void SmeltingStationBurnsEachOreIntoItsProductWhileFuelAndOreLast()
         {
             if (Sandbox.Rerun()) return;
-            var furnace = Open<BurnableItemInteractable>("Furnace");
+            var furnace = Open<BurnableItemInteractable>();
             Assert.True(Window.Root.activeSelf && InventoryUIController.I.Root.activeSelf);
             Assert.Equal("Furnace", Find<TextMeshProUGUI>(Window, "Title").text);
             var fire = furnace.GetComponentInChildren<ParticleSystem>(true);
@@ -221,7 +165,7 @@ namespace Game.Tests
         public void SmeltingStopsWhenTheLastFuelBurnsOutAndAPaidSkipFinishesTheCurrentOre()
         {
             if (Sandbox.Rerun()) return;
-            var furnace = Open<BurnableItemInteractable>("Furnace");
+            var furnace = Open<BurnableItemInteractable>();
             Put("MetalOre", 6, "Input");
             Put("Log", 1, "Fuel");
             EngineHost.Run(40f, 0.1f);
@@ -247,24 +191,34 @@ namespace Game.Tests
         public void RestoreCatchesUpOnTheTimeAwayUpToTheInputOrTheOutputRoom()
         {
             if (Sandbox.Rerun()) return;
-            Start();
             Func<ItemDto, float, double, OneItemDto> meat = (output, elapsed, away) =>
                 new OneItemDto("Campfire", default, default, Item("RawMeat", 5), output, elapsed, SecondsAgo(away));
-            var campfires = Place<OneItemInteractable, OneItemDto>("Campfire",
-                meat(null, 2f, 25.5), meat(null, 0f, 3600), meat(Item("CookedMeat", 18), 0f, 3600));
-            Assert.Equal(new[] { "RawMeat 3", "", "RawMeat 3" }, campfires.Select(x => Held(x.InputHolder)));
-            Assert.Equal(new[] { "CookedMeat 2", "CookedMeat 5", "CookedMeat 20" }, campfires.Select(x => Held(x.OutputHolder)));
-            Assert.InRange(campfires[0].Progress.Get(), 0.7f, 0.71f);
-            Assert.False(campfires[2].Processing.Active);
-
             Func<double, SmeltingStationDto> ore = away => new SmeltingStationDto("Furnace", default, default,
                 Item("Log", 2, "Fuel Time", 20f), Item("MetalOre", 3, "Burn Time", 5f), null, SecondsAgo(away));
-            var furnaces = Place<BurnableItemInteractable, SmeltingStationDto>("Furnace", ore(7.5), ore(3600));
+            var none = new { dataList = new object[0] };
+            FileUtils.SerializeToJson(new { dataList = new[] { new { BuildingsHolder = none, StorageBoxesHolder = none,
+                OneItemInteractableHolder = new { dataList = new[] { meat(null, 2f, 25.1), meat(null, 0f, 3600), meat(Item("CookedMeat", 18), 0f, 3600) } },
+                BurnableItemInteractableHolder = new { dataList = new[] { ore(7.1), ore(3600) } }, ConstructableItemInteractableHolder = none } } },
+                "Buildings.json", true);
+            Program.Start();
+            var building = UnityEngine.Object.FindObjectOfType<BuildingHolder>();
+            var campfires = building.GetComponentsInChildren<OneItemInteractable>();
+            Assert.Equal(new[] { "RawMeat 3", "", "RawMeat 3" }, campfires.Select(x => Held(x.InputHolder)));
+            Assert.Equal(new[] { "CookedMeat 2", "CookedMeat 5", "CookedMeat 20" }, campfires.Select(x => Held(x.OutputHolder)));
+            // 7 s of the third meat done, 1 s more for each whole second that the start itself takes
+            // (up to 2.9 s, with no change in the counts), then 0.7 s in the start's second.
+            Assert.InRange(campfires[0].Progress.Get(), 0.77f, 0.971f);
+            Assert.False(campfires[2].Processing.Active);
+
+            var furnaces = building.GetComponentsInChildren<BurnableItemInteractable>();
             Assert.Equal(new[] { "MetalOre 2", "" }, furnaces.Select(x => Held(x.InputHolder)));
             Assert.Equal(new[] { "MetalFragment 1", "MetalFragment 3" }, furnaces.Select(x => Held(x.OutputHolder)));
             Assert.Equal(new[] { "Log 2", "Log 2" }, furnaces.Select(x => Held(x.FuelHolder)));
-            // 13 s and 5 s of the second log left; the burning one has since used a 0.1 s tick.
-            Assert.Equal(new[] { 12.9, 5 }, furnaces.Select(x => Math.Round(x.FuelHolder.CurrentItem.GetPropertyValue("Fuel Time").Float.Current, 1)));
+            // 13 s (less the start's whole seconds) and 5 s of the second log left; the burning one has
+            // since used nine 0.1 s ticks.
+            var fuel = furnaces.Select(x => Math.Round(x.FuelHolder.CurrentItem.GetPropertyValue("Fuel Time").Float.Current, 1)).ToArray();
+            Assert.InRange(fuel[0], 10.1, 12.1);
+            Assert.Equal(5, fuel[1]);
             Assert.Equal(new[] { true, false }, furnaces.Select(x => x.IsBurning.Get()));
         }
     }

@@ -53,6 +53,16 @@ namespace Velnotia.UI {
             Log.Info("Inventory saved");
         }
 
+        private void OnApplicationPause(bool paused) {
+            if (paused) {
+                Save();
+            }
+        }
+
+        private void OnApplicationQuit() {
+            Save();
+        }
+
         private static List<ItemHolder> EquipmentHolders {
             get { return CharacterUIController.I.ClothHolders.Concat(CharacterUIController.I.ToolsHolders).ToList(); }
         }
