@@ -1,3 +1,4 @@
+using System;
 using Example;
 using I2.Loc;
 using TMPro;
@@ -9,42 +10,20 @@ using Velnotia.Storage;
 using Velnotia.UI;
 using Velnotia.UI.Notification;
 using Xunit;
-using static Example.GameScene;
 
 namespace Game.Tests
 {
     public class SettingsTests
     {
-        SettingsUIController _settings;
-        TMP_Dropdown _language;
-        Slider _sensitivity;
-        GameObject _moreApps;
-        TextMeshProUGUI _audio, _localized;
-        RateUsUIController _rateUs;
+        static SettingsUIController Settings => SettingsUIController.I;
+        static Slider Sensitivity => Play.Get<Slider>(Settings, "m_Sensitivity");
+        static TMP_Dropdown Language => Play.Get<TMP_Dropdown>(Settings, "_language");
 
-        void Start()
-        {
-            GameScene.Build(s =>
-            {
-                Add<PlayerInputUIController>(s.Gui, "PlayerInput");
-                _settings = Window<SettingsUIController>(s.Gui, "Settings");
-                var root = _settings.Root.transform;
-                Set(_settings, "_language", _language = Add<TMP_Dropdown>(root, "Language"));
-                _language.onValueChanged.AddListener(i => _settings.OnDropdownValueChanged());
-                Set(_settings, "_moreApps", _moreApps = Child(root, "MoreApps"));
-                Set(_settings, "m_Sensitivity", _sensitivity = Add<Slider>(root, "Sensitivity"));
-                _audio = Add<TextMeshProUGUI>(Add<Button>(root, "Privacy").transform, "Label");
-                _localized = Add<TextMeshProUGUI>(s.Gui, "Title");
-                _localized.gameObject.AddComponent<Localize>().SetTerm("LogNameKey");
+        static Button Button(string name) => Array.Find(Settings.Root.GetComponentsInChildren<Button>(true), b => b.name == name);
 
-                _rateUs = Window<RateUsUIController>(s.Gui, "RateUs");
-                Set(_rateUs, "m_RateBtn", Add<Button>(_rateUs.Root.transform, "Rate"));
-                Set(_rateUs, "m_CancelBtn", Add<Button>(_rateUs.Root.transform, "Cancel"));
-            });
-            AppModel.Init();
-            EngineHost.LoadScene("Game");
-            EngineHost.Run(0.5f);
-        }
+        static string Label(string button) => Button(button).GetComponentInChildren<TextMeshProUGUI>(true).text;
+
+        static void Tap(string button) => Button(button).onClick.Invoke();
 
         [Fact]
         public void SettingsAreAppliedAndKept()
@@ -56,57 +35,60 @@ namespace Game.Tests
 
         public void FirstRun()
         {
-            Start();
-            Assert.Equal(0.5f, _sensitivity.value);
-            Assert.Equal(0, _language.value);
+            Program.Start();
+            Assert.Equal(0.5f, Sensitivity.value);
+            Assert.Equal(0, Language.value);
 
-            PlayerInputUIController.I.OnSettings();
-            Assert.True(_settings.Root.activeSelf);
-            Assert.False(_moreApps.activeSelf);
-            _sensitivity.value = 0.8f;
+            Settings.Open();
+            Assert.True(Settings.Root.activeSelf);
+            Assert.False(Play.Get<GameObject>(Settings, "_moreApps").activeSelf);
+            Sensitivity.value = 0.8f;
             Assert.Equal(0.5f, RpgData.ControlsSensitivity.Get());
-            _settings.Close();
+            Tap("Close");
             Assert.Equal(0.8f, RpgData.ControlsSensitivity.Get());
 
             // Unmoved, the slider does not overwrite the stored value.
             AppModel.GameState.InGameConfig.IsShowMoreApps = true;
-            PlayerInputUIController.I.OnSettings();
-            Assert.True(_moreApps.activeSelf);
+            Settings.Open();
+            Assert.True(Play.Get<GameObject>(Settings, "_moreApps").activeSelf);
             RpgData.ControlsSensitivity.Set(0.3f);
-            _settings.OnPrivacyAction();
+            Tap("Privacy");
             Assert.Equal(0, PlayerPrefs.GetInt("audio"));
             Assert.Equal(0f, AudioListener.volume);
-            Assert.Equal("音量:关", _audio.text);
-            _settings.Close();
+            Assert.Equal("音量:关", Label("Privacy"));
+            Tap("Close");
             Assert.Equal(0.3f, RpgData.ControlsSensitivity.Get());
             RpgData.ControlsSensitivity.Set(0.8f);
 
-            Assert.Equal("Log", _localized.text);
-            _language.value = 1;
+            Settings.Open();
+            Assert.Equal("OK", Label("Close"));
+            Language.value = 1;
             Assert.Equal("Russian", LocalizationManager.CurrentLanguage);
-            Assert.Equal("Бревно", _localized.text);
+            Assert.Equal("ОК", Label("Close"));
 
-            _settings.OnFacebookAction();
+            Tap("Facebook");
             Assert.Equal("https://www.facebook.com/velnotia", Application.LastOpenedUrl);
-            _settings.OnVkAction();
+            Tap("Vk");
             Assert.Equal("https://vk.com/velnotia", Application.LastOpenedUrl);
-            _settings.OnEmailAction();
+            Tap("Email");
             Assert.Equal("mailto:support@velnotia.example?subject=com.velnotia.survival", Application.LastOpenedUrl);
-            _settings.OnRateUsAction();
+            Tap("RateUs");
             Assert.Equal("market://details?id=com.velnotia.survival", Application.LastOpenedUrl);
         }
 
+        // Sound off is applied at start, not only when tapped.
         public void SecondRun()
         {
-            Start();
-            Assert.Equal(0.8f, _sensitivity.value);
-            Assert.Equal(1, _language.value);
-            Assert.Equal("Бревно", _localized.text);
-            PlayerInputUIController.I.OnSettings();
-            _settings.OnPrivacyAction();
+            Program.Start();
+            Assert.Equal(0f, AudioListener.volume);
+            Assert.Equal(0.8f, Sensitivity.value);
+            Assert.Equal(1, Language.value);
+            Settings.Open();
+            Assert.Equal("ОК", Label("Close"));
+            Tap("Privacy");
             Assert.Equal(1, PlayerPrefs.GetInt("audio"));
             Assert.Equal(1f, AudioListener.volume);
-            Assert.Equal("音量:开", _audio.text);
+            Assert.Equal("音量:开", Label("Privacy"));
         }
 
         // Decline stores consent off and offers the privacy page, which cannot be fetched here;
@@ -115,9 +97,9 @@ namespace Game.Tests
         public void ConsentDialogs()
         {
             if (Sandbox.Rerun()) return;
-            Start();
+            Program.Start();
             var note = NotificationWindowUIController.I;
-            _settings.OnConcentAction();
+            Tap("Consent");
             Assert.Equal("Privacy", Play.Get<TextMeshProUGUI>(note, "_title").text);
             Play.Get<Button>(note, "_cancelButton").onClick.Invoke();
             Assert.False(RpgData.Consent.Get());
@@ -126,7 +108,7 @@ namespace Game.Tests
             Assert.False(note.Root.activeSelf);
             Assert.Null(Application.LastOpenedUrl);
 
-            _settings.OnConcentAction();
+            Tap("Consent");
             Play.Get<Button>(note, "_okButton").onClick.Invoke();
             Assert.True(RpgData.Consent.Get());
             Assert.Equal("Thank you", Play.Get<TextMeshProUGUI>(note, "_title").text);
@@ -134,21 +116,24 @@ namespace Game.Tests
             Assert.False(note.Root.activeSelf);
         }
 
-        // IsGameRated always reads true: level-ups never open the prompt and Rate does nothing;
-        // Cancel closes an opened prompt.
+        // Unrated, a level step opens the prompt once a session; Rate opens the store page, closes
+        // it and stores the game as rated; Cancel closes an opened prompt.
         [Fact]
-        public void RateUsNeverPromptsOnItsOwn()
+        public void RateUsPromptsAtALevelStepUntilRated()
         {
             if (Sandbox.Rerun()) return;
-            Start();
+            var rateUs = Program.Start().RateUs;
+            GameController.LocalPlayer.Level.Set(4);
+            Assert.False(rateUs.Root.activeSelf);
             GameController.LocalPlayer.Level.Set(5);
-            Assert.False(_rateUs.Root.activeSelf);
-            _rateUs.Open();
-            Play.Get<Button>(_rateUs, "m_RateBtn").onClick.Invoke();
-            Assert.True(_rateUs.Root.activeSelf);
-            Assert.Null(Application.LastOpenedUrl);
-            Play.Get<Button>(_rateUs, "m_CancelBtn").onClick.Invoke();
-            Assert.False(_rateUs.Root.activeSelf);
+            Assert.True(rateUs.Root.activeSelf);
+            Play.Get<Button>(rateUs, "m_RateBtn").onClick.Invoke();
+            Assert.False(rateUs.Root.activeSelf);
+            Assert.Equal("market://details?id=com.velnotia.survival", Application.LastOpenedUrl);
+            Assert.True(RpgData.IsGameRated);
+            rateUs.Open();
+            Play.Get<Button>(rateUs, "m_CancelBtn").onClick.Invoke();
+            Assert.False(rateUs.Root.activeSelf);
         }
     }
 }

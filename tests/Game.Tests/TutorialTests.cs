@@ -1,3 +1,4 @@
+using System;
 using Example;
 using TMPro;
 using Ultimate_Survival.Scripts.By_Namespace.UltimateSurvival.Tutorial;
@@ -7,47 +8,33 @@ using UnityEngine.UI;
 using Velnotia.Storage;
 using Velnotia.UI;
 using Xunit;
-using static Example.GameScene;
 
 namespace Game.Tests
 {
     public class TutorialTests
     {
+        TutorialManager _manager;
         IntroTutorialWindow _intro;
         OkTutorialWindow _ok;
         ButtonTutorialWindow _event;
         MobileButton _button;
-        GameObject _tree, _manager;
+        GameObject _tree;
 
-        // Intro block, a block with one hold-the-button event on a tree, and a last block.
+        // The scene's blocks: the intro, a tree with one hold-the-button sub-step, the last block.
         void Start()
         {
-            GameScene.Build(s =>
-            {
-                _intro = Win<IntroTutorialWindow>(s, "Intro");
-                _ok = Win<OkTutorialWindow>(s, "Ok");
-                Add<Button>(_ok.transform, "OkButton");
-                _event = Win<ButtonTutorialWindow>(s, "Event");
-                _button = Add<MobileButton>(s.Gui, "Jump");
-                _tree = Child(s.Root.transform, "Tree");
-                var ev = new TutorialManager.TutorialEvent { m_EventKey = "HoldKey", m_EventDuration = 1f, m_Button = _button, m_EventWindow = _event };
-                var none = new GameObject[0];
-                _manager = Child(s.Root.transform, "Tutorial");
-                Set(_manager.AddComponent<TutorialManager>(), "m_Blocks", new[]
-                {
-                    new TutorialManager.TutorialBlock { m_Key = "IntroKey", m_Window = _intro, m_Objects = none, m_Events = new TutorialManager.TutorialEvent[0] },
-                    new TutorialManager.TutorialBlock { m_Key = "TreeKey", m_Window = _ok, m_Objects = new[] { _tree }, m_Events = new[] { ev } },
-                    new TutorialManager.TutorialBlock { m_Key = "DoneKey", m_Window = _ok, m_Objects = none, m_Events = new TutorialManager.TutorialEvent[0] },
-                });
-            });
-            EngineHost.Step();
+            _manager = Program.Start().Tutorial;
+            var blocks = Play.Get<TutorialManager.TutorialBlock[]>(_manager, "m_Blocks");
+            _intro = (IntroTutorialWindow)blocks[0].m_Window;
+            _ok = (OkTutorialWindow)blocks[1].m_Window;
+            _tree = blocks[1].m_Objects[0];
+            _event = (ButtonTutorialWindow)blocks[1].m_Events[0].m_EventWindow;
+            _button = blocks[1].m_Events[0].m_Button;
         }
 
-        static T Win<T>(GameScene s, string name) where T : MonoBehaviour
+        void Tap(string button)
         {
-            var w = Add<T>(s.Gui, name);
-            Set(w, "m_Text", Add<TextMeshProUGUI>(w.transform, "Text"));
-            return w;
+            Array.Find(_intro.GetComponentsInChildren<Button>(), b => b.name == button).onClick.Invoke();
         }
 
         static void Look(GameObject target)
@@ -76,10 +63,12 @@ namespace Game.Tests
             Start();
             Assert.True(_intro.gameObject.activeSelf);
             Assert.Equal("IntroKey", _intro.GetComponentInChildren<TextMeshProUGUI>().text);
+            Assert.False(_tree.activeSelf);
 
-            _intro.OnClick(true);
+            Tap("Yes");
             Assert.False(_intro.gameObject.activeSelf);
             Assert.True(_ok.gameObject.activeSelf);
+            Assert.True(_tree.activeSelf);
             Look(_tree);
             Assert.False(_event.gameObject.activeSelf); // sub-steps wait for the block's confirm
 
@@ -108,10 +97,12 @@ namespace Game.Tests
             Assert.False(RpgData.ShowTutorial);
         }
 
+        // Done, the manager removes itself at start, and its windows with it.
         public void SecondRun()
         {
             Start();
             Assert.True(_manager == null);
+            Assert.True(_intro == null);
             Assert.False(_intro.gameObject.activeSelf);
         }
 
@@ -120,7 +111,7 @@ namespace Game.Tests
         {
             if (Sandbox.Rerun()) return;
             Start();
-            _intro.OnClick(false);
+            Tap("No");
             EngineHost.Step();
             Assert.True(_manager == null);
             Assert.False(RpgData.ShowTutorial);

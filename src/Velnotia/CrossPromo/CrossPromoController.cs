@@ -322,7 +322,9 @@ namespace Velnotia.CrossPromo
 
         public bool IsAppInstalled(string bundleID)
         {
-            return true;
+            var activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+            var packageManager = activity.Call<AndroidJavaObject>("getPackageManager");
+            return packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", bundleID) != null;
         }
     }
 }

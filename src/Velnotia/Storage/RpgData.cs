@@ -53,11 +53,8 @@ namespace Velnotia.Storage {
             }
         }
         
-        /// <summary>
-        /// Always reads true; the setter only writes the stored flag.
-        /// </summary>
         public static bool IsGameRated {
-            get { return true; }
+            get { return LocalStorage.GetBool("velnotia_is_rated"); }
             set { LocalStorage.SetBool("velnotia_is_rated", value); }
         }
 

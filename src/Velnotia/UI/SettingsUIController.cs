@@ -79,6 +79,7 @@ namespace Velnotia.UI
             }
 
             UpdateAudioButton();
+            AudioListener.volume = PlayerPrefs.GetInt("audio", 1) > 0 ? 1.0f : 0.0f;
         }
 
         public Button audioButton;
