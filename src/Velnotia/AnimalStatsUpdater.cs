@@ -18,6 +18,7 @@ namespace Velnotia
 
         IEnumerator Start()
         {
+            AnimalEnabler.I.StartTracking(gameObject);
             // Waits until the end of the first frame so the other components' Awake and Start have
             // run.
             yield return new WaitForEndOfFrame();
@@ -32,6 +33,11 @@ namespace Velnotia
             _animalVitals.Init(animalDto);
             _aiSettings.Init(animalDto);
             _lootObject.Init(animalDto);
+        }
+
+        void OnDestroy()
+        {
+            AnimalEnabler.I.StopTracking(gameObject);
         }
     }
 }

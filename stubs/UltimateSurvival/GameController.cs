@@ -33,6 +33,14 @@ namespace UltimateSurvival
 		public ItemDatabase ItemDatabase;
 		public BuildableDatabase BuildableDatabase;
 		public CameraConfigDataHolder CameraConfigDataHolder;
+
+		// The asset's day cycle: the time of day runs from 0 (midnight) to 1 over a day of this many seconds.
+		[SerializeField] float m_DayDuration = 600f;
+
+		void Update()
+		{
+			NormalizedTime.Set((NormalizedTime.Get() + Time.deltaTime / m_DayDuration) % 1f);
+		}
 	}
 
 	// Axis values come from the host, which sets them as the player's input.

@@ -17,12 +17,10 @@ namespace Game.Tests
     {
         internal static readonly PointerEventData Data = new PointerEventData(null);
 
+        // Used only by CraftingTests until the crafting piece (which stops using them) is merged.
         internal static void Start(Action<GameScene> addMore = null)
         {
-            GameScene.Build(s =>
-            {
-                addMore?.Invoke(s);
-            });
+            GameScene.Build(addMore);
             AppModel.Init();
             EngineHost.LoadScene("Game");
             EngineHost.Run(1f);
@@ -40,19 +38,14 @@ namespace Game.Tests
             return InventoryUIController.I.PocketContainer.Slots.Find(x => item == null ? !x.HasItem : x.HasItem && x.CurrentItem.Name == item);
         }
 
-        static GameObject Preview(EquipmentUIHolder holder, string item)
+        static GameObject Shown(string name)
         {
-            var go = GameScene.Child(holder.transform, item);
-            GameScene.Set(go.AddComponent<EquipmentUIPreviewElement>(), "m_itemName", item);
-            go.SetActive(false);
-            return go;
+            return Array.Find(CharacterUIController.I.Root.GetComponentsInChildren<Transform>(true), x => x.name == name).gameObject;
         }
 
-        static T Holder<T>(Transform parent, string category) where T : EquipmentUIHolder
+        static void Tap(GameObject window, string button)
         {
-            var holder = GameScene.Add<T>(parent, category);
-            GameScene.Set(holder, "m_requiredCategories", new[] { category });
-            return holder;
+            Array.Find(window.GetComponentsInChildren<UnityEngine.UI.Button>(true), x => x.name == button).onClick.Invoke();
         }
 
         static bool Hinted(Slot slot)
@@ -72,17 +65,8 @@ namespace Game.Tests
         public void ModelLoadsAndWornItemsShowTheirPreviewAndAddDefense()
         {
             if (Sandbox.Rerun()) return;
-            GameObject underwear = null, chest = null, wood = null, backpack = null;
-            Start(s =>
-            {
-                var equipment = GameScene.Add<CharacterEquipment>(s.Gui.GetComponentInChildren<CharacterModelUIHolder>(true).transform, "Equipment").transform;
-                var torso = Holder<UnderwearUIHolder>(equipment, "Torso");
-                underwear = GameScene.Child(torso.transform, "Underwear");
-                GameScene.Set(torso, "m_Underwear", underwear);
-                chest = Preview(torso, "LeatherChestplate");
-                wood = Preview(torso, "WoodChestplate");
-                backpack = Preview(Holder<BackpackUIHolder>(equipment, "Bag"), "Backpack");
-            });
+            Program.Start();
+            GameObject underwear = Shown("Underwear"), chest = Shown("LeatherChestplate"), wood = Shown("WoodChestplate"), backpack = Shown("Backpack");
             var ui = CharacterUIController.I;
             var player = GameController.LocalPlayer;
             Assert.Equal("PlayerModelFemale(Clone)", ui.Root.GetComponentInChildren<CharacterModelUIHolder>(true).transform.GetChild(1).name);
@@ -108,6 +92,9 @@ namespace Game.Tests
             Assert.Equal(5, player.Defense.Get());
 
             Assert.False(RpgData.IsWearingBackPack.Get());
+            InventoryUIController.I.AddItem("WoodenHelmet", 1, out _);
+            Drag(PocketSlot("WoodenHelmet"), ui.Bag.Slots[0]);
+            Assert.False(ui.Bag.Slots[0].HasItem);
             Drag(PocketSlot("Backpack"), ui.Bag.Slots[0]);
             Assert.True(backpack.activeSelf && RpgData.IsWearingBackPack.Get());
 
@@ -127,16 +114,17 @@ namespace Game.Tests
 
         static void Rename(string name)
         {
-            CharacterUIController.I.OnChangePlayerName();
+            Tap(CharacterUIController.I.Root, "Rename");
             NotificationWindowUIController.I.Root.GetComponentInChildren<TMP_InputField>(true).text = name;
-            NotificationWindowUIController.I.Root.GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
+            Tap(NotificationWindowUIController.I.Root, "Ok");
         }
 
         [Fact]
         public void ANewNameIsSavedAndLocksRenamingFor30Days()
         {
             if (Sandbox.Rerun()) return;
-            Start();
+            Program.Start();
+            WindowsUIConroller.I.OpenInventory();
             var old = RpgData.Name.Get();
             Rename("");
             Rename(old);
@@ -150,7 +138,7 @@ namespace Game.Tests
             Assert.False(NotificationWindowUIController.I.Root.activeSelf);
 
             RpgData.NextTimeChangeName = DateTime.UtcNow.AddDays(12.5);
-            CharacterUIController.I.OnChangePlayerName();
+            Tap(CharacterUIController.I.Root, "Rename");
             Assert.Equal("You can change your name in 12 days.", NotificationWindowUIController.I.Root.GetComponentsInChildren<TextMeshProUGUI>()[1].text);
             Assert.Equal("Robinson Crusoe", RpgData.Name.Get());
         }

@@ -42,10 +42,7 @@ namespace Game.Tests
         {
             var updates = 0;
             AppModel.OnModelUpdated += () => updates++;
-            GameScene.Build();
-            AppModel.Init();
-            EngineHost.LoadScene("Game");
-            EngineHost.Run(1f);
+            Program.Start();
             EngineHost.LoadScene("Game");
             EngineHost.Run(0.5f);
             Assert.Equal(1, updates);

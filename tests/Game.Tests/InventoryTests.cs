@@ -7,7 +7,6 @@ using UltimateSurvival.GUISystem;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Velnotia.Core;
 using Velnotia.Storage;
 using Velnotia.UI;
 using Velnotia.UI.Notification;
@@ -20,13 +19,9 @@ namespace Game.Tests
     {
         static InventoryUIController Inv { get { return InventoryUIController.I; } }
 
-        static GameScene Start(System.Action<GameScene> addMore = null)
+        static void Tap(string button)
         {
-            var scene = GameScene.Build(addMore);
-            AppModel.Init();
-            EngineHost.LoadScene("Game");
-            EngineHost.Run(1f);
-            return scene;
+            Inv.Root.GetComponentsInChildren<Button>(true).First(x => x.name == button).onClick.Invoke();
         }
 
         static Slot Select(ItemContainer container, int index)
@@ -44,8 +39,9 @@ namespace Game.Tests
         static void Answer(bool yes)
         {
             Assert.True(NotificationWindowUIController.I.Root.activeSelf);
-            var button = yes ? "Ok" : "Cancel";
-            NotificationWindowUIController.I.Root.GetComponentsInChildren<Button>(true).First(x => x.name == button).onClick.Invoke();
+            var button = NotificationWindowUIController.I.Root.GetComponentsInChildren<Button>(true).First(x => x.name == (yes ? "Ok" : "Cancel"));
+            Assert.Equal(yes ? "Yes" : "No", button.GetComponentInChildren<TextMeshProUGUI>(true).text);
+            button.onClick.Invoke();
             Assert.False(NotificationWindowUIController.I.Root.activeSelf);
         }
 
@@ -53,7 +49,7 @@ namespace Game.Tests
         public void AddsRemovesAndCountsAcrossPocketAndWornBag()
         {
             if (Sandbox.Rerun()) return;
-            Start();
+            Program.Start();
             int added;
             Inv.AddItem("RawMeat", 20, out added);
             Assert.Equal(20, added);
@@ -86,52 +82,53 @@ namespace Game.Tests
         public void SplitDropRemoveAndUseTheSelectedSlot()
         {
             if (Sandbox.Rerun()) return;
-            var player = Start().Player;
+            var player = Program.Start().Player;
+            WindowsUIConroller.I.OpenInventory();
             var pocket = Inv.PocketContainer;
 
             var meat = Select(pocket, 1);
             Inv.AddItem("Stone", 500, out _);
-            Inv.SplitSelectedSlot();
+            Tap("Split");
             Assert.Equal(5, meat.CurrentItem.CurrentInStack);
             RpgData.IsWearingBackPack.Set(true);
-            Inv.SplitSelectedSlot();
+            Tap("Split");
             Assert.Equal(3, meat.CurrentItem.CurrentInStack);
             Assert.Equal("RawMeat 2", Shown(Inv.BagContainer.Slots[0]));
             Assert.False(Inv.GetComponentInChildren<InventoryBottomGroupUIController>(true).gameObject.activeSelf);
 
             player.Thirst.Set(50f);
             var water = Select(pocket, 2);
-            Inv.UseSelectedSlot();
+            Tap("Use");
             Assert.Equal(80f, player.Thirst.Get());
             Assert.Equal("WaterBottle 2", Shown(water));
-            Inv.UseSelectedSlot();
+            Tap("Use");
             Assert.Equal("WaterBottle 2", Shown(water));
             EngineHost.Step(0.2f);
-            Inv.UseSelectedSlot();
+            Tap("Use");
             EngineHost.Step(0.2f);
-            Inv.UseSelectedSlot();
+            Tap("Use");
             Assert.False(water.HasItem);
             Select(pocket, 0);
-            Inv.UseSelectedSlot();
+            Tap("Use");
             Assert.Equal("StoneHatchet ", Shown(pocket.Slots[0]));
 
-            Inv.DropSelectedSlot();
+            Tap("Drop");
             Answer(false);
             Assert.True(pocket.Slots[0].HasItem);
-            Inv.DropSelectedSlot();
+            Tap("Drop");
             Answer(true);
             Assert.False(pocket.Slots[0].HasItem);
 
             Select(pocket, 1);
-            Inv.RemoveSelectedSlot();
+            Tap("Remove");
             Answer(false);
             Assert.Equal(5, Inv.GetItemCount("RawMeat"));
-            Inv.RemoveSelectedSlot();
+            Tap("Remove");
             Answer(true);
             Assert.Equal(2, Inv.GetItemCount("RawMeat"));
 
             Select(CharacterUIController.I.MainTool, 0);
-            Inv.RemoveSelectedSlot();
+            Tap("Remove");
             Answer(true);
             Assert.False(CharacterUIController.I.MainTool.Slots[0].HasItem);
             Assert.Null(player.EquippedItem.Get());
@@ -141,36 +138,24 @@ namespace Game.Tests
         public void BuildSelectedSlotOpensTheFurnitureTab()
         {
             if (Sandbox.Rerun()) return;
-            GameObject building = null, furniture = null, campfire = new GameObject("Campfire"), actions = null;
-            Start(scene =>
-            {
-                var db = ScriptableObject.CreateInstance<BuildableDatabase>();
-                db.Pieces.Add(campfire);
-                scene.Root.GetComponentInChildren<GameController>(true).BuildableDatabase = db;
-                var plan = GameScene.Window<BuildingPlanUIController>(scene.Gui, "BuildingPlan");
-                GameScene.Set(plan, "_closeBtn", GameScene.Add<Button>(plan.Root.transform, "Close"));
-                building = GameScene.Child(plan.Root.transform, "Building");
-                furniture = GameScene.Child(plan.Root.transform, "Furniture");
-                GameScene.Set(plan, "_tabs", new[] { building, furniture });
-                actions = GameScene.Child(scene.Gui, "Actions");
-                GameScene.Set(GameScene.Add<GameActionsUIController>(scene.Gui, "GameActions"), "_actionButtons", actions);
-                GameScene.Set(GameScene.Add<NavigationButtonsUIController>(scene.Gui, "Navigation"), "_buttons", GameScene.Child(scene.Gui, "Buttons"));
-                var level = GameScene.Window<LevelProgressUIController>(scene.Gui, "Level");
-                GameScene.Set(level, "_level", GameScene.Add<TextMeshProUGUI>(level.Root.transform, "Text"));
-                GameScene.Set(level, "_progress", GameScene.Add<Image>(level.Root.transform, "Progress"));
-            });
+            Program.Start();
+            var tabs = Play.Get<GameObject[]>(BuildingPlanUIController.I, "_tabs");
+            GameObject building = tabs[0], furniture = tabs[1];
+            var campfire = MonoSingleton<GameController>.Instance.BuildableDatabase.GetGameObject("Campfire");
+            var actions = Play.Get<GameObject>(GameActionsUIController.I, "_actionButtons");
             Inv.AddItem("Campfire", 1, out _);
             Inv.AddItem("Log", 2, out _);
             Assert.Equal(new[] { "Campfire" }, Inv.GetAllPlacable());
 
             WindowsUIConroller.I.OpenInventory();
             Select(Inv.PocketContainer, 3);
-            Inv.BuildSelectedSlot();
+            Tap("Build");
             Assert.False(Inv.Root.activeSelf);
             Assert.True(BuildingPlanUIController.I.Root.activeSelf);
             Assert.Equal(BuildingPlanUIController.Tab.Furniture, BuildingPlanUIController.I.CurrentTab);
             Assert.True(furniture.activeSelf);
             Assert.False(building.activeSelf);
+            Assert.NotNull(campfire);
             Assert.Same(campfire, BuildingPlanUIController.I.SelectedPiece);
             Assert.False(actions.activeSelf);
         }
@@ -185,7 +170,7 @@ namespace Game.Tests
 
         public void SaveRun()
         {
-            Start();
+            Program.Start();
             RpgData.IsWearingBackPack.Set(true);
             Inv.RemoveItem("RawMeat", 2, out _);
             Inv.AddItem("Log", 3, out _);
@@ -206,7 +191,7 @@ namespace Game.Tests
 
         public void RestoreRun()
         {
-            var player = Start().Player;
+            var player = Program.Start().Player;
             Assert.Equal(3, Inv.GetItemCount("RawMeat"));
             Assert.Equal(900, Inv.GetItemCount("Stone"));
             Assert.Equal(500, Inv.BagContainer.GetItemCount("Stone"));

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts;
 using Example;
 using I2.Loc;
 using Menu;
@@ -9,54 +8,27 @@ using UltimateSurvival;
 using UltimateSurvival.StandardAssets;
 using UnityEngine;
 using UnityEngine.UI;
-using Velnotia.Config;
 using Velnotia.Core;
 using Velnotia.UI;
 using Xunit;
 
 namespace Game.Tests
 {
-    public class Cloud : MonoBehaviour
-    {
-        public static readonly List<Cloud> All = new List<Cloud>();
-        void Awake() { All.Add(this); }
-        void OnDestroy() { All.Remove(this); }
-    }
-
     public class MenuTests
     {
-        static T Add<T>(Transform parent, string name) where T : Component => GameScene.Add<T>(parent, name);
-        static Sprite NewSprite(int w, int h) => Sprite.Create(new Texture2D(w, h), new Rect(0, 0, w, h), new Vector2(0f, 0f));
-        static void Start()
-        {
-            AppModel.Init();
-            EngineHost.LoadScene("Game");
-            EngineHost.Step();
-        }
+        static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
 
         [Fact]
         public void TipsShowALocalizedItem()
         {
             if (Sandbox.Rerun()) return;
-            Transform loading = null;
-            RectTransform hint = null, bg = null;
-            TextMeshProUGUI name = null, desc = null;
-            Image icon = null;
-            GameScene.Build(s =>
-            {
-                loading = GameScene.Child(s.Gui, "Loading").transform;
-                var panel = GameScene.Child(loading, "Panel").transform;
-                panel.localScale = new Vector3(2f, 2f, 1f);
-                hint = Add<RectTransform>(panel, "Tips");
-                hint.gameObject.AddComponent<Image>();
-                bg = Add<RectTransform>(panel, "Img");
-                bg.gameObject.AddComponent<Image>().sprite = NewSprite(1024, 512);
-                var tips = Add<TipsController>(panel, "Tip");
-                GameScene.Set(tips, "_image", icon = Add<Image>(tips.transform, "Icon"));
-                GameScene.Set(tips, "_name", name = Add<TextMeshProUGUI>(tips.transform, "Name"));
-                GameScene.Set(tips, "_description", desc = Add<TextMeshProUGUI>(tips.transform, "Desc"));
-            });
-            Start();
+            var scene = Program.Start();
+            var tips = Find<TipsController>();
+            var loading = tips.transform.parent.parent;
+            var hint = scene.Gui.GetComponentsInChildren<RectTransform>(true).Single(x => x.name == "Tips");
+            var bg = (RectTransform)tips.bg.transform;
+            TextMeshProUGUI name = Play.Get<TextMeshProUGUI>(tips, "_name"), desc = Play.Get<TextMeshProUGUI>(tips, "_description");
+            var icon = Play.Get<Image>(tips, "_image");
             Assert.Same(loading, hint.parent);
             Assert.Equal(new Vector2(1f, 0f), hint.anchorMin);
             Assert.Equal(new Vector2(960f, 480f), bg.sizeDelta);
@@ -70,19 +42,11 @@ namespace Game.Tests
         public void TimeViewFollowsTheClock()
         {
             if (Sandbox.Rerun()) return;
-            TextMeshProUGUI hour = null;
-            Image image = null;
-            Sprite sun = NewSprite(1, 1), moon = NewSprite(1, 1);
-            GameScene.Build(s =>
-            {
-                Add<TimeOfDay>(s.Root.transform, "Sky");
-                var view = Add<TimeViewUIController>(s.Gui, "Time");
-                GameScene.Set(view, "_time", hour = Add<TextMeshProUGUI>(view.transform, "Hour"));
-                GameScene.Set(view, "_image", image = Add<Image>(view.transform, "Icon"));
-                GameScene.Set(view, "_sun", sun);
-                GameScene.Set(view, "_moon", moon);
-            });
-            Start();
+            Program.Start();
+            var view = Find<TimeViewUIController>();
+            var hour = Play.Get<TextMeshProUGUI>(view, "_time");
+            var image = Play.Get<Image>(view, "_image");
+            Sprite sun = Play.Get<Sprite>(view, "_sun"), moon = Play.Get<Sprite>(view, "_moon");
             Assert.Equal("0", hour.text);
             Assert.Same(moon, image.sprite);
             GameController.NormalizedTime.Set(0.25f);
@@ -93,30 +57,27 @@ namespace Game.Tests
             Assert.Same(moon, image.sprite);
         }
 
+        // The asset's day cycle moves the clock: a quarter of a day on, it is 6 and day; a day on, midnight again.
+        [Fact]
+        public void TheClockRunsWithTheDayCycle()
+        {
+            if (Sandbox.Rerun()) return;
+            Program.Start();
+            var hour = Play.Get<TextMeshProUGUI>(Find<TimeViewUIController>(), "_time");
+            EngineHost.Step(150f);
+            Assert.Equal("6", hour.text);
+            Assert.Equal(DayState.SUN, TimeOfDay.Instance.State.Get());
+            EngineHost.Step(450f);
+            Assert.Equal("0", hour.text);
+            Assert.Equal(DayState.MOON, TimeOfDay.Instance.State.Get());
+        }
+
         [Fact]
         public void MenuSceneRuns()
         {
             if (Sandbox.Rerun()) return;
-            var root = new GameObject("Menu");
-            root.SetActive(false);
-            Add<GameController>(root.transform, "GameController").CameraConfigDataHolder =
-                Resources.Load<CameraConfigDataHolder>("Scriptables/CameraConfig");
-            var cam = Add<Camera>(root.transform, "Camera");
-            cam.transform.rotation = Quaternion.AngleAxis(180f, Vector3.up);
-            cam.gameObject.AddComponent<MoveCamera>().speed = 10f;
-            cam.gameObject.AddComponent<CameraConfigBehaviour>();
-            var model = Add<UIElementRorator>(root.transform, "Model");
-            GameScene.Set(model, "m_rotationSpeed", 50f);
-            var box = GameScene.Child(root.transform, "Box").transform;
-            box.localScale = new Vector3(20f, 4f, 10f);
-            var prefabs = GameScene.Child(root.transform, "Prefabs");
-            prefabs.SetActive(false);
-            var spawner = Add<CloudSpawner>(root.transform, "Clouds");
-            GameScene.Set(spawner, "_cloudPrefabs", new[] { Add<Cloud>(prefabs.transform, "Cloud").gameObject });
-            foreach (var f in new (string, object)[] { ("_spawnBox", box), ("_initialCount", 3), ("_minTime", 2f), ("_maxTime", 2f) })
-                GameScene.Set(spawner, f.Item1, f.Item2);
-            root.SetActive(true);
-
+            var scene = MenuScene.Build();
+            var cam = scene.Camera;
             float minX = 0f, maxX = 0f, fov = 60f;
             var clouds = new int[66];
             for (var frame = 1; frame <= 65; frame++)
@@ -135,32 +96,26 @@ namespace Game.Tests
             Assert.Equal(new[] { 3, 3, 4, 2 }, new[] { clouds[1], clouds[29], clouds[32], clouds[65] });
             Assert.Equal(new[] { 0f, 60f, 120f }, cam.layerCullDistances.Take(10).Where((d, i) => i == 0 || i >= 8));
             GameController.InputManager.SetAxis("Mouse X", 0.2f);
-            model.gameObject.SendMessage("OnMouseDrag");
-            Assert.Equal(350f, model.transform.rotation.eulerAngles.y, 1);
+            scene.Model.gameObject.SendMessage("OnMouseDrag");
+            Assert.Equal(350f, scene.Model.transform.rotation.eulerAngles.y, 1);
         }
 
         [Fact]
         public void HudBitsRun()
         {
             if (Sandbox.Rerun()) return;
-            DOF dof = null; ColorCorrection colors = null; ToggleButtonUIBehavior toggle = null; GameObject mark = null;
-            ProgressBar bar = null; Image fill = null; StatsViewItem stat = null; TextMeshProUGUI label = null;
-            GameScene.Build(s =>
-            {
-                var pause = Add<PlayerPauseHandler>(s.Player.transform, "Camera");
-                GameScene.Set(pause, "m_DOF", dof = pause.gameObject.AddComponent<DOF>());
-                GameScene.Set(pause, "m_ColorCorrectionCurves", colors = pause.gameObject.AddComponent<ColorCorrection>());
-                dof.enabled = colors.enabled = false;
-                toggle = Add<ToggleButtonUIBehavior>(s.Gui, "Toggle");
-                GameScene.Set(toggle, "_decorations", new[] { mark = GameScene.Child(toggle.transform, "Mark") });
-                mark.SetActive(false);
-                bar = Add<ProgressBar>(s.Gui, "Bar");
-                GameScene.Set(bar, "_progress", fill = Add<Image>(bar.transform, "Fill"));
-                stat = Add<StatsViewItem>(s.Gui, "Stat");
-                GameScene.Set(stat, "_label", label = Add<TextMeshProUGUI>(stat.transform, "Label"));
-                Add<RunInBg>(s.Root.transform, "Bg");
-            });
-            Start();
+            Program.Start();
+            var pause = Find<PlayerPauseHandler>();
+            DOF dof = pause.GetComponent<DOF>();
+            ColorCorrection colors = pause.GetComponent<ColorCorrection>();
+            var toggle = Find<ToggleButtonUIBehavior>();
+            var mark = Play.Get<GameObject[]>(toggle, "_decorations")[0];
+            var stat = Find<StatsViewItem>();
+            var label = Play.Get<TextMeshProUGUI>(stat, "_label");
+            // A bar of the crafting details; built here until the crafting piece is merged.
+            var bar = GameScene.Add<ProgressBar>(stat.transform.parent, "Bar");
+            var fill = GameScene.Add<Image>(bar.transform, "Fill");
+            GameScene.Set(bar, "_progress", fill);
             Assert.True(Application.runInBackground);
             InventoryUIController.I.Open();
             Assert.True(dof.enabled && colors.enabled);

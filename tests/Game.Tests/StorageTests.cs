@@ -1,9 +1,7 @@
 using System;
 using Example;
 using UltimateSurvival;
-using UnityEngine;
 using UnityEngine.Purchasing;
-using Velnotia.Core;
 using Velnotia.Core.IAP;
 using Velnotia.Core.Utils;
 using Velnotia.Storage;
@@ -13,15 +11,6 @@ namespace Game.Tests
 {
     public class StorageTests
     {
-        static GameScene Start()
-        {
-            var scene = GameScene.Build();
-            AppModel.Init();
-            EngineHost.LoadScene("Game");
-            EngineHost.Run(1f);
-            return scene;
-        }
-
         [Fact]
         public void ProgressIsKeptAcrossARestart()
         {
@@ -37,7 +26,7 @@ namespace Game.Tests
             Assert.True(RpgData.Consent.Get());
             Assert.Equal(1, RpgData.PlayerLevel.Get());
             Assert.Equal(100f, RpgData.Thirst.Get());
-            var scene = Start();
+            var scene = Program.Start();
             Assert.Equal(100, RpgData.Coins.Get());
             Assert.Equal(100f, scene.Player.Health.Current);
             StoreHelper.PurchaseProduct("Money2", ProductType.Consumable);
@@ -48,7 +37,7 @@ namespace Game.Tests
 
         public void SecondRun()
         {
-            var scene = Start();
+            var scene = Program.Start();
             Assert.False(RpgData.IsFirstTime);
             Assert.Equal(350, RpgData.Coins.Get());
             Assert.Equal(70f, scene.Player.Health.Current);

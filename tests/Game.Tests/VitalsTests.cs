@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Firebase.Analytics;
 using Example;
+using Object = UnityEngine.Object;
 using TMPro;
 using UltimateSurvival;
 using UltimateSurvival.GUISystem;
@@ -16,15 +17,6 @@ namespace Game.Tests
 {
     public class VitalsTests
     {
-        internal static PlayerEventHandler StartGame(Action<GameScene> addMore = null)
-        {
-            var scene = GameScene.Build(addMore);
-            AppModel.Init();
-            EngineHost.LoadScene("Game");
-            EngineHost.Run(1f);
-            return scene.Player;
-        }
-
         static Slot PocketSlot(string item)
         {
             return InventoryUIController.I.PocketContainer.Slots.First(s => s.HasItem && s.CurrentItem.Name == item);
@@ -40,7 +32,7 @@ namespace Game.Tests
 
         public void FirstRun()
         {
-            var p = StartGame();
+            var p = Program.Start().Player;
             Assert.True(p.IsStatsInited);
             p.Hunger.Set(40f);
             var meat = PocketSlot("RawMeat");
@@ -53,7 +45,7 @@ namespace Game.Tests
 
         public void SecondRun()
         {
-            var p = StartGame();
+            var p = Program.Start().Player;
             Assert.Equal(new[] { 70f, 50f, 7f, 0.2f }, new[] { p.Health.Current, p.Hunger.Get(), p.Thirst.Get(), p.Stamina.Get() });
         }
 
@@ -61,7 +53,7 @@ namespace Game.Tests
         public void ConsumeNeedsAConsumableAndAPause()
         {
             if (Sandbox.Rerun()) return;
-            var p = StartGame();
+            var p = Program.Start().Player;
             p.Thirst.Set(50f);
             var water = PocketSlot("WaterBottle");
             Assert.True(p.ConsumeItem.Try(water));
@@ -81,15 +73,10 @@ namespace Game.Tests
         public void WarningsShowBelowTheirLimits()
         {
             if (Sandbox.Rerun()) return;
-            GameObject health = null, hunger = null, thirst = null;
             AppModel.GameState.PlayerConfig.MaxHealth = 200;
-            var p = StartGame(s =>
-            {
-                var signs = GameScene.Add<PlayerVitalSigns>(s.Gui, "VitalSigns");
-                GameScene.Set(signs, "_health", health = GameScene.Child(signs.transform, "Health"));
-                GameScene.Set(signs, "_hunger", hunger = GameScene.Child(signs.transform, "Hunger"));
-                GameScene.Set(signs, "_thirst", thirst = GameScene.Child(signs.transform, "Thirst"));
-            });
+            var p = Program.Start().Player;
+            var signs = Object.FindObjectOfType<PlayerVitalSigns>();
+            GameObject health = Play.Get<GameObject>(signs, "_health"), hunger = Play.Get<GameObject>(signs, "_hunger"), thirst = Play.Get<GameObject>(signs, "_thirst");
             p.Hunger.Set(9.9f);
             p.Thirst.Set(9f);
             Assert.Equal(200f, p.Health.MaxHealth);
@@ -105,15 +92,9 @@ namespace Game.Tests
         public void DamageMessageShowsInTheGivenColour()
         {
             if (Sandbox.Rerun()) return;
-            StatsMessageController message = null;
-            var icon = Sprite.Create(new Texture2D(1, 1), new Rect(), new Vector2());
-            StartGame(s =>
-            {
-                message = GameScene.Add<StatsMessageController>(s.Gui, "StatsMessage");
-                GameScene.Set(message, "m_Icon", GameScene.Add<Image>(message.transform, "Icon"));
-                GameScene.Set(message, "m_Text", GameScene.Add<TextMeshProUGUI>(message.transform, "Text"));
-                GameScene.Set(message, "m_ThirstIcon", icon);
-            });
+            Program.Start();
+            var message = Object.FindObjectOfType<StatsMessageController>();
+            var icon = Play.Get<Sprite>(message, "m_ThirstIcon");
             message.Show(StatMessageType.Thirst, new Color(1f, 0f, 0f, 0.3f));
             var text = message.GetComponentInChildren<TextMeshProUGUI>();
             Assert.Equal("You are dying of thirst!", text.text);
@@ -126,7 +107,7 @@ namespace Game.Tests
         public void XpChainsLevelUps()
         {
             if (Sandbox.Rerun()) return;
-            var p = StartGame();
+            var p = Program.Start().Player;
             AdsTests.RecordAnalytics();
             p.Hunger.Set(20f);
             p.ChangeHealth.Try(new HealthEventData(-40f));

@@ -1,13 +1,12 @@
+using System;
 using Example;
 using Menu;
 using TMPro;
 using UltimateSurvival;
-using UltimateSurvival.GUISystem;
 using UnityEngine;
 using UnityEngine.UI;
 using Velnotia.UI;
 using Xunit;
-using static Game.Tests.CharacterTests;
 
 namespace Game.Tests
 {
@@ -15,53 +14,40 @@ namespace Game.Tests
     {
         static bool Shown(AbstractUIController window) => window.Root.activeSelf;
 
+        static void Tap(string button)
+        {
+            Array.Find(PlayerInputUIController.I.Root.GetComponentsInChildren<Button>(true), x => x.name == button).onClick.Invoke();
+        }
+
         [Fact]
         public void ButtonsOpenWindowsAndEachCloseRunsTheChainItsOpenSet()
         {
             if (Sandbox.Rerun()) return;
-            GameObject actions = null, nav = null;
-            Button planClose = null;
-            Image image = null;
-            Start(s =>
-            {
-                GameScene.Window<PlayerInputUIController>(s.Gui, "Input");
-                GameScene.Window<CraftingUIController>(s.Gui, "Crafting");
-                actions = GameScene.Child(s.Gui, "Actions");
-                GameScene.Set(GameScene.Add<GameActionsUIController>(s.Gui, "GameActions"), "_actionButtons", actions);
-                nav = GameScene.Child(s.Gui, "Nav");
-                GameScene.Set(GameScene.Add<NavigationButtonsUIController>(s.Gui, "Navigation"), "_buttons", nav);
-                var level = GameScene.Window<LevelProgressUIController>(s.Gui, "Level");
-                Add<TextMeshProUGUI>(level, "_level");
-                Add<Image>(level, "_progress");
-                level.Root.SetActive(true);
-                planClose = Add<Button>(GameScene.Window<BuildingPlanUIController>(s.Gui, "Plan"), "_closeBtn");
-                var loot = GameScene.Window<LootUIController>(s.Gui, "Loot");
-                Add<ItemContainer>(loot, "_itemContainer", loot.Root.transform);
-                var cons = GameScene.Window<ConstructableUIController>(s.Gui, "Constructable");
-                Add<ItemContainer>(cons, "_itemContainer", cons.Root.transform);
-                image = Add<Image>(cons, "_constructableImage", cons.Root.transform);
-            });
-            var input = PlayerInputUIController.I;
+            Program.Start();
+            var actions = Play.Get<GameObject>(GameActionsUIController.I, "_actionButtons");
+            var nav = Play.Get<GameObject>(NavigationButtonsUIController.I, "_buttons");
+            var planClose = Play.Get<Button>(BuildingPlanUIController.I, "_closeBtn");
+            var image = Play.Get<Image>(ConstructableUIController.I, "_constructableImage");
             var inventory = InventoryUIController.I;
             var character = CharacterUIController.I;
 
-            input.OnOpenInventory();
+            Tap("Inventory");
             Assert.True(Shown(inventory) && Shown(character));
             inventory.CloseBtnAction();
             Assert.False(Shown(inventory) || Shown(character));
 
-            input.OnOpenCrafting();
+            Tap("Crafting");
             Assert.True(Shown(CraftingUIController.I));
             WindowsUIConroller.I.CloseCrafting();
             Assert.False(Shown(CraftingUIController.I));
 
-            input.OnOpenBuildable();
+            Tap("Building");
             Assert.True(Shown(BuildingPlanUIController.I));
             Assert.False(actions.activeSelf || nav.activeSelf || Shown(LevelProgressUIController.I));
             planClose.onClick.Invoke();
             Assert.False(Shown(BuildingPlanUIController.I));
             Assert.True(actions.activeSelf && nav.activeSelf && Shown(LevelProgressUIController.I));
-            input.OnOpenBuildable();
+            Tap("Building");
             GameController.LocalPlayer.Death.Send();
             Assert.False(Shown(BuildingPlanUIController.I));
             Assert.True(actions.activeSelf && nav.activeSelf);
@@ -89,7 +75,7 @@ namespace Game.Tests
             inventory.CloseBtnAction();
             Assert.False(Shown(inventory) || Shown(ConstructableUIController.I));
 
-            input.OnOpenInventory();
+            Tap("Inventory");
             Assert.True(Shown(character));
             Assert.False(Shown(ConstructableUIController.I));
         }

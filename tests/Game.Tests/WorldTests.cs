@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Example;
 using UltimateSurvival;
@@ -10,33 +11,16 @@ namespace Game.Tests
 {
     public class WorldTests
     {
-        static EntityEventHandler Resource(GameScene s, string name, bool destroyOnDeath)
-        {
-            var tree = GameScene.Child(s.Root.transform, name);
-            var entity = tree.AddComponent<EntityEventHandler>();
-            tree.AddComponent<EntityVitals>();
-            var death = tree.AddComponent<RespawnableEntityDeathHandler>();
-            GameScene.Set(death, "m_RespawnTime", 30f);
-            GameScene.Set(death, "m_destroyOnDeath", destroyOnDeath);
-            return entity;
-        }
-
         [Fact]
         public void DeadResourceComesBackAfterItsRespawnTime()
         {
             if (Sandbox.Rerun()) return;
-            EntityEventHandler tree = null, rock = null;
-            VitalsTests.StartGame(s =>
-            {
-                tree = Resource(s, "Tree", false);
-                rock = Resource(s, "Rock", true);
-            });
+            var death = Program.Start().Root.GetComponentInChildren<RespawnableEntityDeathHandler>();
+            var tree = death.Entity;
             tree.ChangeHealth.Try(new HealthEventData(-150f));
-            rock.ChangeHealth.Try(new HealthEventData(-150f));
             Assert.False(tree.gameObject.activeSelf);
             EngineHost.Run(29f);
             Assert.False(tree.gameObject.activeSelf);
-            Assert.True(rock == null);
             EngineHost.Run(1.1f);
             Assert.True(tree.gameObject.activeSelf);
             Assert.Equal(100f, tree.Health.Current);
@@ -45,22 +29,19 @@ namespace Game.Tests
             tree.ChangeHealth.Try(new HealthEventData(-150f));
             EngineHost.Run(10.1f);
             Assert.True(tree.gameObject.activeSelf);
+
+            // A resource that is destroyed on death does not come back.
+            GameScene.Set(death, "m_destroyOnDeath", true);
+            tree.ChangeHealth.Try(new HealthEventData(-150f));
+            EngineHost.Step();
+            Assert.True(tree == null);
         }
 
         [Fact]
         public void AnimalTakesItsStatsFromTheConfig()
         {
             if (Sandbox.Rerun()) return;
-            GameObject raptor = null;
-            VitalsTests.StartGame(s =>
-            {
-                raptor = GameScene.Child(s.Root.transform, "Raptor");
-                raptor.AddComponent<EntityEventHandler>();
-                raptor.AddComponent<EntityVitals>();
-                raptor.AddComponent<AISettings>();
-                GameScene.Set(raptor.AddComponent<AnimalStatsUpdater>(), "_name", "Velociraptor");
-                GameScene.Child(raptor.transform, "Loot").AddComponent<LootObject>().gameObject.SetActive(false);
-            });
+            var raptor = Program.Start().Root.GetComponentInChildren<AnimalStatsUpdater>().gameObject;
             var entity = raptor.GetComponent<EntityEventHandler>();
             Assert.Equal(new[] { 240f, 240f }, new[] { entity.Health.MaxHealth, entity.Health.Current });
             var ai = raptor.GetComponent<AISettings>();
@@ -74,7 +55,9 @@ namespace Game.Tests
         public void AnimalsSwitchByDistanceToThePlayer()
         {
             if (Sandbox.Rerun()) return;
-            var player = VitalsTests.StartGame();
+            var player = Program.Start().Player;
+            // The enabler checks every half second since the scene's animal started; one ran just now.
+            EngineHost.Step();
             var xs = new[] { 10f, 90f, 78f, -78f };
             var animals = xs.Select(x => new GameObject("Animal")).ToArray();
             for (int i = 0; i < xs.Length; i++)
@@ -90,6 +73,24 @@ namespace Game.Tests
             player.transform.position = new Vector3(20f, 0f, 0f);
             EngineHost.Run(0.5f);
             Assert.Equal(new[] { true, true, true, false }, animals.Select(a => a.activeSelf));
+        }
+
+        // The scene's animal is tracked from its start until it is destroyed.
+        [Fact]
+        public void AnimalsTrackThemselvesWhileTheyLive()
+        {
+            if (Sandbox.Rerun()) return;
+            var scene = Program.Start();
+            var raptor = scene.Root.GetComponentInChildren<AnimalStatsUpdater>().gameObject;
+            scene.Player.transform.position = new Vector3(200f, 0f, 0f);
+            EngineHost.Run(0.5f);
+            Assert.False(raptor.activeSelf);
+            scene.Player.transform.position = new Vector3(0f, 0f, 0f);
+            EngineHost.Run(0.5f);
+            Assert.True(raptor.activeSelf);
+            Object.Destroy(raptor);
+            EngineHost.Step();
+            Assert.Empty(Play.Get<List<GameObject>>(AnimalEnabler.I, "_trackedAnimals"));
         }
     }
 }
