@@ -55,7 +55,7 @@ namespace Example
                 Part<TextMeshProUGUI>(required, "_text");
             }
 
-            Part<TextMeshProUGUI>(Part<BadgeController>(Add<CraftingButtonController>(Gui, "CraftingButton"), "_badge"), "_counter");
+            Part<TextMeshProUGUI>(Part<BadgeController>(WindowButton("Crafting").AddComponent<CraftingButtonController>(), "_badge"), "_counter");
         }
     }
 }

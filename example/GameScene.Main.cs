@@ -12,7 +12,7 @@ using Velnotia.UI;
 
 namespace Example
 {
-    // The first scene's the main screen, WindowsUIConroller and its windows, the HUD and the world.
+    // The first scene's main screen, WindowsUIConroller and its windows, the HUD and the world.
     public partial class GameScene
     {
         void AddMainScreen()
@@ -32,6 +32,7 @@ namespace Example
             var navigation = Add<NavigationButtonsUIController>(screen, "Navigation");
             var buttons = Child(navigation.transform, "Buttons").transform;
             Set(navigation, "_buttons", buttons.gameObject);
+            _windowButtons = buttons;
             Tap(buttons, "Inventory", input.OnOpenInventory);
             Tap(buttons, "Crafting", input.OnOpenCrafting);
             Tap(buttons, "Shop", input.OnOpenShop);
@@ -111,6 +112,14 @@ namespace Example
             animal.AddComponent<AISettings>();
             Set(animal.AddComponent<AnimalStatsUpdater>(), "_name", "Velociraptor");
             Child(animal.transform, "Loot").AddComponent<LootObject>().gameObject.SetActive(false);
+        }
+
+        Transform _windowButtons;
+
+        // The main screen's button that opens the named window.
+        GameObject WindowButton(string name)
+        {
+            return System.Array.Find(_windowButtons.GetComponentsInChildren<Button>(true), b => b.name == name).gameObject;
         }
 
         // A sprite of the scene's art, blank here.

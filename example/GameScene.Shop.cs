@@ -14,7 +14,7 @@ using Velnotia.UI.Shop.Pack;
 
 namespace Example
 {
-    // The first scene's the shop window, inbox, pack opener, shop button and daily reward.
+    // The first scene's shop window, inbox, pack opener, shop button and daily reward.
     public partial class GameScene
     {
         // The store's SKUs whose reward is one pack: their offers preview the pack.
@@ -85,7 +85,7 @@ namespace Example
                 OpenerSlot(rewards.transform).gameObject.SetActive(false);
             Set(opener, "_rewardController", rewards);
 
-            var shopButton = Add<ShopButtonController>(Gui, "ShopButton");
+            var shopButton = WindowButton("Shop").AddComponent<ShopButtonController>();
             Set(shopButton, "_badge", ShopTexts(Add<BadgeController>(shopButton.transform, "Badge"), "_counter"));
 
             var daily = Add<ContextHolder>(Gui, "DailyReward");

@@ -17,22 +17,6 @@ namespace Game.Tests
     {
         internal static readonly PointerEventData Data = new PointerEventData(null);
 
-        // Used only by CraftingTests until the crafting piece (which stops using them) is merged.
-        internal static void Start(Action<GameScene> addMore = null)
-        {
-            GameScene.Build(addMore);
-            AppModel.Init();
-            EngineHost.LoadScene("Game");
-            EngineHost.Run(1f);
-        }
-
-        internal static T Add<T>(Component owner, string field, Transform parent = null) where T : Component
-        {
-            var c = GameScene.Add<T>(parent ?? owner.transform, field);
-            GameScene.Set(owner, field, c);
-            return c;
-        }
-
         internal static Slot PocketSlot(string item)
         {
             return InventoryUIController.I.PocketContainer.Slots.Find(x => item == null ? !x.HasItem : x.HasItem && x.CurrentItem.Name == item);

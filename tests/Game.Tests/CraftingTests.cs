@@ -26,11 +26,10 @@ namespace Game.Tests
 
         static RequiredItemSlot[] Slots => Details.GetComponentsInChildren<RequiredItemSlot>(true);
 
-        // The way in from the main screen: its crafting button calls this (PlayerInputUIController.OnOpenCrafting).
+        // The way in from the main screen: its crafting button.
         static void OpenCrafting()
         {
-            Program.Start();
-            WindowsUIConroller.I.OpenCrafting();
+            Object.FindObjectOfType<CraftingButtonController>().GetComponent<Button>().onClick.Invoke();
             EngineHost.Step(0.1f);
         }
 
@@ -49,6 +48,7 @@ namespace Game.Tests
         public void LearnThenCraftAnItemAndTryWithoutItsItems()
         {
             if (Sandbox.Rerun()) return;
+            Program.Start();
             OpenCrafting();
             AdsTests.RecordAnalytics();
             var note = Part<TextMeshProUGUI>("_notificator");
@@ -84,6 +84,7 @@ namespace Game.Tests
         public void DetailsShowHeldCountsThenLockLearnOrCraft()
         {
             if (Sandbox.Rerun()) return;
+            Program.Start();
             OpenCrafting();
             var unlearned = CraftingUIController.I.UnlearnedRecipesCount;
             Assert.Equal(unlearned.ToString(), Badge);
@@ -120,16 +121,10 @@ namespace Game.Tests
         public void HoldingASlotShowsTheInspectorOnScreenUntilRelease()
         {
             if (Sandbox.Rerun()) return;
-            var scene = Program.Start();
-            // The item inspector window, until the scene holds it.
-            scene.Gui.parent.gameObject.AddComponent<RectTransform>();
-            var inspector = GameScene.Window<ItemInspectorUIController>(scene.Gui, "Inspector");
-            inspector.Root.AddComponent<RectTransform>();
-            GameScene.Set(inspector, "waitTime", 0.5f);
-            var title = GameScene.Add<TextMeshProUGUI>(inspector.transform, "Title");
-            var desc = GameScene.Add<TextMeshProUGUI>(inspector.transform, "Description");
-            GameScene.Set(inspector, "_title", title);
-            GameScene.Set(inspector, "_description", desc);
+            Program.Start();
+            var inspector = ItemInspectorUIController.I;
+            var title = Get<TextMeshProUGUI>(inspector, "_title");
+            var desc = Get<TextMeshProUGUI>(inspector, "_description");
             WindowsUIConroller.I.OpenInventory();
             EngineHost.Step();
             var slot = InventoryUIController.I.PocketContainer.Slots.Find(x => x.HasItem && x.CurrentItem.Name == "StoneHatchet");
@@ -160,8 +155,7 @@ namespace Game.Tests
             EngineHost.Step(0.6f);
             Assert.False(root.activeSelf);
 
-            WindowsUIConroller.I.OpenCrafting();
-            EngineHost.Step();
+            OpenCrafting();
             Tap("WoodenBow");
             var required = Slots[1];
             required.OnPointerDown(data);

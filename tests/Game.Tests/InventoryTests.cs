@@ -181,7 +181,7 @@ namespace Game.Tests
             Inv.AddItem("Stone", 900, out _);
             MonoSingleton<InventoryController>.Instance.Database.FindItemByName("LeatherHelmet", out ItemData helmet);
             CharacterUIController.I.Head.ItemHolders[0].SetItem(new SavableItem(helmet));
-            InventoryStorage.I.Save();
+            EngineHost.Quit();
         }
 
         static ItemProperty.Value Fuel()

@@ -112,10 +112,8 @@ namespace Game.Tests
             var mark = Play.Get<GameObject[]>(toggle, "_decorations")[0];
             var stat = Find<StatsViewItem>();
             var label = Play.Get<TextMeshProUGUI>(stat, "_label");
-            // A bar of the crafting details; built here until the crafting piece is merged.
-            var bar = GameScene.Add<ProgressBar>(stat.transform.parent, "Bar");
-            var fill = GameScene.Add<Image>(bar.transform, "Fill");
-            GameScene.Set(bar, "_progress", fill);
+            var bar = Play.Get<ProgressBar>(Play.Get<CraftingDetailsUIController>(CraftingUIController.I, "_details"), "_progressBar");
+            var fill = Play.Get<Image>(bar, "_progress");
             Assert.True(Application.runInBackground);
             InventoryUIController.I.Open();
             Assert.True(dof.enabled && colors.enabled);

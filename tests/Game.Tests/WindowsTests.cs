@@ -52,24 +52,19 @@ namespace Game.Tests
             Assert.False(Shown(BuildingPlanUIController.I));
             Assert.True(actions.activeSelf && nav.activeSelf);
 
-            new GameObject("Box").AddComponent<LootObject>().OnInteract(GameController.LocalPlayer, null);
+            UnityEngine.Object.FindObjectOfType<UltimateSurvival.Building.BuildingHolder>().GetComponentInChildren<LootObject>().OnInteract(GameController.LocalPlayer, null);
             Assert.True(Shown(inventory) && Shown(LootUIController.I));
             Assert.False(Shown(character));
             inventory.CloseBtnAction();
             Assert.False(Shown(inventory) || Shown(LootUIController.I));
 
-            var site = new GameObject("Site").AddComponent<ConstructableItem>();
-            var need = new ConstructableSlotInfo();
-            GameScene.Set(need, "m_name", "Log");
-            GameScene.Set(need, "m_amount", 3);
-            GameScene.Set(site, "m_RequiredItems", new[] { need });
-            MonoSingleton<InventoryController>.Instance.Database.FindItemByName("Log", out ItemData log);
-            GameScene.Set(site, "m_Sprite", log.Icon);
+            // A construction site placed from its template.
+            var site = UnityEngine.Object.Instantiate(GameController.Instance.BuildableDatabase.GetGameObject("ConstructionSite")).GetComponent<ConstructableItem>();
             site.OnInteract(GameController.LocalPlayer, null);
             var slots = ConstructableUIController.I.ItemContainer.Slots;
             Assert.Single(slots);
             Assert.Equal("0/3", slots[0].GetComponentInChildren<TextMeshProUGUI>(true).text);
-            Assert.Same(log.Icon, image.sprite);
+            Assert.Same(Play.Get<Sprite>(site, "m_Sprite"), image.sprite);
             Assert.True(Shown(inventory) && Shown(ConstructableUIController.I));
             Assert.False(Shown(character));
             inventory.CloseBtnAction();
