@@ -50,14 +50,8 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (var go in EngineHost._objects)
-            {
-                if (go.activeInHierarchy && go.GetComponent<T>() is T found)
-                {
-                    return found;
-                }
-            }
-            return null;
+            var found = FindObjectsOfType<T>();
+            return found.Length > 0 ? found[0] : null;
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object
