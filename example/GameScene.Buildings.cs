@@ -26,7 +26,7 @@ namespace Example
             Set(need, "m_name", "Log");
             Set(need, "m_amount", 3);
             Set(site, "m_RequiredItems", new[] { need });
-            Set(site, "m_Sprite", Sprite.Create(new Texture2D(100, 100) { name = "ConstructionSite" }, new Rect(0f, 0f, 100f, 100f), new Vector2(0.5f, 0.5f)));
+            Set(site, "m_Sprite", NewSprite("ConstructionSite", 100, 100));
             Station<OneItemInteractable>(templates.transform, "Campfire");
             Station<BurnableItemInteractable>(templates.transform, "Furnace");
             Add<LootObject>(templates.transform, "StorageBox");

@@ -24,8 +24,8 @@ namespace Example
             // A button whose tap calls the window's handler, as the scene's persistent listener does.
             Button Press(Component details, string field, CraftingUIController window, string handler)
             {
-                var button = Part<Button>(details, field);
-                button.onClick.AddListener((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), window, handler));
+                var button = Tap(details.transform, field, (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), window, handler));
+                Set(details, field, button);
                 button.gameObject.SetActive(false);
                 return button;
             }

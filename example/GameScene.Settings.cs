@@ -2,7 +2,6 @@ using I2.Loc;
 using TMPro;
 using Ultimate_Survival.Scripts.By_Namespace.UltimateSurvival.Tutorial;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using Velnotia.CrossPromo;
 using Velnotia.UI;
@@ -21,24 +20,18 @@ namespace Example
             // Settings: Awake looks up the dropdown "Language" and the audio button "Privacy" by name.
             var settings = Window<SettingsUIController>(Gui, "Settings");
             var root = settings.Root.transform;
-            Button Wired(Transform parent, string name, UnityAction action)
-            {
-                var button = Add<Button>(parent, name);
-                button.onClick.AddListener(action);
-                return button;
-            }
             var language = Add<TMP_Dropdown>(root, "Language");
             language.onValueChanged.AddListener(i => settings.OnDropdownValueChanged());
             Set(settings, "_language", language);
             Set(settings, "_moreApps", Child(root, "MoreApps"));
             Set(settings, "m_Sensitivity", Add<Slider>(root, "Sensitivity"));
-            Add<TextMeshProUGUI>(Wired(root, "Privacy", settings.OnPrivacyAction).transform, "Label");
-            Wired(root, "Consent", settings.OnConcentAction);
-            Wired(root, "Facebook", settings.OnFacebookAction);
-            Wired(root, "Vk", settings.OnVkAction);
-            Wired(root, "Email", settings.OnEmailAction);
-            Wired(root, "RateUs", settings.OnRateUsAction);
-            Add<TextMeshProUGUI>(Wired(root, "Close", settings.Close).transform, "Label").gameObject.AddComponent<Localize>().SetTerm("OkKey");
+            Add<TextMeshProUGUI>(Tap(root, "Privacy", settings.OnPrivacyAction).transform, "Label");
+            Tap(root, "Consent", settings.OnConcentAction);
+            Tap(root, "Facebook", settings.OnFacebookAction);
+            Tap(root, "Vk", settings.OnVkAction);
+            Tap(root, "Email", settings.OnEmailAction);
+            Tap(root, "RateUs", settings.OnRateUsAction);
+            Add<TextMeshProUGUI>(Tap(root, "Close", settings.Close).transform, "Label").gameObject.AddComponent<Localize>().SetTerm("OkKey");
 
             RateUs = Window<RateUsUIController>(Gui, "RateUs");
             Set(RateUs, "m_RateBtn", Add<Button>(RateUs.Root.transform, "Rate"));
@@ -48,8 +41,8 @@ namespace Example
             // Blocks: the intro (Yes/No), a tree to look at whose sub-step is holding the gather button, the end.
             Tutorial = Add<TutorialManager>(Gui, "Tutorial");
             var intro = Add<IntroTutorialWindow>(Tutorial.transform, "Intro");
-            Wired(intro.transform, "Yes", () => intro.OnClick(true));
-            Wired(intro.transform, "No", () => intro.OnClick(false));
+            Tap(intro.transform, "Yes", () => intro.OnClick(true));
+            Tap(intro.transform, "No", () => intro.OnClick(false));
             var ok = Add<OkTutorialWindow>(Tutorial.transform, "Ok");
             Add<Button>(ok.transform, "OkButton");
             var hold = Add<ButtonTutorialWindow>(Tutorial.transform, "Hold");
@@ -81,7 +74,7 @@ namespace Example
             CrossPromo.PlayBtn.image = CrossPromo.PlayBtn.gameObject.AddComponent<Image>();
             CrossPromo.PlayBtnText = Add<TextMeshProUGUI>(CrossPromo.PlayBtn.transform, "Label");
             CrossPromo.OkBtn = Add<Button>(promo.transform, "Ok");
-            Wired(promo.transform, "Close", CrossPromo.CloseWindow);
+            Tap(promo.transform, "Close", CrossPromo.CloseWindow);
         }
     }
 }
