@@ -31,6 +31,7 @@ namespace Example
             }
 
             var crafting = Window<CraftingUIController>(Gui, "Crafting");
+            Tap(crafting.Root.transform, "Close", () => WindowsUIConroller.I.CloseCrafting());
             Part<ItemContainer>(crafting, "_recipes", crafting.Root.transform);
             var details = Part<CraftingDetailsUIController>(crafting, "_details", crafting.Root.transform);
             Part<Image>(details, "_image");

@@ -8,6 +8,7 @@ using UltimateSurvival.StandardAssets;
 using UnityEngine;
 using UnityEngine.UI;
 using Velnotia;
+using Velnotia.Config;
 using Velnotia.UI;
 
 namespace Example
@@ -67,8 +68,10 @@ namespace Example
             var stats = Add<StatsViewItem>(screen, "StatsView");
             Set(stats, "_label", Add<TextMeshProUGUI>(stats.transform, "Label"));
 
-            // The player's camera: its effects are on while the game is paused by a window.
+            // The player's camera, with the config's cull distances: its effects are on while the game is paused by a window.
             var pause = Add<PlayerPauseHandler>(Player.transform, "Camera");
+            pause.gameObject.AddComponent<Camera>();
+            pause.gameObject.AddComponent<CameraConfigBehaviour>();
             Set(pause, "m_DOF", pause.gameObject.AddComponent<DOF>());
             Set(pause, "m_ColorCorrectionCurves", pause.gameObject.AddComponent<ColorCorrection>());
             pause.GetComponent<DOF>().enabled = pause.GetComponent<ColorCorrection>().enabled = false;
@@ -111,7 +114,10 @@ namespace Example
             animal.AddComponent<EntityVitals>();
             animal.AddComponent<AISettings>();
             Set(animal.AddComponent<AnimalStatsUpdater>(), "_name", "Velociraptor");
-            Child(animal.transform, "Loot").AddComponent<LootObject>().gameObject.SetActive(false);
+            var carcass = Child(animal.transform, "Loot");
+            carcass.AddComponent<LootObject>();
+            carcass.SetActive(false);
+            Set(animal.AddComponent<EntityDeathHandler>(), "m_EnableOnDeath", new[] { carcass });
         }
 
         Transform _windowButtons;

@@ -40,6 +40,7 @@ namespace Example
             var t = shop.transform;
             Set(shop, "_purchaseProcess", Child(t, "Process"));
             Set(shop, "_topCoinsButton", Add<Button>(t, "TopCoins"));
+            Tap(shop.Root.transform, "Close", shop.Close);
             var nav = Add<ShopNavigationUIController>(t, "Navigation");
             Set(nav, "_higlighter", Child(nav.transform, "Highlighter"));
             var main = Add<ScrollRect>(t, "Main").gameObject.AddComponent<ShopMainUIContainerController>();
@@ -74,6 +75,7 @@ namespace Example
             var o = opener.transform;
             Set(opener, "_openButton", Add<Button>(o, "Open"));
             Set(opener, "_buyButton", Add<Button>(o, "Buy"));
+            Tap(opener.Root.transform, "Close", opener.Close);
             var common = Child(o, "Common");
             for (var i = 0; i < 3; i++)
                 OpenerSlot(common.transform);
@@ -91,6 +93,11 @@ namespace Example
             var daily = Add<ContextHolder>(Gui, "DailyReward");
             daily.ContextType = typeof(DailyRewardContext).FullName;
             daily.CreateContext = true;
+            // The window's buttons, bound to the context's commands.
+            DailyRewardContext Daily() => (DailyRewardContext)daily.Context;
+            Tap(daily.transform, "Claim", () => Daily().ClaimCmd());
+            Tap(daily.transform, "Double", () => Daily().DoubleCmd());
+            Tap(daily.transform, "Close", () => Daily().CloseWindow());
         }
 
         static T ShopTexts<T>(T c, params string[] fields) where T : Component

@@ -152,6 +152,8 @@ namespace UltimateSurvival
 	public class EntityDeathHandler : EntityBehaviour
 	{
 		[SerializeField] protected bool m_destroyOnDeath;
+		// What the death shows, such as a killed animal's loot.
+		[SerializeField] GameObject[] m_EnableOnDeath = new GameObject[0];
 
 		protected virtual void Start()
 		{
@@ -167,6 +169,8 @@ namespace UltimateSurvival
 		protected virtual void On_Death()
 		{
 			Entity.Death.Send();
+			foreach (var shown in m_EnableOnDeath)
+				shown.SetActive(true);
 			if (m_destroyOnDeath)
 				Destroy(gameObject);
 		}

@@ -30,6 +30,7 @@ namespace UnityEngine.EventSystems
         }
 
         // Read-only in Unity (taken from the press raycast); settable here, as nothing casts rays.
-        public Camera pressEventCamera { get; set; }
+        // A press carries the scene's camera, as the raycast over the canvas gives it.
+        public Camera pressEventCamera { get; set; } = Object.FindObjectOfType<Camera>();
     }
 }

@@ -43,7 +43,9 @@ namespace Game.Tests
             if (Sandbox.Rerun()) return;
             var offer = Start();
             var badge = Button(ShopCategory.Best);
-            var before = int.Parse(Label(badge));
+            // At start the available video counts on the Best tab and on the main screen's shop button.
+            Assert.Equal("1", Label(badge));
+            Assert.Equal("4", Label(MenuBadge));
             offer.onClick.Invoke();
             Assert.Equal("Coins 1: A bag of coins.", Dialog);
             Ok.onClick.Invoke();
@@ -54,7 +56,7 @@ namespace Game.Tests
             EngineHost.Run(1f);
             Assert.StartsWith("00:02:5", Label(offer, "_timerView"));
             Assert.True(Get<GameObject>(offer.GetComponent<TimedVideoOffer>(), "_timerGO").activeSelf);
-            Assert.Equal(Math.Max(before - 1, 0) + "", Label(badge));
+            Assert.Equal("0", Label(badge));
             Assert.InRange(LocalStorage.GetDouble("velnotia_timed_action_video") - DateTime.UtcNow.ToEpochSeconds(), 170, 180);
             // Another ad (a shop category tap shows one) grants nothing more.
             Button(ShopCategory.Best).Button.onClick.Invoke();

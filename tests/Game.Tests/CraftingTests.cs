@@ -128,7 +128,7 @@ namespace Game.Tests
             WindowsUIConroller.I.OpenInventory();
             EngineHost.Step();
             var slot = InventoryUIController.I.PocketContainer.Slots.Find(x => x.HasItem && x.CurrentItem.Name == "StoneHatchet");
-            var data = new PointerEventData(null) { pressEventCamera = new GameObject("Camera").AddComponent<Camera>() };
+            var data = new PointerEventData(null);
             var root = inspector.Root;
             slot.OnPointerDown(data);
             EngineHost.Step(0.3f);

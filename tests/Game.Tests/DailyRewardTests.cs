@@ -4,6 +4,7 @@ using Assets.Scripts.MVVM.Contexts;
 using Example;
 using Slash.Unity.DataBind.Core.Presentation;
 using UnityEngine;
+using UnityEngine.UI;
 using Velnotia.Shop;
 using Velnotia.Storage;
 using Xunit;
@@ -21,12 +22,17 @@ namespace Game.Tests
                 LocalStorage.SetLong("lastDailyRewardClaimTime", DateTime.Now.AddDays(-daysAgo).Ticks);
                 LocalStorage.SetInt("lastDailyIndex", lastIndex);
             }
-            var daily = Program.Start().Root.GetComponentsInChildren<ContextHolder>(true).Select(h => h.Context).OfType<DailyRewardContext>().Single();
+            _window = Program.Start().Root.GetComponentsInChildren<ContextHolder>(true).Single(h => h.Context is DailyRewardContext);
+            var daily = (DailyRewardContext)_window.Context;
             EngineHost.Run(0.9f);
             Assert.False(daily.IsOpened);
             EngineHost.Run(0.2f);
             return daily;
         }
+
+        static ContextHolder _window;
+
+        static void Tap(string button) => _window.GetComponentsInChildren<Button>(true).Single(b => b.name == button).onClick.Invoke();
 
         static string Last => ShopController.I.InboxItems.Last().ItemName + " x" + ShopController.I.InboxItems.Last().ItemCount;
 
@@ -38,12 +44,12 @@ namespace Game.Tests
             Assert.True(daily.IsOpened);
             Assert.True(daily.RewardItems[0].IsCurrent);
             var count = ShopController.I.InboxItems.Count;
-            daily.ClaimCmd();
+            Tap("Claim");
             Assert.Equal("Log x10", Last);
             Assert.Equal(0, LocalStorage.GetInt("lastDailyIndex"));
             Assert.InRange(DateTime.Now.Ticks - LocalStorage.GetLong("lastDailyRewardClaimTime"), 0, TimeSpan.TicksPerSecond);
-            daily.ClaimCmd();
-            daily.DoubleCmd();
+            Tap("Claim");
+            Tap("Double");
             Assert.Equal(count + 1, ShopController.I.InboxItems.Count);
             EngineHost.Run(2.1f);
             Assert.False(daily.IsOpened);
@@ -57,16 +63,18 @@ namespace Game.Tests
             Assert.Equal(new[] { true, false }, daily.RewardItems.Take(2).Select(r => r.IsClaimed));
             Assert.True(daily.RewardItems[1].IsCurrent);
             MyAdsManager.FailNextAd = true;
-            daily.DoubleCmd();
+            Tap("Double");
             Assert.True(daily.ShowError);
             EngineHost.Run(2.4f);
             Assert.True(daily.ShowError);
             EngineHost.Run(0.2f);
             Assert.False(daily.ShowError);
-            daily.DoubleCmd();
+            Tap("Double");
             Assert.Equal("Stone x20", Last);
             Assert.Equal("x20", daily.RewardItems[1].Count);
             Assert.Equal(1, LocalStorage.GetInt("lastDailyIndex"));
+            Tap("Close");
+            Assert.False(daily.IsOpened);
         }
 
         [Fact]

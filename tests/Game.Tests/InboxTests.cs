@@ -122,7 +122,7 @@ namespace Game.Tests
             EngineHost.Step(0.1f);
             Tap(PackOpenerUIController.I, "_openButton");
             var added = ShopController.I.InboxItems.Skip(3).ToList();
-            PackOpenerUIController.I.Close();
+            Close(PackOpenerUIController.I);
             Tap(Rows[0]);
             EngineHost.Run(5f);
             Assert.Equal(new[] { "WaterBottle" }.Concat(added.Select(i => i.ItemName)), ShopController.I.InboxItems.Select(i => i.ItemName));

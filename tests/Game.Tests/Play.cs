@@ -13,5 +13,11 @@ namespace Game.Tests
                 t = t.BaseType;
             return (T)t.GetField(field, flags).GetValue(o);
         }
+
+        // Taps a window's Close button.
+        public static void Close(Velnotia.UI.AbstractUIController window)
+        {
+            System.Array.Find(window.Root.GetComponentsInChildren<UnityEngine.UI.Button>(true), b => b.name == "Close").onClick.Invoke();
+        }
     }
 }

@@ -62,7 +62,7 @@ namespace Game.Tests
         {
             Start();
             Assert.True(_intro.gameObject.activeSelf);
-            Assert.Equal("IntroKey", _intro.GetComponentInChildren<TextMeshProUGUI>().text);
+            Assert.Equal("Welcome, survivor! Shall we go through the basics?", _intro.GetComponentInChildren<TextMeshProUGUI>().text);
             Assert.False(_tree.activeSelf);
 
             Tap("Yes");
@@ -77,7 +77,7 @@ namespace Game.Tests
             Look(null);
             Look(_tree);
             Assert.True(_event.gameObject.activeSelf);
-            Assert.Equal("HoldKey", _event.GetComponentInChildren<TextMeshProUGUI>().text);
+            Assert.Equal("Hold the gather button to chop the tree.", _event.GetComponentInChildren<TextMeshProUGUI>().text);
             Look(null);
             Assert.False(_event.gameObject.activeSelf);
             Look(_tree);
@@ -89,7 +89,7 @@ namespace Game.Tests
             Hold(_button, 1.2f);
             Assert.False(_event.gameObject.activeSelf);
             Assert.True(_ok.gameObject.activeSelf);
-            Assert.Equal("DoneKey", _ok.GetComponentInChildren<TextMeshProUGUI>().text);
+            Assert.Equal("Well done! Now you are ready to survive.", _ok.GetComponentInChildren<TextMeshProUGUI>().text);
             Assert.True(RpgData.ShowTutorial);
 
             _ok.GetComponentInChildren<Button>().onClick.Invoke();

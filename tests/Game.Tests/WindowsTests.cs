@@ -38,8 +38,11 @@ namespace Game.Tests
 
             Tap("Crafting");
             Assert.True(Shown(CraftingUIController.I));
-            WindowsUIConroller.I.CloseCrafting();
+            Play.Close(CraftingUIController.I);
             Assert.False(Shown(CraftingUIController.I));
+            Tap("Shop");
+            Play.Close(Velnotia.UI.Shop.ShopUIController.I);
+            Assert.False(Shown(Velnotia.UI.Shop.ShopUIController.I));
 
             Tap("Building");
             Assert.True(Shown(BuildingPlanUIController.I));

@@ -3,8 +3,10 @@ using System.Linq;
 using Example;
 using UltimateSurvival;
 using UltimateSurvival.AI;
+using UltimateSurvival.GUISystem;
 using UnityEngine;
 using Velnotia;
+using Velnotia.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -49,6 +51,29 @@ namespace Game.Tests
             var meat = raptor.GetComponentInChildren<LootObject>(true).ItemHolders.First(h => h.HasItem);
             Assert.Equal("RawMeat", meat.CurrentItem.Name);
             Assert.Equal(4, meat.CurrentItem.CurrentInStack);
+        }
+
+        // Killed, the animal shows its loot; the player opens it and drags its meat into the pocket.
+        [Fact]
+        public void KilledAnimalsLootIsOpenedAndTaken()
+        {
+            if (Sandbox.Rerun()) return;
+            var raptor = Program.Start().Root.GetComponentInChildren<AnimalStatsUpdater>().GetComponent<EntityEventHandler>();
+            var loot = raptor.GetComponentInChildren<LootObject>(true);
+            raptor.ChangeHealth.Try(new HealthEventData(-100f));
+            Assert.False(loot.gameObject.activeSelf);
+            raptor.ChangeHealth.Try(new HealthEventData(-1000f));
+            Assert.True(loot.gameObject.activeSelf);
+
+            loot.OnInteract(GameController.LocalPlayer, null);
+            Assert.True(LootUIController.I.Root.activeSelf);
+            var meat = Play.Get<ItemContainer>(LootUIController.I, "_itemContainer").Slots[0];
+            var pocket = InventoryUIController.I.PocketContainer;
+            meat.OnBeginDrag(null);
+            pocket.Slots.First(s => !s.HasItem).OnDrop(null);
+            meat.OnEndDrag(null);
+            Assert.False(meat.HasItem);
+            Assert.Equal(9, pocket.GetItemCount("RawMeat"));
         }
 
         [Fact]

@@ -31,6 +31,7 @@ namespace Velnotia.UI.Shop
 		public void Init(ShopMainUIContainerController categoryContainerController)
 		{
 			_categoryContentController = categoryContainerController;
+			UpdateView();
 			var bestItemButton = _navigationButtons.FirstOrDefault(x => x.ShopCategory == ShopCategory.Best);
 			
 			if (bestItemButton != null)

@@ -78,7 +78,6 @@ namespace Velnotia.UI.Shop
 			
 			_shopNavigationUiController.OnButtonClicked += OnNavigationBtnClicked;
 			_shopNavigationUiController.Init(_shopContentController);
-			_shopNavigationUiController.UpdateView();
 
 			_topCoinsButton.onClick.AddListener(OnTopMoneyCkicked);
 
