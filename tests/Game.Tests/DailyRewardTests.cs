@@ -4,7 +4,6 @@ using Assets.Scripts.MVVM.Contexts;
 using Example;
 using Slash.Unity.DataBind.Core.Presentation;
 using UnityEngine;
-using UnityEngine.UI;
 using Velnotia.Shop;
 using Velnotia.Storage;
 using Xunit;
@@ -32,7 +31,7 @@ namespace Game.Tests
 
         static ContextHolder _window;
 
-        static void Tap(string button) => _window.GetComponentsInChildren<Button>(true).Single(b => b.name == button).onClick.Invoke();
+        static void Tap(string button) => Play.Press(_window.gameObject, button);
 
         static string Last => ShopController.I.InboxItems.Last().ItemName + " x" + ShopController.I.InboxItems.Last().ItemCount;
 

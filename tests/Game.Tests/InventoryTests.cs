@@ -6,7 +6,6 @@ using UltimateSurvival;
 using UltimateSurvival.GUISystem;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 using Velnotia.Storage;
 using Velnotia.UI;
 using Velnotia.UI.Notification;
@@ -21,7 +20,7 @@ namespace Game.Tests
 
         static void Tap(string button)
         {
-            Inv.Root.GetComponentsInChildren<Button>(true).First(x => x.name == button).onClick.Invoke();
+            Play.Press(Inv.Root, button);
         }
 
         static Slot Select(ItemContainer container, int index)
@@ -39,7 +38,7 @@ namespace Game.Tests
         static void Answer(bool yes)
         {
             Assert.True(NotificationWindowUIController.I.Root.activeSelf);
-            var button = NotificationWindowUIController.I.Root.GetComponentsInChildren<Button>(true).First(x => x.name == (yes ? "Ok" : "Cancel"));
+            var button = Play.ButtonIn(NotificationWindowUIController.I.Root, yes ? "Ok" : "Cancel");
             Assert.Equal(yes ? "Yes" : "No", button.GetComponentInChildren<TextMeshProUGUI>(true).text);
             button.onClick.Invoke();
             Assert.False(NotificationWindowUIController.I.Root.activeSelf);

@@ -14,10 +14,21 @@ namespace Game.Tests
             return (T)t.GetField(field, flags).GetValue(o);
         }
 
+        // The named button under a scene object, shown or not.
+        public static UnityEngine.UI.Button ButtonIn(UnityEngine.GameObject root, string name)
+        {
+            return System.Array.Find(root.GetComponentsInChildren<UnityEngine.UI.Button>(true), b => b.name == name);
+        }
+
+        public static void Press(UnityEngine.GameObject root, string button)
+        {
+            ButtonIn(root, button).onClick.Invoke();
+        }
+
         // Taps a window's Close button.
         public static void Close(Velnotia.UI.AbstractUIController window)
         {
-            System.Array.Find(window.Root.GetComponentsInChildren<UnityEngine.UI.Button>(true), b => b.name == "Close").onClick.Invoke();
+            Press(window.Root, "Close");
         }
     }
 }

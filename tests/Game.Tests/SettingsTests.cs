@@ -1,4 +1,3 @@
-using System;
 using Example;
 using I2.Loc;
 using TMPro;
@@ -19,7 +18,7 @@ namespace Game.Tests
         static Slider Sensitivity => Play.Get<Slider>(Settings, "m_Sensitivity");
         static TMP_Dropdown Language => Play.Get<TMP_Dropdown>(Settings, "_language");
 
-        static Button Button(string name) => Array.Find(Settings.Root.GetComponentsInChildren<Button>(true), b => b.name == name);
+        static Button Button(string name) => Play.ButtonIn(Settings.Root, name);
 
         static string Label(string button) => Button(button).GetComponentInChildren<TextMeshProUGUI>(true).text;
 

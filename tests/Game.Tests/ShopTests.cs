@@ -60,7 +60,7 @@ namespace Game.Tests
             ShopController.I.AddToInbox("Stone", 2, "");
             Assert.Equal("1", Label(Button(ShopCategory.Inbox)));
             Assert.Equal(1 + best + "", Label(MenuBadge));
-            InventoryUIController.I.Root.GetComponentsInChildren<Button>(true).First(b => b.name == "Money").onClick.Invoke();
+            Press(InventoryUIController.I.Root, "Money");
             Assert.Equal(new[] { 0f, 1f, 0f }, Categories.Select(c => Content(c).CanvasGroup.alpha));
 
             var money = Offer(IAPSKU.Money2);

@@ -1,4 +1,3 @@
-using System;
 using Example;
 using TMPro;
 using Ultimate_Survival.Scripts.By_Namespace.UltimateSurvival.Tutorial;
@@ -34,7 +33,7 @@ namespace Game.Tests
 
         void Tap(string button)
         {
-            Array.Find(_intro.GetComponentsInChildren<Button>(), b => b.name == button).onClick.Invoke();
+            Play.Press(_intro.gameObject, button);
         }
 
         static void Look(GameObject target)

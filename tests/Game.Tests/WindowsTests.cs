@@ -1,4 +1,3 @@
-using System;
 using Example;
 using Menu;
 using TMPro;
@@ -16,7 +15,7 @@ namespace Game.Tests
 
         static void Tap(string button)
         {
-            Array.Find(PlayerInputUIController.I.Root.GetComponentsInChildren<Button>(true), x => x.name == button).onClick.Invoke();
+            Play.Press(PlayerInputUIController.I.Root, button);
         }
 
         [Fact]
