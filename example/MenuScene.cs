@@ -39,7 +39,6 @@ namespace Example
             GameScene.Add<GameController>(root, "GameController").CameraConfigDataHolder =
                 Resources.Load<CameraConfigDataHolder>("Scriptables/CameraConfig");
             scene.Camera = GameScene.Add<Camera>(root, "Camera");
-            scene.Camera.transform.rotation = Quaternion.AngleAxis(180f, Vector3.up);
             scene.Camera.gameObject.AddComponent<MoveCamera>().speed = 10f;
             scene.Camera.gameObject.AddComponent<CameraConfigBehaviour>();
             scene.Model = GameScene.Add<UIElementRorator>(root, "Model");

@@ -17,10 +17,10 @@ public class MoveCamera : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (transform.position.x >= 54f) {
-			Direction = true;
+			Direction = false;
 		}
 		if (transform.position.x <= -54f) {
-			Direction = false;
+			Direction = true;
 		}
 		// Starts with Direction true, and flips only when x reaches 54 or -54.
 		if (Direction == true) {

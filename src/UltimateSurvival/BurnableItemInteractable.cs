@@ -125,12 +125,12 @@ namespace UltimateSurvival
 		private float CalculateOutputTime(ItemData inputItemData, ItemDto itemDto)
 		{
 			// Room left in the output stack times inputs per output gives the inputs needed to
-			// fill it: stack 20, 5 held, 2 per output gives 30.
+			// fill it: stack 20, 5 held, 2 per output gives 30. A full stack gives no time.
 			var remained = _resultItemData.StackSize - (_restoreData.LootItem != null ? _restoreData.LootItem.ItemCount : 0);
 			var itemCountByStack = remained * _resultItemData.MadableRecipe.RequiredItems[0].Amount;
 
 			ItemProperty.Value inputProperty = inputItemData.PropertyValues.Single(x => x.Name == m_InputProperyName);
-			return (itemCountByStack-1) * inputProperty.Float.Current + itemDto.GetPropertyValueByName(m_InputProperyName);
+			return Math.Max(0f, (itemCountByStack-1) * inputProperty.Float.Current + itemDto.GetPropertyValueByName(m_InputProperyName));
 		}
 
 		private void UpdateItemDtoCount(ItemDto itemDto, ItemData itemData, string propertyName, float slotTime, float simulationTime)
@@ -188,7 +188,7 @@ namespace UltimateSurvival
         
         void On_HolderUpdated(ItemHolder holder)
         {
-	        if (InputHolder.HasItem)
+	        if (InputHolder.HasItem && InputHolder.CurrentItem.HasProperty(m_WorkstationName))
 	        {
 		        var item = InputHolder.CurrentItem;
 		        Database database = GameController.Instance.ItemDatabase;

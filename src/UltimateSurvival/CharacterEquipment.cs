@@ -39,8 +39,8 @@ namespace UltimateSurvival
 		}
 
 		/// <summary>
-		/// Stops at the first preview holder that shows or clears the change, so at most one
-		/// handles it.
+		/// Stops at the first preview holder that shows the item or clears an emptied slot, so at
+		/// most one handles it.
 		/// </summary>
 		private void On_EquipmentChanged(ItemHolder holder)
 		{

@@ -56,7 +56,7 @@ namespace UltimateSurvival
 		/// <summary>
 		/// For an allowed item, shows the child preview named like the item and hides the rest.
 		/// Otherwise it hides the active piece only if that piece belongs to this holder. Returns
-		/// whether this holder handled the change.
+		/// whether this holder handled the change: it showed the item, or cleared an emptied slot.
 		/// </summary>
 		public bool TryConfigureEquipmentPreview(ItemHolder holder)
 		{
@@ -79,7 +79,8 @@ namespace UltimateSurvival
 			else if ((_categoryActivePiece != null) && (_categoryActivePiece.CorrespondingHolder == holder))
 			{
 				DisableActivePiece();
-				wasChanged = true;
+				// An item this holder does not allow may still be shown by another one.
+				wasChanged = !holder.HasItem;
 			}
 			return wasChanged;
 		}

@@ -127,24 +127,25 @@ namespace UltimateSurvival
             int resOutPut = tmp * _resultItemData.MadableRecipe.RequiredItems[0].Amount;
 
             // Same shape as CalculateTime. With room 5, amount 2, duration 5 and elapsed 1 this
-            // gives 9 * 5 + 5 - 1 = 49.
-            return ((resOutPut - 1) * _resultItemData.MadableRecipe.Duration) + _resultItemData.MadableRecipe.Duration - elapsedTime;
+            // gives 9 * 5 + 5 - 1 = 49; a full stack gives 0.
+            return Math.Max(0f, ((resOutPut - 1) * _resultItemData.MadableRecipe.Duration) + _resultItemData.MadableRecipe.Duration - elapsedTime);
         }
 
         private void UpdateItemDtoCount(ItemDto itemDto, float slotTime, float simulationTime)
         {
             float recipeTime = _resultItemData.MadableRecipe.Duration;
+            int amount = _resultItemData.MadableRecipe.RequiredItems[0].Amount;
             // Time still left over after the catch-up. The whole multiples of the recipe duration
-            // become the remaining count.
+            // are the products left, each taking the recipe's amount of input items.
             float diff = slotTime - simulationTime;
             int count = (int)diff / (int)recipeTime;
             int elapsed = (int)diff % (int)recipeTime;
-            itemDto.ItemCount = count;
+            itemDto.ItemCount = count * amount;
             float elapsedTime = 0f;
             if (elapsed != 0)
             {
-                itemDto.ItemCount += 1;
-                // A remainder means one more unit is partly done. Example: diff 11, duration 5
+                itemDto.ItemCount += amount;
+                // A remainder means one more product is partly done. Example: diff 11, duration 5
                 // gives count 2 plus 1, and elapsed (1 - 0.2) * 5 = 4.
                 elapsedTime = (1f - (diff / recipeTime - count)) * recipeTime;
             }
@@ -229,7 +230,7 @@ namespace UltimateSurvival
         }
         private void On_InputHolderUpdated(ItemHolder holder)
         {
-            if (holder.HasItem)
+            if (holder.HasItem && holder.CurrentItem.HasProperty(m_WorkstationName))
             {
                 // The input item's property named after this workstation holds the product's item
                 // name.

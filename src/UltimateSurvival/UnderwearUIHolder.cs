@@ -17,7 +17,7 @@ namespace UltimateSurvival
 			{
 				m_Underwear.SetActive(false);
 			}
-			else
+			else if (m_Underwear)
 			{
 				m_Underwear.SetActive(true);
 			}
@@ -26,7 +26,8 @@ namespace UltimateSurvival
 		
 		protected override void DisableActivePiece()
 		{
-			m_Underwear.SetActive(true);
+			if (m_Underwear)
+				m_Underwear.SetActive(true);
 			base.DisableActivePiece();
 		}
 	}

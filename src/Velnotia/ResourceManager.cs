@@ -17,7 +17,7 @@ namespace Velnotia
 
 		private const string PrefabFolder = "Prefabs";
 		
-		private Dictionary<string, Object> _cache = new Dictionary<string, Object>();
+		private Dictionary<(string, System.Type), Object> _cache = new Dictionary<(string, System.Type), Object>();
 
 		public T LoadScriptableObject<T>(string resourceName) where T : Object
 		{
@@ -45,14 +45,14 @@ namespace Velnotia
 		}
 
 		/// <summary>
-		/// With cache set, a later call for the same path returns the stored object, so the cache
-		/// can hold several types under one path. Failed loads are never cached and return null.
+		/// With cache set, a later call for the same path and type returns the stored object; the
+		/// cache holds one entry per type under a path. Failed loads are never cached and return null.
 		/// </summary>
 		public T Load<T>(string path, bool cache = false) where T : Object
 		{
-            if (cache && _cache.ContainsKey(path))
+            if (cache && _cache.ContainsKey((path, typeof(T))))
             {
-                return (T) _cache[path];
+                return (T) _cache[(path, typeof(T))];
             }
 
 		    T p = Resources.Load<T>(path);
@@ -64,7 +64,7 @@ namespace Velnotia
 
 		    if (cache)
 		    {
-		        _cache[path] = p;
+		        _cache[(path, typeof(T))] = p;
 		    }
 
 		    return p;

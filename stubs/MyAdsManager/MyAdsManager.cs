@@ -18,7 +18,18 @@ public class MyAdsManager
     // Test hook: the next ad asked for fails (and none is available) until one has failed.
     public static bool FailNextAd;
 
+    // Test hook: the next ad asked for keeps playing, and reports its result at FinishHeldAd.
+    public static bool HoldNextAd;
+
     private Action<eMyAdsTypes, bool> _callback;
+    private Action _held;
+
+    public static void FinishHeldAd()
+    {
+        var held = Instance._held;
+        Instance._held = null;
+        held?.Invoke();
+    }
 
     public void SetCallback(Action<eMyAdsTypes, bool> callback)
     {
@@ -50,6 +61,12 @@ public class MyAdsManager
         bool result = !FailNextAd;
         FailNextAd = false;
         Debug.Log($"[MyAdsManager] {type} {arg}: {(result ? "shown" : "failed")}");
+        if (HoldNextAd)
+        {
+            HoldNextAd = false;
+            _held = () => _callback?.Invoke(type, result);
+            return;
+        }
         _callback?.Invoke(type, result);
     }
 }

@@ -83,7 +83,7 @@ namespace UnityEngine.Networking
         internal static void Forget() => _pending.Clear();
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         private readonly string _url;
         private WebCall _call;
@@ -102,6 +102,11 @@ namespace UnityEngine.Networking
         public string error => _call != null && _call._done ? _call._error : null;
 
         public DownloadHandler downloadHandler => new DownloadHandler(_call);
+
+        public void Dispose()
+        {
+            _call = null;
+        }
     }
 
     public class DownloadHandler

@@ -94,6 +94,16 @@ namespace Game.Tests
             Assert.True(ui.UpdateMainTool(bare));
             Assert.Same(bare, player.EquippedItem.Get());
             Assert.False(ui.MainTool.Slots[0].HasItem);
+
+            // The main tool's helmet swapped for boots: the head preview goes, the feet one shows.
+            var db = MonoSingleton<InventoryController>.Instance.Database;
+            db.FindItemByName("WoodenHelmet", out ItemData helmet);
+            db.FindItemByName("WoodenSandals", out ItemData sandals);
+            ui.MainTool.ItemHolders[0].SetItem(new SavableItem(helmet));
+            Assert.True(Shown("WoodenHelmet").activeSelf);
+            ui.MainTool.ItemHolders[0].SetItem(new SavableItem(sandals));
+            Assert.False(Shown("WoodenHelmet").activeSelf);
+            Assert.True(Shown("WoodenSandals").activeSelf);
         }
 
         static void Rename(string name)

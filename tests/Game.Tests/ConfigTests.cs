@@ -69,7 +69,7 @@ namespace Game.Tests
                 {
                     if (body != null) server.Bodies[Url] = body;
                     Sandbox.Run(GetType(), nameof(FailedUpdate), Sandbox.NewDataDir());
-                    Assert.Equal(1, server.Requests);
+                    Assert.Equal(2, server.Requests);
                 }
         }
 
@@ -78,6 +78,9 @@ namespace Game.Tests
             var updates = 0;
             AppModel.OnModelUpdated += () => updates++;
             AppModel.Init();
+            EngineHost.Run(0.5f);
+            // The next scene load tries again.
+            EngineHost.LoadScene("Game");
             EngineHost.Run(0.5f);
             Assert.Equal(0, updates);
             Assert.False(File.Exists(Model));

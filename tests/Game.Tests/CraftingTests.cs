@@ -115,6 +115,14 @@ namespace Game.Tests
             Assert.Equal("Level 2 required", Part<TextMeshProUGUI>("_levelReq").text);
             Assert.True(On(Part<Image>("_locked")));
             Assert.False(On(Part<Button>("_craftBtn")) || On(Part<Button>("_learnBtn")));
+
+            // A crafting button that is gone no longer follows the learn points.
+            var button = Object.FindObjectOfType<CraftingButtonController>();
+            var counter = Get<TextMeshProUGUI>(Get<BadgeController>(button, "_badge"), "_counter");
+            Object.Destroy(button.gameObject);
+            EngineHost.Step(0.1f);
+            RpgData.LearnPoints.Set(RpgData.LearnPoints.Get() + 1);
+            Assert.Equal((unlearned - 1).ToString(), counter.text);
         }
 
         [Fact]

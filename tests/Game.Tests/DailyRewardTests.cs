@@ -43,7 +43,11 @@ namespace Game.Tests
             Assert.True(daily.IsOpened);
             Assert.True(daily.RewardItems[0].IsCurrent);
             var count = ShopController.I.InboxItems.Count;
+            // A claim while the double's video still plays: the video's end grants nothing more.
+            MyAdsManager.HoldNextAd = true;
+            Tap("Double");
             Tap("Claim");
+            MyAdsManager.FinishHeldAd();
             Assert.Equal("Log x10", Last);
             Assert.Equal(0, LocalStorage.GetInt("lastDailyIndex"));
             Assert.InRange(DateTime.Now.Ticks - LocalStorage.GetLong("lastDailyRewardClaimTime"), 0, TimeSpan.TicksPerSecond);

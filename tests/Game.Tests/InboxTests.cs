@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Velnotia.Core;
+using Velnotia.Dto;
 using Velnotia.Shop;
 using Velnotia.UI;
 using Velnotia.UI.Shop.Pack;
@@ -106,11 +108,17 @@ namespace Game.Tests
             Tap(o, "_buyButton");
             Assert.StartsWith("Purchase failed: ", Dialog);
             Billing.Pays = true;
+            // A pack with fewer common items than slots: the other slots keep the last pack's items.
+            pack.CommonItems = new List<SimpleItemDto> { new SimpleItemDto { ItemName = "Bone", ItemCount = 1 } };
             Ok.onClick.Invoke();
             EngineHost.Step(0.1f);
             Assert.Equal("Best1", ShopController.I.InboxItems.Last().GameSku);
             Assert.Equal("1", Label(o));
             Assert.True(Get<Component>(o, "_openButton").gameObject.activeSelf);
+            var count = ShopController.I.InboxItems.Count;
+            UnityEngine.Random.InitState(2);
+            Tap(o, "_openButton");
+            Assert.Equal("Bone", ShopController.I.InboxItems[count].ItemName);
         }
 
         [Fact]

@@ -1,10 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Velnotia.Core;
+using Velnotia.Core.Utils;
 using Velnotia.Shop;
 using Velnotia.Storage;
 using Velnotia.UI;
@@ -73,7 +75,7 @@ namespace Game.Tests
             var cells = Get<GridController>(Offer(IAPSKU.Building1), "_gridController").Grid;
             Assert.Equal(new[] { "10", "", "", "" }, cells.Select(g => Label(g)));
             Assert.Equal((Color)new Color32(0, 0, 0, 55), Get<Image>(cells[3], "_image").color);
-            Assert.Equal("+6", Label(Offer(IAPSKU.Best1).GetComponentsInChildren<GridElementController>(true).Last()));
+            Assert.Equal("+7", Label(Offer(IAPSKU.Best1).GetComponentsInChildren<GridElementController>(true).Last()));
         }
 
         [Fact]
@@ -114,6 +116,20 @@ namespace Game.Tests
             Assert.Equal(new[] { "CookedMeat", "WaterBottle", "Cleaver", "Backpack" }, ShopController.I.InboxItems.Skip(3).Select(i => i.ItemName));
             Assert.All(ShopController.I.InboxItems.Skip(3), i => Assert.Equal("Best2", i.GameSku));
             Assert.EndsWith(": Your items are in the inbox.", Dialog);
+        }
+
+        // A config whose store entry names an icon the item database lacks.
+        [Fact]
+        public void AnOfferWithAnUnknownIconStillShowsItsTexts()
+        {
+            if (Sandbox.Rerun()) return;
+            var state = JObject.Parse(Resources.Load<TextAsset>("GameState").text);
+            state["StoreDto"]["Items"].First(i => (string)i["GameSku"] == "Money2")["IconName"] = "Gem";
+            FileUtils.EncryptStringToFile(state.ToString(), Application.persistentDataPath + "/model");
+            Example.Program.Start();
+            var money = Offer(IAPSKU.Money2);
+            Assert.Equal("250", Label(money));
+            Assert.Equal("Coins 2", Label(money, "_titleLocalize"));
         }
 
         static void Buy(IAPSKU sku) => Offer(sku).GetComponent<Button>().onClick.Invoke();

@@ -195,31 +195,36 @@ namespace Game.Tests
                 new OneItemDto("Campfire", default, default, Item("RawMeat", 5), output, elapsed, SecondsAgo(away));
             Func<double, SmeltingStationDto> ore = away => new SmeltingStationDto("Furnace", default, default,
                 Item("Log", 2, "Fuel Time", 20f), Item("MetalOre", 3, "Burn Time", 5f), null, SecondsAgo(away));
+            // Also: 9 berries (3 a tea) a second or so into the first tea; a furnace whose output is full.
+            var berries = new OneItemDto("Campfire", default, default, Item("Berry", 9), null, 0f, SecondsAgo(1.1));
+            var full = new SmeltingStationDto("Furnace", default, default, Item("Log", 2, "Fuel Time", 20f),
+                Item("MetalOre", 3, "Burn Time", 2f), new SimpleItemDto { ItemName = "MetalFragment", ItemCount = 100 }, SecondsAgo(3600));
             var none = new { dataList = new object[0] };
             FileUtils.SerializeToJson(new { dataList = new[] { new { BuildingsHolder = none, StorageBoxesHolder = none,
-                OneItemInteractableHolder = new { dataList = new[] { meat(null, 2f, 25.1), meat(null, 0f, 3600), meat(Item("CookedMeat", 18), 0f, 3600) } },
-                BurnableItemInteractableHolder = new { dataList = new[] { ore(7.1), ore(3600) } }, ConstructableItemInteractableHolder = none } } },
+                OneItemInteractableHolder = new { dataList = new[] { meat(null, 2f, 25.1), meat(null, 0f, 3600), meat(Item("CookedMeat", 18), 0f, 3600), berries } },
+                BurnableItemInteractableHolder = new { dataList = new[] { ore(7.1), ore(3600), full } }, ConstructableItemInteractableHolder = none } } },
                 "Buildings.json", true);
             Program.Start();
             var building = UnityEngine.Object.FindObjectOfType<BuildingHolder>();
             var campfires = building.GetComponentsInChildren<OneItemInteractable>();
-            Assert.Equal(new[] { "RawMeat 3", "", "RawMeat 3" }, campfires.Select(x => Held(x.InputHolder)));
-            Assert.Equal(new[] { "CookedMeat 2", "CookedMeat 5", "CookedMeat 20" }, campfires.Select(x => Held(x.OutputHolder)));
+            Assert.Equal(new[] { "RawMeat 3", "", "RawMeat 3", "Berry 9" }, campfires.Select(x => Held(x.InputHolder)));
+            Assert.Equal(new[] { "CookedMeat 2", "CookedMeat 5", "CookedMeat 20", "" }, campfires.Select(x => Held(x.OutputHolder)));
             // 7 s of the third meat done, 1 s more for each whole second that the start itself takes
             // (up to 2.9 s, with no change in the counts), then 0.7 s in the start's second.
             Assert.InRange(campfires[0].Progress.Get(), 0.77f, 0.971f);
             Assert.False(campfires[2].Processing.Active);
 
             var furnaces = building.GetComponentsInChildren<BurnableItemInteractable>();
-            Assert.Equal(new[] { "MetalOre 2", "" }, furnaces.Select(x => Held(x.InputHolder)));
-            Assert.Equal(new[] { "MetalFragment 1", "MetalFragment 3" }, furnaces.Select(x => Held(x.OutputHolder)));
-            Assert.Equal(new[] { "Log 2", "Log 2" }, furnaces.Select(x => Held(x.FuelHolder)));
+            Assert.Equal(new[] { "MetalOre 2", "", "MetalOre 3" }, furnaces.Select(x => Held(x.InputHolder)));
+            Assert.Equal(new[] { "MetalFragment 1", "MetalFragment 3", "MetalFragment 100" }, furnaces.Select(x => Held(x.OutputHolder)));
+            Assert.Equal(new[] { "Log 2", "Log 2", "Log 2" }, furnaces.Select(x => Held(x.FuelHolder)));
             // 13 s (less the start's whole seconds) and 5 s of the second log left; the burning one has
             // since used nine 0.1 s ticks.
             var fuel = furnaces.Select(x => Math.Round(x.FuelHolder.CurrentItem.GetPropertyValue("Fuel Time").Float.Current, 1)).ToArray();
             Assert.InRange(fuel[0], 10.1, 12.1);
             Assert.Equal(5, fuel[1]);
-            Assert.Equal(new[] { true, false }, furnaces.Select(x => x.IsBurning.Get()));
+            Assert.Equal(20, fuel[2]);
+            Assert.Equal(new[] { true, false, false }, furnaces.Select(x => x.IsBurning.Get()));
         }
     }
 }

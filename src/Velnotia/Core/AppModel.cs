@@ -64,7 +64,7 @@ namespace Velnotia.Core
         private static bool _modelUpdated;
         /// <summary>
         /// Holds the running download coroutine; it is non-null while a download is in flight so
-        /// that a second request is not started.
+        /// that a second request is not started, and cleared when the download ends.
         /// </summary>
         private static IEnumerator _updateModelRoutine;
 
@@ -153,7 +153,7 @@ namespace Velnotia.Core
             // check below.
             if (request.isNetworkError)
             {
-                // On this path neither flag is changed, and OnModelUpdated is not raised.
+                // On this path _modelUpdated stays false, and OnModelUpdated is not raised.
                 Log.ErrF("Server [{0}] error: {1}", url, request.error);
             }
             else
@@ -182,8 +182,8 @@ namespace Velnotia.Core
                     // throws, LoadGameState falls back to the built-in asset.
                     LoadGameState();
 
-                    // Both flags are updated only on success, and before the event is raised, so
-                    // handlers that call Init do not start another download.
+                    // _modelUpdated is set only on success; both flags are updated before the event
+                    // is raised, so handlers that call Init do not start another download.
                     _modelUpdated = true;
                     _updateModelRoutine = null;
 
@@ -191,6 +191,10 @@ namespace Velnotia.Core
                     OnModelUpdated.TryInvoke();
                 }
             }
+
+            request.Dispose();
+            // A failed download frees the marker as well, so the next scene load tries again.
+            _updateModelRoutine = null;
         }
 
         /// <summary>

@@ -95,7 +95,7 @@ namespace Velnotia.SaveStateSystem
         /// </summary>
         private bool SaveRestorableItem<T, T1>(BuildingPiece piece, 
             BuildablePieceDto buildablePieceDto, 
-            List<T> list) where T1 : IRestorableItem<T>
+            List<T> list) where T1 : UnityEngine.Component, IRestorableItem<T>
         {
             var item = piece.GetComponent<T1>();
             if (item != null)

@@ -23,6 +23,10 @@ namespace Velnotia.UI {
             OnLearnPointsChanged();
         }
 
+        private void OnDestroy() {
+            RpgData.LearnPoints.RemoveChangeListener(OnLearnPointsChanged);
+        }
+
         /// <summary>
         /// Runs on every learn points change, because the unlearned count is recomputed then.
         /// </summary>

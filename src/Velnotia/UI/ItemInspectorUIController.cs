@@ -83,6 +83,7 @@ namespace Velnotia.UI
                 Close();
                 return;
             }
+            StopAllCoroutines();
             StartCoroutine(WaitAndShow(rectTransform, data, name));
         }
 

@@ -175,7 +175,7 @@ namespace Velnotia.UI
             if (m_ResultContainer.Slots[0].HasItem)
             {
                 var recipe = m_ResultContainer.Slots[0].CurrentItem.ItemData.MadableRecipe.RequiredItems[0].Name;
-                if(! _selectedItem.Name.Equals(recipe) )
+                if(_selectedItem != null && ! _selectedItem.Name.Equals(recipe) )
                 {
                     m_InputContainer.Slots[0].RequiredProperties.List.Clear();
                     m_InputContainer.Slots[0].RequiredProperties.List.Add("dummyValueToPreventPuttingInHolder");

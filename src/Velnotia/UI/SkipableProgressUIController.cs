@@ -76,11 +76,11 @@ namespace Velnotia.UI
             m_ProgressBar.fillAmount = m_CurrentItem.Progress.Get();
             if (m_CurrentItem.TimeToFinish.Get() > 0)
             {
-                // Only minutes and seconds go into the text, so hours are dropped: 3725 seconds
-                // shows as 2 minutes 5 seconds.
+                // Whole minutes and seconds go into the text, hours counted as minutes: 3725
+                // seconds shows as 62 minutes 5 seconds.
                 var time = System.TimeSpan.FromSeconds(m_CurrentItem.TimeToFinish.Get());
 				var key = Velnotia.Localization.Localizer.Localize("TimerViewMinKey");
-				string daysStr = string.Format (key, time.Minutes, time.Seconds);
+				string daysStr = string.Format (key, (int)time.TotalMinutes, time.Seconds);
 				m_timer.text = daysStr;
             }
 

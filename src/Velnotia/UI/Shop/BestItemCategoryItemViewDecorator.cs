@@ -34,9 +34,12 @@ namespace Velnotia.UI.Shop
             _bestCategory = category;
             _videoOffer = _bestCategory.GetComponentInChildren<TimedVideoOffer>(true);
             // Badge changes follow the offer's OnAvailable events. The direct call right after
-            // applies the current state once.
+            // counts the offer once if it is available now.
             _videoOffer.OnAvailable += OnVideoOfferAvalable;
-            OnVideoOfferAvalable(_videoOffer.IsActionAvailable);
+            if (_videoOffer.IsActionAvailable)
+            {
+                OnVideoOfferAvalable(true);
+            }
             // The offer object is shown only if the ads manager reports the ad type available.
             _videoOffer.gameObject.SetActive(MyAdsManager.Instance.IsAdsAvailableWithArg(eMyAdsTypes.STATIC, "2")); 
         }

@@ -15,7 +15,7 @@ namespace Velnotia.UI.Shop
 		/// </summary>
 		public List<CategoryContent> CategoryContents => _categoryContents ??= GetComponentsInChildren<CategoryContent>(includeInactive: true).ToList();
 		public ScrollRect ScrollRect => _scrollRect ??= GetComponent<ScrollRect>();
-		private List<CategoryContent> _categoryContents = new List<CategoryContent>();
+		private List<CategoryContent> _categoryContents;
 		
 		private void Start()
 		{
@@ -41,15 +41,14 @@ namespace Velnotia.UI.Shop
 				}
 			}
 			
-			// Uses the field rather than the lazy property, so it needs Start to have run first.
-			_scrollRect.content = contentToActivate.RectTransform;
+			ScrollRect.content = contentToActivate.RectTransform;
 			ShopController.I.SetNewItemsAmount(contentToActivate.ShopCategory, 0);
 			return contentToActivate;
 		}
 
 		public CategoryContent GetContent(ShopCategory category)
 		{
-			return _categoryContents.FirstOrDefault(x => x.ShopCategory == category);
+			return CategoryContents.FirstOrDefault(x => x.ShopCategory == category);
 		}
 	}
 }

@@ -186,6 +186,10 @@ namespace Assets.Scripts.MVVM.Contexts
 
         private void OnDoubleClaimed()
         {
+            if (!_isActive)
+            {
+                return;
+            }
             _doubled = true;
             // Only the label changes here; ItemClaimed doubles the reported count through
             // _doubled.

@@ -125,13 +125,14 @@ namespace Velnotia.UI.Shop.Offers
 
         protected void InitIcon()
         {
-            // An empty icon name keeps the sprite assigned in the prefab.
+            // An empty icon name, or one the item database lacks, keeps the sprite assigned in the
+            // prefab.
             if (!string.IsNullOrEmpty(_storeItemDto.IconName))
             {
                 ItemData itemData;
-                MonoSingleton<GameController>.Instance.ItemDatabase
-                    .FindItemByName(_storeItemDto.IconName, out itemData);
-                _icon.sprite = itemData.Icon;
+                if (MonoSingleton<GameController>.Instance.ItemDatabase
+                    .FindItemByName(_storeItemDto.IconName, out itemData))
+                    _icon.sprite = itemData.Icon;
             }
         }
 

@@ -49,11 +49,11 @@ namespace Velnotia.UI.Shop.Offers
             }
 
             // With more items than cells, e.g. 11 items in 8 cells, the numbered element shows
-            // "+3" in place of the last element.
+            // "+4" in place of the last element, whose item it hides too.
             var itemsDiff = items.Count - Grid.Count;
             if (itemsDiff > 0)
             {
-                _numberedElement.Init(null, $"+{itemsDiff}");
+                _numberedElement.Init(null, $"+{itemsDiff + 1}");
                 _lastElement.gameObject.SetActive(false);
                 _numberedElement.gameObject.SetActive(true);
             }

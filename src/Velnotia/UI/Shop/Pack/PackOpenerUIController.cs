@@ -208,9 +208,9 @@ namespace Velnotia.UI.Shop.Pack
         private IEnumerator C_ShowSlotsInOrder()
         {
             _openButton.interactable = false;
-            // The common reward is the item shown in one random slot, so this depends on the slots
-            // having been initialised.
-            int selectedIndex = Random.Range(0, _commonSlots.Count);
+            // The common reward is the item shown in one random slot of those this pack filled, so
+            // this depends on the slots having been initialised.
+            int selectedIndex = Random.Range(0, Mathf.Min(_commonSlots.Count, _packDto.CommonItems.Count));
 
             SimpleItemDto commonItem = _commonSlots[selectedIndex].SimpleItemDto;
             SimpleItemDto rareItem = GetWithChance(_rareSlot.SimpleItemDto, _packDto.RareChance);

@@ -51,6 +51,7 @@ namespace Ultimate_Survival.Scripts.By_Namespace.UltimateSurvival.Tutorial
             if (!RpgData.ShowTutorial)
             {
                 Destroy(gameObject);
+                return;
             }
 
             EventManager.StartListening(FINISH, On_EndTutorial);
