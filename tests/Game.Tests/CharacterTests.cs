@@ -95,7 +95,7 @@ namespace Game.Tests
             Assert.Same(bare, player.EquippedItem.Get());
             Assert.False(ui.MainTool.Slots[0].HasItem);
 
-            // The main tool's helmet swapped for boots: the head preview goes, the feet one shows.
+            // The main tool's helmet swapped for sandals: the head preview goes, the feet one shows.
             var db = MonoSingleton<InventoryController>.Instance.Database;
             db.FindItemByName("WoodenHelmet", out ItemData helmet);
             db.FindItemByName("WoodenSandals", out ItemData sandals);
