@@ -126,9 +126,9 @@ namespace UltimateSurvival
             int tmp = _resultItemData.StackSize - (_restoreData.OutputItem != null ? _restoreData.OutputItem.ItemCount : 0);
             int resOutPut = tmp * _resultItemData.MadableRecipe.RequiredItems[0].Amount;
 
-            // Same shape as CalculateTime. With room 5, amount 2, duration 5 and elapsed 1 this
-            // gives 9 * 5 + 5 - 1 = 49; a full stack gives 0.
-            return Math.Max(0f, ((resOutPut - 1) * _resultItemData.MadableRecipe.Duration) + _resultItemData.MadableRecipe.Duration - elapsedTime);
+            // Same shape as CalculateTime, one duration per product. With room 5, amount 2,
+            // duration 5 and elapsed 1 this gives 4 * 5 + 5 - 1 = 24; a full stack gives 0.
+            return Math.Max(0f, ((resOutPut / _resultItemData.MadableRecipe.RequiredItems[0].Amount - 1) * _resultItemData.MadableRecipe.Duration) + _resultItemData.MadableRecipe.Duration - elapsedTime);
         }
 
         private void UpdateItemDtoCount(ItemDto itemDto, float slotTime, float simulationTime)

@@ -195,8 +195,8 @@ namespace Game.Tests
                 new OneItemDto("Campfire", default, default, Item("RawMeat", 5), output, elapsed, SecondsAgo(away));
             Func<double, SmeltingStationDto> ore = away => new SmeltingStationDto("Furnace", default, default,
                 Item("Log", 2, "Fuel Time", 20f), Item("MetalOre", 3, "Burn Time", 5f), null, SecondsAgo(away));
-            // Also: 9 berries (3 a tea) a second or so into the first tea; a furnace whose output is full.
-            var berries = new OneItemDto("Campfire", default, default, Item("Berry", 9), null, 0f, SecondsAgo(1.1));
+            // Also: 9 berries (3 a tea) with room for one more tea; a furnace whose output is full.
+            var berries = new OneItemDto("Campfire", default, default, Item("Berry", 9), Item("BerryTea", 9), 0f, SecondsAgo(3600));
             var full = new SmeltingStationDto("Furnace", default, default, Item("Log", 2, "Fuel Time", 20f),
                 Item("MetalOre", 3, "Burn Time", 2f), new SimpleItemDto { ItemName = "MetalFragment", ItemCount = 100 }, SecondsAgo(3600));
             var none = new { dataList = new object[0] };
@@ -207,8 +207,8 @@ namespace Game.Tests
             Program.Start();
             var building = UnityEngine.Object.FindObjectOfType<BuildingHolder>();
             var campfires = building.GetComponentsInChildren<OneItemInteractable>();
-            Assert.Equal(new[] { "RawMeat 3", "", "RawMeat 3", "Berry 9" }, campfires.Select(x => Held(x.InputHolder)));
-            Assert.Equal(new[] { "CookedMeat 2", "CookedMeat 5", "CookedMeat 20", "" }, campfires.Select(x => Held(x.OutputHolder)));
+            Assert.Equal(new[] { "RawMeat 3", "", "RawMeat 3", "Berry 6" }, campfires.Select(x => Held(x.InputHolder)));
+            Assert.Equal(new[] { "CookedMeat 2", "CookedMeat 5", "CookedMeat 20", "BerryTea 10" }, campfires.Select(x => Held(x.OutputHolder)));
             // 7 s of the third meat done, 1 s more for each whole second that the start itself takes
             // (up to 2.9 s, with no change in the counts), then 0.7 s in the start's second.
             Assert.InRange(campfires[0].Progress.Get(), 0.77f, 0.971f);
