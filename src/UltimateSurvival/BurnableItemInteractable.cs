@@ -90,7 +90,7 @@ namespace UltimateSurvival
 					var totalOututTime = CalculateOutputTime(inputItemData, _restoreData.InputItem);
 					// Ticks are 100 ns, so dividing by 10,000,000 gives whole seconds away;
 					// integer division drops the fraction (36,000,000,000 ticks gives 3600).
-					var timeDiff = (DateTime.UtcNow.Ticks - _restoreData.BackupTime)/10000000;
+					var timeDiff = (DateTime.UtcNow.Ticks - _restoreData.BackupTime)/TimeSpan.TicksPerSecond;
 
 					// Offline run time is capped by whichever runs out first: fuel, input, output
 					// stack room, or time away.
@@ -98,15 +98,15 @@ namespace UltimateSurvival
 						Math.Min(totalOututTime, timeDiff));
 					// Count before simulating; the drop after the two updates is the number of
 					// inputs consumed.
-					var tryLootItemSize = _restoreData.InputItem.ItemCount;
+					var inputCount = _restoreData.InputItem.ItemCount;
 					UpdateItemDtoCount(_restoreData.InputItem, inputItemData, m_InputProperyName, totalInputTime, simulationTime);
 					UpdateItemDtoCount(_restoreData.FuelItem, fuelItemData, m_FuelProperyName, totalFuelTime, simulationTime);
 
-					int lootItemSize = tryLootItemSize - _restoreData.InputItem.ItemCount;
+					int consumedInputCount = inputCount - _restoreData.InputItem.ItemCount;
 					int existOutput = _restoreData.LootItem != null ? _restoreData.LootItem.ItemCount : 0;
 					// Consumed inputs divided by the recipe's first amount, truncated: 7 consumed
 					// at 2 each adds 3 to what was already there.
-					int newLootItemSize = existOutput + (lootItemSize/_resultItemData.MadableRecipe.RequiredItems[0].Amount);
+					int newLootItemSize = existOutput + (consumedInputCount/_resultItemData.MadableRecipe.RequiredItems[0].Amount);
 					// Output is filled before input and fuel, so if restoring them raises Updated,
 					// the burn check sees the restored output.
 					CollectionUtils.AddItem(_resultItemData, newLootItemSize, OutputHolder, null);

@@ -30,9 +30,9 @@ namespace UltimateSurvival
 				h.Updated.AddListener(On_EquipmentChanged);
 			}
 
-			var mt = CharacterUIController.I.MainTool.ItemHolders[0];
-			On_EquipmentChanged(mt);
-			mt.Updated.AddListener(On_EquipmentChanged);
+			var mainTool = CharacterUIController.I.MainTool.ItemHolders[0];
+			On_EquipmentChanged(mainTool);
+			mainTool.Updated.AddListener(On_EquipmentChanged);
 			var bag = CharacterUIController.I.Bag.ItemHolders[0];
 			On_EquipmentChanged(bag);
 			bag.Updated.AddListener(On_EquipmentChanged);
@@ -44,9 +44,9 @@ namespace UltimateSurvival
 		/// </summary>
 		private void On_EquipmentChanged(ItemHolder holder)
 		{
-			foreach (var piece in _equipmentHolders)
+			foreach (var previewHolder in _equipmentHolders)
 			{
-				if (piece.TryConfigureEquipmentPreview(holder))
+				if (previewHolder.TryConfigureEquipmentPreview(holder))
 					break;
 			}
 		}

@@ -56,8 +56,8 @@ namespace UltimateSurvival
 
                 if (_restoreData.OutputItem != null)
                 {
-                    // Sets the product from the output item. When input is present, line 66
-                    // replaces it with the product of the input.
+                    // Sets the product from the output item. When input is present, the
+                    // CalculateTime call below replaces it with the product of the input.
                     MonoSingleton<InventoryController>.Instance.Database.FindItemByName(_restoreData.OutputItem.ItemName, out _resultItemData);
                 }
 
@@ -66,14 +66,12 @@ namespace UltimateSurvival
                     float simulationTime = CalculateTime(_restoreData.InputItem, _restoreData.elapsedTime, out _resultItemData);
 
                     float outputSimulationTime = CalculateOutputTime(_restoreData.elapsedTime);
-                    float now;
-                    var tsn = DateTime.UtcNow;
                     // Whole seconds since the save. Ticks are 100 ns units and the division is on
                     // integers, so fractions are dropped before the float conversion.
-                    now = (tsn.Ticks - _restoreData.BackupTime) / TimeSpan.TicksPerSecond;
+                    float secondsAway = (DateTime.UtcNow.Ticks - _restoreData.BackupTime) / TimeSpan.TicksPerSecond;
                     // Catch-up stops at whichever comes first: the input runs out, the output
                     // stack fills, or the real time since the save ends.
-                    float finalSimulationTime = Math.Min(simulationTime, Math.Min(outputSimulationTime, now));
+                    float finalSimulationTime = Math.Min(simulationTime, Math.Min(outputSimulationTime, secondsAway));
 
                     int inputCount = _restoreData.InputItem.ItemCount;
                     UpdateItemDtoCount(_restoreData.InputItem, simulationTime, finalSimulationTime);
@@ -123,12 +121,12 @@ namespace UltimateSurvival
         private float CalculateOutputTime(float elapsedTime)
         {
             // Free room left in the output stack. Example: stack size 20 holding 15 gives 5.
-            int tmp = _resultItemData.StackSize - (_restoreData.OutputItem != null ? _restoreData.OutputItem.ItemCount : 0);
-            int resOutPut = tmp * _resultItemData.MadableRecipe.RequiredItems[0].Amount;
+            int room = _resultItemData.StackSize - (_restoreData.OutputItem != null ? _restoreData.OutputItem.ItemCount : 0);
+            int inputCountToFill = room * _resultItemData.MadableRecipe.RequiredItems[0].Amount;
 
             // Same shape as CalculateTime, one duration per product. With room 5, amount 2,
             // duration 5 and elapsed 1 this gives 4 * 5 + 5 - 1 = 24; a full stack gives 0.
-            return Math.Max(0f, ((resOutPut / _resultItemData.MadableRecipe.RequiredItems[0].Amount - 1) * _resultItemData.MadableRecipe.Duration) + _resultItemData.MadableRecipe.Duration - elapsedTime);
+            return Math.Max(0f, ((inputCountToFill / _resultItemData.MadableRecipe.RequiredItems[0].Amount - 1) * _resultItemData.MadableRecipe.Duration) + _resultItemData.MadableRecipe.Duration - elapsedTime);
         }
 
         private void UpdateItemDtoCount(ItemDto itemDto, float slotTime, float simulationTime)
@@ -139,10 +137,10 @@ namespace UltimateSurvival
             // are the products left, each taking the recipe's amount of input items.
             float diff = slotTime - simulationTime;
             int count = (int)diff / (int)recipeTime;
-            int elapsed = (int)diff % (int)recipeTime;
+            int remainder = (int)diff % (int)recipeTime;
             itemDto.ItemCount = count * amount;
             float elapsedTime = 0f;
-            if (elapsed != 0)
+            if (remainder != 0)
             {
                 itemDto.ItemCount += amount;
                 // A remainder means one more product is partly done. Example: diff 11, duration 5
@@ -168,7 +166,7 @@ namespace UltimateSurvival
             var input = InputHolder.HasItem ? ItemDto.CreateFromItemHolder(InputHolder) : null;
 
             // The UTC tick count is saved so that Start can measure the time the game was closed.
-            var resultDto = new OneItemDto(
+            return new OneItemDto(
                 buildable.objName,
                 buildable.position,
                 buildable.rotation,
@@ -176,8 +174,6 @@ namespace UltimateSurvival
                 output,
                 _elapsedTime,
                 DateTime.UtcNow.Ticks);
-
-            return resultDto;
         }
 
         protected override void On_SkipSuccessed(int amount)

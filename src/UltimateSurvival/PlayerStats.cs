@@ -180,8 +180,8 @@ namespace UltimateSurvival
 			{
 				xp *= RpgData.BoostFactor.Get();
 			}
-			int requiredXp = Mathf.CeilToInt(Player.XP.Get() + xp);
-			Player.XP.Set(requiredXp);
+			int newXp = Mathf.CeilToInt(Player.XP.Get() + xp);
+			Player.XP.Set(newXp);
             
 			int xpForCurrentLevel = Player.XpForCurrentLevel;
 			if (Player.XP.Get() > xpForCurrentLevel)
@@ -190,10 +190,10 @@ namespace UltimateSurvival
 				if(m_LevelUpSound)
 					GameController.Audio.Play2D(m_LevelUpSound, m_LevelUpVolume);
 				AppModel.AnController.SetUserLevel(Player.Level.Get());
-				int ost = Player.XP.Get() - xpForCurrentLevel;
+				int leftoverXp = Player.XP.Get() - xpForCurrentLevel;
 				Player.XP.Set(0);
 				
-				Player.IncreaseXp.Try(ost);
+				Player.IncreaseXp.Try(leftoverXp);
 			}
 			return true;
 		}

@@ -14,9 +14,9 @@ namespace Ultimate_Survival.Scripts.By_Namespace.UltimateSurvival.Tutorial
         private float        m_Duration;
         private float        m_PressDuration;
 
-        public override void Open(TutorialManager.TutorialEvent tutorialEvent, int block_Id, int eventIndex)
+        public override void Open(TutorialManager.TutorialEvent tutorialEvent, int blockId, int eventIndex)
         {
-            base.Open(tutorialEvent, block_Id, eventIndex);
+            base.Open(tutorialEvent, blockId, eventIndex);
             m_Button        =  tutorialEvent.m_Button;
             m_Duration      =  tutorialEvent.m_EventDuration;
         }

@@ -20,11 +20,11 @@ namespace Ultimate_Survival.Scripts.By_Namespace.UltimateSurvival.Tutorial
             gameObject.SetActive(false);
         }
 
-        public virtual void Open(TutorialManager.TutorialEvent tutorialEvent, int block_Id, int eventIndex)
+        public virtual void Open(TutorialManager.TutorialEvent tutorialEvent, int blockId, int eventIndex)
         {
             // Text is filled in before the window is activated, so it never shows stale text.
             m_Text.text     = Localizer.Localize(tutorialEvent.m_EventKey);
-            m_BlockId       = block_Id;
+            m_BlockId       = blockId;
             m_EventId       = eventIndex;
             gameObject.SetActive(true);
         }

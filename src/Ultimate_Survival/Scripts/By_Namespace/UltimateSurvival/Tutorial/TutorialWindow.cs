@@ -33,8 +33,7 @@ namespace Ultimate_Survival.Scripts.By_Namespace.UltimateSurvival.Tutorial
             foreach (var obj in block.m_Objects)
             {
                 obj.SetActive(true);
-                var to      = obj.AddComponent<TutorialObject>();
-                to.Init(id);
+                obj.AddComponent<TutorialObject>().Init(id);
             }
             // The callback is stored for the subclass to run when the player confirms.
             m_Callback  = callback;
