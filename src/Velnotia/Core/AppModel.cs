@@ -281,25 +281,25 @@ namespace Velnotia.Core
             var playerConfig = GeneratePlayerConfigDto();
             var adsConfig = generateAdsConfigDto();
             var storeDto = generateStoreDto();
-            var analyticsConfig = geneAnalyticsConfigDto();
+            var analyticsConfig = generateAnalyticsConfigDto();
             // Pack item counts are rolled once, here, with UnityEngine.Random, and stored as fixed
             // numbers in the JSON. They are not rolled again each time a pack is opened.
-            var pack = generatePacksConfigDto();
-            var testConfig = generateMeleeConfigDto();
+            var packConfig = generatePacksConfigDto();
+            var meleeConfig = generateMeleeConfigDto();
             var spearsConfigDto = generateSpearsConfigDto();
             var hitscansConfigDto = generateHitscansConfigDto();
             var animalsConfigDto = generateAnimalsConfigDto();
             var minableConfigDto = generateMinableConfigDto();
             var startConfigDto = generateStartConfigDto();
 
-            gameState.PackConfig = pack;
+            gameState.PackConfig = packConfig;
             gameState.AnalyticsConfig = analyticsConfig;
             gameState.AdConfig = adsConfig;
             gameState.PlayerConfig = playerConfig;
             gameState.InGameConfig = inGameConfig;
             gameState.OutGameConfig = outGameConfig;
             gameState.StoreDto = storeDto;
-            gameState.MeleesConfig = testConfig;
+            gameState.MeleesConfig = meleeConfig;
             gameState.SpearsConfig = spearsConfigDto;
             gameState.HitscansConfig = hitscansConfigDto;
             gameState.AnimalsConfig = animalsConfigDto;
@@ -308,8 +308,7 @@ namespace Velnotia.Core
 
             // Default Newtonsoft settings are used: no type names, and properties are written
             // under their own names, which must match what LoadGameState reads back.
-            var json = JsonConvert.SerializeObject(gameState);
-            return json;
+            return JsonConvert.SerializeObject(gameState);
         }
 
         /// <summary>
@@ -1069,12 +1068,10 @@ namespace Velnotia.Core
             };
 
             // Wraps the list; the order of the list is the order in the JSON.
-            var meleeConfigDto = new MeleeConfigDto()
+            return new MeleeConfigDto()
             {
                 Melees = melees,
             };
-            
-            return meleeConfigDto;
         }
 
         /// <summary>
@@ -1118,12 +1115,10 @@ namespace Velnotia.Core
                 },
             };
 
-            var spearsConfigDto = new SpearConfigDto()
+            return new SpearConfigDto()
             {
                 Spears = spears,
             };
-            
-            return spearsConfigDto;
         }
 
         /// <summary>
@@ -1177,12 +1172,10 @@ namespace Velnotia.Core
             };
 
             // Wraps the list for GameState.HitscansConfig.
-            var hitscansConfigDto = new HitscanConfigDto()
+            return new HitscanConfigDto()
             {
                 Hitscans = hitscans,
             };
-            
-            return hitscansConfigDto;
         }
         
         /// <summary>
@@ -1191,14 +1184,12 @@ namespace Velnotia.Core
         /// </summary>
         private static OutGameConfigDto generateOutGameConfigDto()
         {
-            var outGameConfig = new OutGameConfigDto
+            return new OutGameConfigDto
             {
                 ApiServer = "config-api.example",
                 AppleId = "123456789",
                 BundleId = Application.identifier
             };
-
-            return outGameConfig;
         }
 
         /// <summary>
@@ -1207,7 +1198,7 @@ namespace Velnotia.Core
         /// </summary>
         private static InGameConfigDto generateInGameConfigDto()
         {
-            var inGameConfig = new InGameConfigDto
+            return new InGameConfigDto
             {
                 PointsPerLevel = 1,
                 XpPerLevel = new List<int> {19, 139, 259, 379, 499},
@@ -1217,8 +1208,6 @@ namespace Velnotia.Core
                 RateUsLevel = 5,
                 MagicRespawnPrice = 30,
             };
-
-            return inGameConfig;
         }
 
         /// <summary>
@@ -1257,7 +1246,7 @@ namespace Velnotia.Core
                 DamagePeriod = 5f,
             };
             
-            var playerConfig = new PlayerConfigDto()
+            return new PlayerConfigDto()
             {
                 MaxHealth = 100,
                 StaminaDepletionSpeed = 3.5f,
@@ -1266,15 +1255,13 @@ namespace Velnotia.Core
                 HungerDepletion = hungerDepletion,
                 ThirstDepletion = thirstDepletion,
             };
-
-            return playerConfig;
         }
 
         /// <summary>
         /// Android uses a single analytics provider. CurrentProviderAndroid must equal that
         /// provider's Name, "FirebaseProvider".
         /// </summary>
-        private static AnalyticsConfigDto geneAnalyticsConfigDto()
+        private static AnalyticsConfigDto generateAnalyticsConfigDto()
         {
             var firebase = new AnalyticsProviderDto
             {
@@ -1295,12 +1282,10 @@ namespace Velnotia.Core
                 AnProvidersAndroid = firebaseProvidersAndroid,
             };
 
-            var anconfig = new AnalyticsConfigDto
+            return new AnalyticsConfigDto
             {
                 ProvidersManager = analyticsManager
             };
-
-            return anconfig;
         }
 
         /// <summary>
@@ -1318,8 +1303,7 @@ namespace Velnotia.Core
                 Time = 1,
             };
 
-            // This variable holds the PlayerDie tag.
-            var mergeComplete = new TagDto
+            var playerDie = new TagDto
             {
                 TagName = AdTags.PlayerDie.ToString(),
                 Time = 1,
@@ -1356,7 +1340,7 @@ namespace Velnotia.Core
                 buildingOpen,
                 craftingOpen,
                 settingsOpen,
-                mergeComplete,
+                playerDie,
                 dailyReward,
             };
 
@@ -1387,7 +1371,7 @@ namespace Velnotia.Core
             };
 
             // Provider named DummyAdsProvider, using the AdMob identifier list.
-            var adProvidersAndroid = new AdProviderDto
+            var dummyAdProviderAndroid = new AdProviderDto
             {
                 Name = AdProviderConst.DummyAdsProvider,
                 Identifiers = providerIdentAndroid,
@@ -1402,7 +1386,7 @@ namespace Velnotia.Core
             // Contains both Android providers; CurrentProviderAndroid selects the AdMob one.
             var adProvidersListAndroid = new List<AdProviderDto>
             {
-                adProvidersAndroid,
+                dummyAdProviderAndroid,
                 admobAdsProviderAndroid,
             };
 
@@ -1434,13 +1418,11 @@ namespace Velnotia.Core
                 AdProvidersiOs = adProvidersListIos
             };
 
-            var adConfig = new AdConfigDto
+            return new AdConfigDto
             {
                 EnabledAdTags = tags,
                 ProvidersManager = adsProvidersManagerDto,
             };
-
-            return adConfig;
         }
 
         /// <summary>
@@ -2401,7 +2383,7 @@ namespace Velnotia.Core
             
             
             // This list order is the order in which the packs are written to the JSON.
-            var packConfig = new PackConfigDto()
+            return new PackConfigDto()
             {
                 Packs = new List<PackDto>()
                 {
@@ -2416,8 +2398,6 @@ namespace Velnotia.Core
                     packClothAndWeapon,
                 },
             };
-
-            return packConfig;
         }
 
         /// <summary>
