@@ -278,8 +278,8 @@ namespace Velnotia.UI {
         }
 
         private void ConfigureCharacter() {
-            var ppath = RpgData.IsPlayerMale ? $"MenuModels/PlayerModelMale" : $"MenuModels/PlayerModelFemale";
-            GameObject prefab = AppModel.ResourceManager.Load<GameObject>(ppath, false);
+            var prefabPath = RpgData.IsPlayerMale ? $"MenuModels/PlayerModelMale" : $"MenuModels/PlayerModelFemale";
+            GameObject prefab = AppModel.ResourceManager.Load<GameObject>(prefabPath, false);
             var playerModel = Instantiate(prefab);
             _character.Init(playerModel);
         }

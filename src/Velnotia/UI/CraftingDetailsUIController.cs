@@ -130,8 +130,7 @@ namespace Velnotia.UI {
 
                 _levelReq.gameObject.SetActive(true);
                 _locked.gameObject.SetActive(true);
-                string skey = LocalizerUtils.GetName("LevelRequired");
-                _levelReq.text = string.Format(skey, unlockLevel);
+                _levelReq.text = string.Format(LocalizerUtils.GetName("LevelRequired"), unlockLevel);
 
                 _craftBtn.gameObject.SetActive(false);
                 _learnBtn.gameObject.SetActive(false);
@@ -161,8 +160,7 @@ namespace Velnotia.UI {
         /// The animator "Show" trigger plays the message each time, even when the text is the same.
         /// </summary>
         public void ShowNotification(string term) {
-            string message = Localizer.Localize(term);
-            _notificator.text = message;
+            _notificator.text = Localizer.Localize(term);
             _animator.SetTrigger("Show");
         }
 

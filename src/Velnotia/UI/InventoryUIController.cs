@@ -194,10 +194,10 @@ namespace Velnotia.UI
 
         public bool IsEnoughResourcesToCraft(ItemData itemData)
         {
-            foreach (RequiredItem recipe in itemData.Recipe.RequiredItems)
+            foreach (RequiredItem required in itemData.Recipe.RequiredItems)
             {
-                var itemCount = GetItemCount(recipe.Name);
-                if (recipe.Amount > itemCount)
+                var itemCount = GetItemCount(required.Name);
+                if (required.Amount > itemCount)
                 {
                     //not enough
                     return false;
@@ -367,7 +367,7 @@ namespace Velnotia.UI
 
         #region event
 
-        public void InventorySlotPointerUp(UnityEngine.EventSystems.PointerEventData arg1, Slot slot)
+        public void InventorySlotPointerUp(UnityEngine.EventSystems.PointerEventData data, Slot slot)
         {
             HiglightSlot(slot);
         }
@@ -432,8 +432,7 @@ namespace Velnotia.UI
 
         private bool AddToCollection(SavableItem item, string collection)
         {
-            bool result = MonoSingleton<InventoryController>.Instance.TryAddItem(item, collection);
-            return result;
+            return MonoSingleton<InventoryController>.Instance.TryAddItem(item, collection);
         }
         private bool CanAddToCollection(string itemName, int amount, string collection)
         {
@@ -476,10 +475,10 @@ namespace Velnotia.UI
             }
 
 
-            var dd = BagContainer.transform.parent.GetComponentsInChildren<MonoBehaviour>(true);
-            for (int i = 0; i < dd.Length; i++)
+            var behaviours = BagContainer.transform.parent.GetComponentsInChildren<MonoBehaviour>(true);
+            for (int i = 0; i < behaviours.Length; i++)
             {
-                Debug.Log(">>>: " + dd[i].GetType().Name + ", " + dd[i].name);
+                Debug.Log(">>>: " + behaviours[i].GetType().Name + ", " + behaviours[i].name);
             }
         }
 
@@ -504,10 +503,10 @@ namespace Velnotia.UI
             PocketContainer.Slot_Refreshed.AddListener(OnSlotRefreshed);
             BagContainer.Slot_Refreshed.AddListener(OnSlotRefreshed);
 
-            var dd = BagContainer.transform.parent.GetComponentsInChildren<MonoBehaviour>(true);
-            for (int i = 0; i < dd.Length; i++)
+            var behaviours = BagContainer.transform.parent.GetComponentsInChildren<MonoBehaviour>(true);
+            for (int i = 0; i < behaviours.Length; i++)
             {
-                Debug.Log(">>>: " + dd[i].GetType().Name + ", " + dd[i].name);
+                Debug.Log(">>>: " + behaviours[i].GetType().Name + ", " + behaviours[i].name);
             }
 
         }

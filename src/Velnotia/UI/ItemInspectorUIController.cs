@@ -153,9 +153,7 @@ namespace Velnotia.UI
                 var screenCorners = new Vector3[4];
                 for (int k = 0; k < corners.Length; k++)
                 {
-                    Vector3 worldCorner = corners[k];
-                    Vector3 screenCorner = cam.WorldToScreenPoint(worldCorner);
-                    screenCorners[k] = screenCorner;
+                    screenCorners[k] = cam.WorldToScreenPoint(corners[k]);
                 }
                 if (IsInScreenRect(screenCorners))
                 {

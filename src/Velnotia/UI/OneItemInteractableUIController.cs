@@ -132,7 +132,7 @@ namespace Velnotia.UI
             m_InputContainer.Setup(m_CurrentItem.InputHolder);
             m_ResultContainer.Setup(m_CurrentItem.OutputHolder);
 
-            InitRecipied(m_CurrentItem.WorkstationName);
+            InitRecipes(m_CurrentItem.WorkstationName);
 
             // Clearing before adding keeps exactly one required property in the list across
             // repeated opens.
@@ -148,7 +148,7 @@ namespace Velnotia.UI
         /// <summary>
         /// Recipes are taken from the item database by workstation name and logged one per line.
         /// </summary>
-        private void InitRecipied(string workstationName)
+        private void InitRecipes(string workstationName)
         {
             Log.Info("recepies: " + workstationName);
             _recipesList = MonoSingleton<GameController>.Instance.ItemDatabase.GetInputElements(workstationName);
@@ -174,8 +174,8 @@ namespace Velnotia.UI
             // so it is rejected.
             if (m_ResultContainer.Slots[0].HasItem)
             {
-                var recipe = m_ResultContainer.Slots[0].CurrentItem.ItemData.MadableRecipe.RequiredItems[0].Name;
-                if(_selectedItem != null && ! _selectedItem.Name.Equals(recipe) )
+                var ingredientName = m_ResultContainer.Slots[0].CurrentItem.ItemData.MadableRecipe.RequiredItems[0].Name;
+                if(_selectedItem != null && ! _selectedItem.Name.Equals(ingredientName) )
                 {
                     m_InputContainer.Slots[0].RequiredProperties.List.Clear();
                     m_InputContainer.Slots[0].RequiredProperties.List.Add("dummyValueToPreventPuttingInHolder");

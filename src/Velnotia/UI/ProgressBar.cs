@@ -23,11 +23,11 @@ namespace Velnotia.UI
         private float _fillTime;
         private Coroutine _coroutine;
 
-        public void Init(float startValue, float fillTime, System.Action OnFilled = null)
+        public void Init(float startValue, float fillTime, System.Action onFilled = null)
         {
             _progress.fillAmount = Mathf.Clamp01(startValue);
             _fillTime = fillTime;
-            _onFilled = OnFilled;
+            _onFilled = onFilled;
         }
 
         public void SetProgress(float value)
@@ -49,14 +49,14 @@ namespace Velnotia.UI
 
         IEnumerator C_FillProgress(float fillTime)
         {
-            float ts = 0;
+            float elapsed = 0;
             // The fill always restarts at 0, ignoring the start value passed to Init. Each frame
             // adds deltaTime/fillTime; with 2 s and 0.02 s frames, that is 0.01 per frame.
             float progress = 0;
-            while(ts <= fillTime)
+            while(elapsed <= fillTime)
             {
                 progress += Time.deltaTime / fillTime;
-                ts += Time.deltaTime;
+                elapsed += Time.deltaTime;
                 _progress.fillAmount = progress;
                 yield return null;
             }

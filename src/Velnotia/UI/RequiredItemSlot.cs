@@ -42,14 +42,14 @@ namespace Velnotia.UI {
 
         public static Action<RectTransform, PointerEventData, string> OnPointerDownAction;
 
-        public void Init(RequiredItem reqItem, ItemData itemData, int holdedNumb)
+        public void Init(RequiredItem reqItem, ItemData itemData, int heldCount)
 		{
 			_requiredItem = reqItem;
 			_name = _requiredItem.Name;
             _image.sprite = itemData.Icon;
             // The held count is compared with the required amount to pick the format. Equal counts
             // use the normal format.
-            _text.text = string.Format(holdedNumb < reqItem.Amount ? NeedMoreText : NormalText, holdedNumb, reqItem.Amount);
+            _text.text = string.Format(heldCount < reqItem.Amount ? NeedMoreText : NormalText, heldCount, reqItem.Amount);
         }
 
 		public override void OnPointerDown(PointerEventData eventData)

@@ -130,23 +130,23 @@ namespace Velnotia.UI
             {
                 RpgData.Consent.Set(true);
                 NotificationWindowUIController.I.CloseCurrentWindow();
-                LocalizerUtils.TitleDesc titleAndDesc2 = LocalizerUtils.GetTitleAndDesc("ConsentYes");
-                NotificationWindowUIController.I.OpenOk(titleAndDesc2.Title, titleAndDesc2.Desc, NotificationWindowUIController.I.CloseCurrentWindow, null);
+                LocalizerUtils.TitleDesc consentYes = LocalizerUtils.GetTitleAndDesc("ConsentYes");
+                NotificationWindowUIController.I.OpenOk(consentYes.Title, consentYes.Desc, NotificationWindowUIController.I.CloseCurrentWindow, null);
             }, () =>
             {
                 RpgData.Consent.Set(false);
-                LocalizerUtils.TitleDesc titleAndDesc3 = LocalizerUtils.GetTitleAndDesc("ConsentNo");
-                NotificationWindowUIController.I.OpenOkCancel(titleAndDesc3.Title, titleAndDesc3.Desc, () =>
+                LocalizerUtils.TitleDesc consentNo = LocalizerUtils.GetTitleAndDesc("ConsentNo");
+                NotificationWindowUIController.I.OpenOkCancel(consentNo.Title, consentNo.Desc, () =>
                 {
                     NotificationWindowUIController.I.CloseCurrentWindow();
                     // The URL is opened only in the success callback. A failure is just logged.
-                    DataPrivacy.FetchPrivacyUrl(delegate (string str)
+                    DataPrivacy.FetchPrivacyUrl(delegate (string url)
                     {
-                        Log.InfoF("Fetched Privacy true: {0}", str);
-                        Application.OpenURL(str);
-                    }, delegate (string str)
+                        Log.InfoF("Fetched Privacy true: {0}", url);
+                        Application.OpenURL(url);
+                    }, delegate (string error)
                     {
-                        Log.InfoF("Fetched Privacy false: {0}", str);
+                        Log.InfoF("Fetched Privacy false: {0}", error);
                     });
                 }, ()=>
                 {

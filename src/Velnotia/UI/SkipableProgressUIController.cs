@@ -80,8 +80,7 @@ namespace Velnotia.UI
                 // seconds shows as 62 minutes 5 seconds.
                 var time = System.TimeSpan.FromSeconds(m_CurrentItem.TimeToFinish.Get());
 				var key = Velnotia.Localization.Localizer.Localize("TimerViewMinKey");
-				string daysStr = string.Format (key, (int)time.TotalMinutes, time.Seconds);
-				m_timer.text = daysStr;
+				m_timer.text = string.Format (key, (int)time.TotalMinutes, time.Seconds);
             }
 
             // Timer and skip button show only while time remains and progress has started.

@@ -47,8 +47,7 @@ namespace Velnotia.UI
             var closingArgsCount = pattern.Count(x => x == '}');
             if (formattingArgsCount == 1 && closingArgsCount == 1)
             {
-                var text = string.Format(pattern, Mathf.FloorToInt(value));
-                _label.text = text;
+                _label.text = string.Format(pattern, Mathf.FloorToInt(value));
                 Animator.SetTrigger("On");
                 return true;
             }else
