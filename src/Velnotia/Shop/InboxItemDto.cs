@@ -37,9 +37,7 @@ namespace Velnotia.Shop
         /// </summary>
         public override string ToString()
         {
-            var s = string.Format("InboxItemDto Id:{0}, itemName: {1}, itemCount: {2}", Id, ItemName, ItemCount);
-
-            return s;
+            return string.Format("InboxItemDto Id:{0}, itemName: {1}, itemCount: {2}", Id, ItemName, ItemCount);
         }
     }
 }

@@ -67,8 +67,8 @@ namespace Velnotia.Shop {
             yield return new WaitForEndOfFrame();
 
             if(LocalStorage.GetBool(IS_INBOX_INITED)) {
-                string es = LocalStorage.GetString(INBOX_INVENTORY);
-                Load(JsonConvert.DeserializeObject<List<InboxItemDto>>(es));
+                string inboxJson = LocalStorage.GetString(INBOX_INVENTORY);
+                Load(JsonConvert.DeserializeObject<List<InboxItemDto>>(inboxJson));
             } else {
                 // First launch seeds the inbox from the InitialInbox resource, saves it, and only
                 // then marks it initialised.
@@ -118,12 +118,12 @@ namespace Velnotia.Shop {
                 return true;
             }
 
-            var itemCount = 0;
-            InventoryUIController.I.AddItem(candidate.ItemName, candidate.ItemCount, out itemCount);
+            var addedCount = 0;
+            InventoryUIController.I.AddItem(candidate.ItemName, candidate.ItemCount, out addedCount);
             // A partial add leaves the remainder in the inbox; for example 10 requested and 7
             // added keeps 3.
-            if (itemCount < candidate.ItemCount) {
-                candidate.ItemCount = candidate.ItemCount - itemCount;
+            if (addedCount < candidate.ItemCount) {
+                candidate.ItemCount = candidate.ItemCount - addedCount;
             } else {
                 candidate.ItemCount = 0;
                 _inboxItems.RemoveAt(foundIndex);
@@ -132,7 +132,7 @@ namespace Velnotia.Shop {
             OnTakeFromInbox.TryInvoke(candidate);
             Save();
             // False when the inventory accepted nothing, even though the entry stays.
-            return itemCount > 0;
+            return addedCount > 0;
         }
 
         /// <summary>
