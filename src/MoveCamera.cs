@@ -2,40 +2,40 @@ using UnityEngine;
 
 public class MoveCamera : MonoBehaviour {
 
-	private Camera can;
+	private Camera _camera;
 
 	public float speed = 0.1F;
-	private bool Direction;
+	private bool _movingRight;
 
 	// Use this for initialization
 	void Start () {
-		can = GetComponent<Camera> ();
-		Direction = true;
+		_camera = GetComponent<Camera> ();
+		_movingRight = true;
 
 	}
 	
 	// Update is called once per frame
 	void Update () {
 		if (transform.position.x >= 54f) {
-			Direction = false;
+			_movingRight = false;
 		}
 		if (transform.position.x <= -54f) {
-			Direction = true;
+			_movingRight = true;
 		}
-		// Starts with Direction true, and flips only when x reaches 54 or -54.
-		if (Direction == true) {
+		// Starts with _movingRight true, and flips only when x reaches 54 or -54.
+		if (_movingRight == true) {
 			transform.Translate(Vector3.left * -speed);
 		}
-		if (Direction == false) {
+		if (_movingRight == false) {
 			transform.Translate(Vector3.left * speed);
 		}
 		// Below x 16 the field of view eases toward 40, above 17 toward 60; between 16 and 17 it
 		// holds.
 		if (transform.position.x <= 16f) {
-			can.fieldOfView = Mathf.Lerp(can.fieldOfView, 40, Time.deltaTime / 4f);
+			_camera.fieldOfView = Mathf.Lerp(_camera.fieldOfView, 40, Time.deltaTime / 4f);
 		}
 		if (transform.position.x >= 17f) {
-			can.fieldOfView = Mathf.Lerp(can.fieldOfView, 60, Time.deltaTime / 4f);
+			_camera.fieldOfView = Mathf.Lerp(_camera.fieldOfView, 60, Time.deltaTime / 4f);
 		}
 	}
 }

@@ -14,11 +14,11 @@ public class SingleLayer
     /// Values outside 1 to 31 are ignored, so index 0 can't be set here and the mask shift stays
     /// within 32 bits.
     /// </summary>
-    public void Set(int _layerIndex)
+    public void Set(int layerIndex)
     {
-        if (_layerIndex > 0 && _layerIndex < 32)
+        if (layerIndex > 0 && layerIndex < 32)
         {
-            m_LayerIndex = _layerIndex;
+            m_LayerIndex = layerIndex;
         }
     }
 

@@ -71,7 +71,7 @@ public class TipsController : MonoBehaviour
 				img.anchorMin = new Vector2(0.5f,0.5f);
 				img.anchorMax = new Vector2(0.5f,0.5f);
 				img.anchoredPosition = new Vector2(0,0);
-	            Debug.Log("########: "+ img.sizeDelta + ", "+item.sprite.rect+","+Screen.width+","+Screen.height+","+((Transform)img).localScale+","+item.transform.localScale);
+	            Debug.Log("########: "+ img.sizeDelta + ", "+item.sprite.rect+","+Screen.width+","+Screen.height+","+img.localScale+","+item.transform.localScale);
 				// Stretches the background to screen width and keeps the sprite's aspect ratio: a
 				// 1024x512 sprite on a 2048-wide screen becomes 2048x1024. Narrower screens keep
 				// the sprite's native size.

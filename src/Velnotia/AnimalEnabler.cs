@@ -65,12 +65,12 @@ namespace Velnotia
         void CheckAnimals()
         {
             // Distances are measured from the local player's transform.
-            var cameraTransform = GameController.LocalPlayer.transform;
+            var playerTransform = GameController.LocalPlayer.transform;
             // Every tracked object's transform is read here, so objects must stop being tracked
             // before they are destroyed.
             foreach(var item in _trackedAnimals)
             {
-                var dist = Vector3.Distance(item.transform.position, cameraTransform.position);
+                var dist = Vector3.Distance(item.transform.position, playerTransform.position);
                 if(dist > DisableDistance && item.activeSelf)
                 {
                     item.SetActive(false);

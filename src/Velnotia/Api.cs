@@ -5,7 +5,7 @@ namespace Velnotia
 {
     public static class Api
     {
-        private static string ServerUrl1
+        private static string ServerUrl
         {
             get
             {
@@ -26,7 +26,7 @@ namespace Velnotia
             {
                 // Yields server/crossPromo/android/bundle id; the platform is always android,
                 // whatever the device.
-                return string.Format("{0}/crossPromo/{1}/{2}", ServerUrl1, RuntimePlatform, NetworkUtils.BundleId);
+                return string.Format("{0}/crossPromo/{1}/{2}", ServerUrl, RuntimePlatform, NetworkUtils.BundleId);
             }
         }
     }

@@ -55,8 +55,8 @@ namespace Velnotia
                 return (T) _cache[(path, typeof(T))];
             }
 
-		    T p = Resources.Load<T>(path);
-		    if (p == null)
+		    T asset = Resources.Load<T>(path);
+		    if (asset == null)
 		    {
                 Log.ErrF("Failed to load resousrce {0}", path);
 		        return null;
@@ -64,10 +64,10 @@ namespace Velnotia
 
 		    if (cache)
 		    {
-		        _cache[(path, typeof(T))] = p;
+		        _cache[(path, typeof(T))] = asset;
 		    }
 
-		    return p;
+		    return asset;
 		}
 
         public T LoadPrefab<T>(string path, bool cache = false) where T : Object

@@ -30,8 +30,8 @@ namespace Assets.Scripts
             var prefab = _cloudPrefabs[Random.Range(0, _cloudPrefabs.Length)];
             var cloud = Instantiate(prefab, pos, Quaternion.identity);
             
-            float random = Random.Range(1f, 1.5f);
-            cloud.transform.localScale = new Vector3(random,random,random);
+            float scale = Random.Range(1f, 1.5f);
+            cloud.transform.localScale = new Vector3(scale,scale,scale);
 
             var refPoint = GetRefPoint();
 
@@ -44,7 +44,7 @@ namespace Assets.Scripts
 
             // Moves to a fixed local Z rather than by an offset, then destroys the cloud so
             // spawned objects do not accumulate.
-            var tweener = cloud.transform.DOLocalMoveZ(_moveDist, moveDuration)
+            cloud.transform.DOLocalMoveZ(_moveDist, moveDuration)
                 .OnComplete(() => { Destroy(cloud); });
         }
 
@@ -52,18 +52,16 @@ namespace Assets.Scripts
         {
             var size = _spawnBox.localScale;
 
-            var posY = size.y;
-            var posZ = size.z;
-            var posX = _spawnBox.localScale.x;
+            var sizeY = size.y;
+            var sizeZ = size.z;
+            var sizeX = _spawnBox.localScale.x;
 
             // The box transform's scale is used as its size, so the point is uniform within a box
             // centred on its position; rotation is not applied.
-            var localPos = new Vector3(Random.Range(0, posX), Random.Range(0, posY), Random.Range(0, posZ)) -
-                           new Vector3(posX / 2, posY / 2, posZ / 2);
+            var localPos = new Vector3(Random.Range(0, sizeX), Random.Range(0, sizeY), Random.Range(0, sizeZ)) -
+                           new Vector3(sizeX / 2, sizeY / 2, sizeZ / 2);
 
-            var globalPos = localPos + _spawnBox.position;
-
-            return (globalPos);
+            return localPos + _spawnBox.position;
         }
 
         private Vector3 GetNewCloudPos()
@@ -77,10 +75,10 @@ namespace Assets.Scripts
 
         private Vector3 GetRefPoint()
         {
-            var posZ = _spawnBox.localScale.z;
+            var sizeZ = _spawnBox.localScale.z;
             // Reference point is the box centre with Z pulled back to the near face.
             var refPoint = _spawnBox.position;
-            refPoint.z -= posZ / 2;
+            refPoint.z -= sizeZ / 2;
 
             return refPoint;
         }

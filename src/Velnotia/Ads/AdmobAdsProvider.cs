@@ -29,10 +29,10 @@ namespace Velnotia.Ads
         public void Init()
         {
             _appKey = string.Empty;
-            var poviderName = "AdmobAdsProvider";
+            var providerName = "AdmobAdsProvider";
             // First throws if no Android provider entry is named AdmobAdsProvider.
-            var adProvidersAndroidKey = GameState.AdConfig.ProvidersManager.AdProvidersAndroid;
-            var targetProvider = adProvidersAndroidKey.First(s => s.Name == poviderName);
+            var androidProviders = GameState.AdConfig.ProvidersManager.AdProvidersAndroid;
+            var targetProvider = androidProviders.First(s => s.Name == providerName);
             foreach (var item in targetProvider.Identifiers)
             {
                 // Only entries named AdmobAdsProviderId set the ids; if several match, the last
