@@ -122,11 +122,10 @@ namespace UltimateSurvival
         {
             // Free room left in the output stack. Example: stack size 20 holding 15 gives 5.
             int room = _resultItemData.StackSize - (_restoreData.OutputItem != null ? _restoreData.OutputItem.ItemCount : 0);
-            int inputCountToFill = room * _resultItemData.MadableRecipe.RequiredItems[0].Amount;
 
-            // Same shape as CalculateTime, one duration per product. With room 5, amount 2,
-            // duration 5 and elapsed 1 this gives 4 * 5 + 5 - 1 = 24; a full stack gives 0.
-            return Math.Max(0f, ((inputCountToFill / _resultItemData.MadableRecipe.RequiredItems[0].Amount - 1) * _resultItemData.MadableRecipe.Duration) + _resultItemData.MadableRecipe.Duration - elapsedTime);
+            // Same shape as CalculateTime, one duration per product. With room 5, duration 5 and
+            // elapsed 1 this gives 4 * 5 + 5 - 1 = 24; a full stack gives 0.
+            return Math.Max(0f, ((room - 1) * _resultItemData.MadableRecipe.Duration) + _resultItemData.MadableRecipe.Duration - elapsedTime);
         }
 
         private void UpdateItemDtoCount(ItemDto itemDto, float slotTime, float simulationTime)
